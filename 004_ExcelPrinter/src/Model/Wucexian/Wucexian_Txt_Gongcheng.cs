@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+
+namespace ExcelPrinter.Model.Wucexian
+{
+    /// <summary>
+    /// 无侧限工程
+    /// </summary>
+    public class Wucexian_Txt_Gongcheng
+    {
+        /// <summary>
+        /// 图样总数 
+        /// </summary>
+        public int TuyangZongshu { get; set; }
+
+        /// <summary>
+        /// 工程编号  
+        /// </summary>
+        public string GongchengBianhao { get; set; }
+
+        /// <summary>
+        /// 文件创建日期  
+        /// </summary>
+        public DateTime? WenjianChuangjianRiqi { get; set; }
+
+        /// <summary>
+        /// 保存日期 
+        /// </summary>
+        public DateTime? BaocunRiqi { get; set; }
+
+        /// <summary>
+        /// 试验日期  
+        /// </summary>
+        public DateTime? ShiyanRiqi { get; set; }
+
+        /// <summary>
+        /// 操作者  
+        /// </summary>
+        public string Caozuozhe { get; set; }
+
+        /// <summary>
+        /// 版本号 
+        /// </summary>
+        public int Version { get; set; }
+
+        /// <summary>
+        /// Starts empty rather than null, so samples can be added straight away. TuyangZongshu is
+        /// not kept equal to the list's Count here.
+        /// </summary>
+        public List<Wucexian_Txt_Tuyang> Txt_Tuyangs { get; set; } = new List<Wucexian_Txt_Tuyang>();
+    }
+}
