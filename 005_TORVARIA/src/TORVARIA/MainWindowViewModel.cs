@@ -270,7 +270,7 @@ namespace TORVARIA
                                     if (s == 0)
                                     {
                                         s1.HoleNo = item.ZuankongBianhao;
-                                        s1.GatherTime = item.CaijiShijian.ToString("yyyy-MM-dd HH:mm:ss");
+                                        s1.GatherTime = item.ShiyanRiqi.ToString("yyyy-MM-dd HH:mm:ss");
                                     }
 
                                     s1.MeasureData.Add(h1);
