@@ -392,12 +392,12 @@ namespace TORVARIA
                                         {
                                             dmv.measureList.Add(new Gujie_DrameLio_MeasureValue() { Times = times, Value = xpi.CaijiShuju[j][k] });
                                         }
-                                        if (xpi.Panwen[j])
-                                        {
-                                            dmv.measureList.Add(new Gujie_DrameLio_MeasureValue() { Times = Convert.ToInt32(xpi.WendingShujuShijian[j].TotalSeconds), Value = xpi.WendingShuju[j] });
-                                        }
 
 
+                                    }
+                                    if (xpi.Panwen[j])
+                                    {
+                                        dmv.measureList.Add(new Gujie_DrameLio_MeasureValue() { Times = Convert.ToInt32(xpi.WendingShujuShijian[j].TotalSeconds), Value = xpi.WendingShuju[j] });
                                     }
 
                                     tmp.MeasureData.Add(dmv);

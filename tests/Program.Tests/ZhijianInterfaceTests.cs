@@ -2,8 +2,6 @@ extern alias Zhijian;
 
 using System;
 using System.Linq;
-using System.Runtime.InteropServices;
-using System.Text;
 using Xunit;
 using ZhijianClass = Zhijian::TORVARIA.ZhijianClass;
 using ZhijianStruct_1_0 = Zhijian::TORVARIA.ZhijianStruct_1_0;
@@ -34,32 +32,10 @@ namespace Program.Tests
             return s;
         }
 
-        internal static byte[] ToBytes<T>(params T[] records)
-        {
-            int size = Marshal.SizeOf(typeof(T));
-            var bytes = new byte[size * records.Length];
-            IntPtr p = Marshal.AllocHGlobal(size);
-            for (int i = 0; i < records.Length; i++)
-            {
-                Marshal.StructureToPtr(records[i], p, false);
-                Marshal.Copy(p, bytes, i * size, size);
-            }
-            Marshal.FreeHGlobal(p);
-            return bytes;
-        }
-
-        /// <summary>A "VERx" header line padded to 20 bytes, then the records.</summary>
-        internal static byte[] WithHeader(string version, byte[] records)
-        {
-            var header = new byte[20];
-            Encoding.ASCII.GetBytes("VER" + version + "\r\n").CopyTo(header, 0);
-            return header.Concat(records).ToArray();
-        }
-
         [Fact]
         public void Ver10FileGivesItsRecordsBack()
         {
-            byte[] file = WithHeader("1.0", ToBytes(Record("S3", 1, 2, 100, 0.1f, 0.2f), Record("S4", 2, 4, 200, 0.3f)));
+            byte[] file = TestSetup.WithHeader("1.0", TestSetup.ToBytes(Record("S3", 1, 2, 100, 0.1f, 0.2f), Record("S4", 2, 4, 200, 0.3f)));
 
             var records = Zhijian::TORVARIA.StructToObjectClass<ZhijianStruct_1_0>.ByteToStruct(file.Skip(20).ToArray())
                 .Select(ZhijianClass.GetObject).ToList();
@@ -81,7 +57,7 @@ namespace Program.Tests
         [Fact]
         public void FileShorterThanOneRecordGivesNoRecord()
         {
-            byte[] file = ToBytes(Record("S3", 1, 1, 100, 0.1f));
+            byte[] file = TestSetup.ToBytes(Record("S3", 1, 1, 100, 0.1f));
 
             Assert.Empty(Zhijian::TORVARIA.StructToObjectClass<ZhijianStruct_1_0>.ByteToStruct(file.Take(file.Length - 1).ToArray()));
         }
