@@ -62,70 +62,65 @@ namespace TORVARIA
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 30)] public string TuyangDingming1;//5
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 20)] public string TuyangDingming2;//6
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ZuidaJixianKongxibi;//7
-        /// <summary>
-        /// ArraySubType only applies to array fields. On a ByValTStr string it changes nothing, and
-        /// the buffer size comes from SizeConst alone. The same holds for every string field below
-        /// that carries it.
-        /// </summary>
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ZuixiaoJixianKongxibi;//8
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ZuixiaoJixianKongxibi;//8
         //土样相对密度、天然抽度、石化时间、石化棒搅拌速度
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string XiangduiMidu;//1
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string TianranChoudu;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ShihuaShijian;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ShihuaBengjieliang;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string XiangduiMidu;//1
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string TianranChoudu;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ShihuaShijian;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ShihuaBengjieliang;//4
         //自重压力
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ZizhongYali;//1
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string DizhizuBianhao;//1
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 30, ArraySubType = UnmanagedType.ByValTStr)] public string QuyangDidianJiLicheng;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 30, ArraySubType = UnmanagedType.ByValTStr)] public string GongdiTuyangMiaoshu;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string DaibiaoShendu;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string DaibiaoBiaogao;//5
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string KongkouBiaogao;//6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ShiyangZhuangtai;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ZizhongYali;//1
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string DizhizuBianhao;//1
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 30)] public string QuyangDidianJiLicheng;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 30)] public string GongdiTuyangMiaoshu;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string DaibiaoShendu;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string DaibiaoBiaogao;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string KongkouBiaogao;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ShiyangZhuangtai;//7
         /// <summary>
         /// Only 2 bytes, so a single ANSI character plus the null fits. A Chinese character under a
         /// double-byte page does not fit.
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2, ArraySubType = UnmanagedType.ByValTStr)] public string YangpinBaozhuang;//7
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string RonglvBianxingXishu;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ShixianQishiYali;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ZizhongShixianXishu;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ZhouweiYali;//5
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string KongxiYaliXishu;//6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string XiaosanXishu;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 20, ArraySubType = UnmanagedType.ByValTStr)] public string JishiFangfa;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ZuidaGanmidu;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ZuiyouHanshuilv;//5
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string WucexianKangjianQiangdu;//6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string WucexianYuanzhuang;//7
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string WucexianChongsu;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string WucexianLingmindu;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string TianranPojiaoGan;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string TianranPojiaoShuixia;//5
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string KefenD10;//6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string KefenD30;//7
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string KefenD50;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string KefenD60;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string KefenD70;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string KefenBujunyunXishu;//5
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string KefenQulvXishu;//6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexShiyanFangfa;//7
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexNianjuli1;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexMocajiao1;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexNianjuli2;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexMocajiao2;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 2)] public string YangpinBaozhuang;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string RonglvBianxingXishu;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ShixianQishiYali;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ZizhongShixianXishu;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ZhouweiYali;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string KongxiYaliXishu;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string XiaosanXishu;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 20)] public string JishiFangfa;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ZuidaGanmidu;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ZuiyouHanshuilv;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string WucexianKangjianQiangdu;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string WucexianYuanzhuang;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string WucexianChongsu;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string WucexianLingmindu;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string TianranPojiaoGan;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string TianranPojiaoShuixia;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string KefenD10;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string KefenD30;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string KefenD50;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string KefenD60;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string KefenD70;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string KefenBujunyunXishu;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string KefenQulvXishu;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string CyrivexShiyanFangfa;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string CyrivexNianjuli1;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string CyrivexMocajiao1;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string CyrivexNianjuli2;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string CyrivexMocajiao2;//5
         /// <summary>
         /// The triaxial UU/CU/CD cohesion and friction-angle fields are narrower than the ones
         /// above them. A value such as "12.34" (5 characters) marshals as "12.3".
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexUUNianjuli;//6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexUUMocajiao;//7
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexCUNianjuli;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexCUMocajiao;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexCDNianjuli;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexCDMocajiao;//5
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexCUNianjuli1;//6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5, ArraySubType = UnmanagedType.ByValTStr)] public string CyrivexCUMocajiao1;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5)] public string CyrivexUUNianjuli;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5)] public string CyrivexUUMocajiao;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5)] public string CyrivexCUNianjuli;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5)] public string CyrivexCUMocajiao;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5)] public string CyrivexCDNianjuli;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5)] public string CyrivexCDMocajiao;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5)] public string CyrivexCUNianjuli1;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5)] public string CyrivexCUMocajiao1;//7
         /// <summary>
         /// A ByValArray needs at least SizeConst elements when marshaled. Allocate all 6 entries
         /// even when fewer parameters are used, or marshaling fails for a shorter array.
@@ -135,60 +130,60 @@ namespace TORVARIA
         /// One byte leaves room only for the null terminator, so any text put here marshals as an
         /// empty string.
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianShiyanFangfa;//7
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianChuiya1;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianChuiya2;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianChuiya3;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianChuiya4;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 1)] public string ZhijianShiyanFangfa;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ZhijianChuiya1;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ZhijianChuiya2;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ZhijianChuiya3;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ZhijianChuiya4;//5
         /// <summary>
         /// The four shear-stress buffers are 4 bytes each, so at most 3 characters survive. For
         /// example, "125.5" becomes "125".
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianJianyingli1;//6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianJianyingli2;//7
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianJianyingli3;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianJianyingli4;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianNianjuli;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianMocajiao;//5
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianKuaijianNianjuli;//6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianKuaijianMocajiao;//7
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianGujieKuaijianNianjuli;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianGujieKuaijianMocajiao;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianFanfujianNianjuli;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianFanfujianMocajiao;//5
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianBaoheGujieKuaijianNianjuli;//6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianBaoheGujieKuaijianMocajiao;//7
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianBaoheKuaijianNianjuli;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string ZhijianBaoheKuaijianMocajiao;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string PengzhangZiyouPengzhanglv;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6, ArraySubType = UnmanagedType.ByValTStr)] public string PengzhangYouzaiPengzhanglv; //5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4)] public string ZhijianJianyingli1;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4)] public string ZhijianJianyingli2;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4)] public string ZhijianJianyingli3;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 4)] public string ZhijianJianyingli4;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ZhijianNianjuli;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ZhijianMocajiao;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ZhijianKuaijianNianjuli;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ZhijianKuaijianMocajiao;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ZhijianGujieKuaijianNianjuli;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ZhijianGujieKuaijianMocajiao;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ZhijianFanfujianNianjuli;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ZhijianFanfujianMocajiao;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ZhijianBaoheGujieKuaijianNianjuli;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ZhijianBaoheGujieKuaijianMocajiao;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ZhijianBaoheKuaijianNianjuli;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string ZhijianBaoheKuaijianMocajiao;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string PengzhangZiyouPengzhanglv;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 6)] public string PengzhangYouzaiPengzhanglv; //5
         /// <summary>
         /// Ten 5-byte-element entries for swelling rate. Like every fixed array here, this needs 10
         /// allocated elements before marshaling.
         /// </summary>
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 10)] public String5[] PengzhangWuzaiPengzhanglv;  //6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string PengzhangZiyouPengzhangli;//7
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ShousuoShousuoXishu;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ShousuoTijiShousuolv;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string ShousuoSuoxian;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string YoujizhiHanliang;//5
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string Chengzaibi;//6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string LixinHanshuiDangliang;
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 15, ArraySubType = UnmanagedType.ByValTStr)] public string TuFenleiFuhao;//3
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 30, ArraySubType = UnmanagedType.ByValTStr)] public string TuYanse;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12, ArraySubType = UnmanagedType.ByValTStr)] public string Shuoming;//5
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5, ArraySubType = UnmanagedType.ByValTStr)] public string JingzhiCeyaliXishu;//6
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7, ArraySubType = UnmanagedType.ByValTStr)] public string Kongxidu;//7
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5, ArraySubType = UnmanagedType.ByValTStr)] public string Zhuichenliang;//2
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5, ArraySubType = UnmanagedType.ByValTStr)] public string Fuzhuoli;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string PengzhangZiyouPengzhangli;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ShousuoShousuoXishu;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ShousuoTijiShousuolv;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string ShousuoSuoxian;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string YoujizhiHanliang;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string Chengzaibi;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string LixinHanshuiDangliang;
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 15)] public string TuFenleiFuhao;//3
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 30)] public string TuYanse;//4
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 12)] public string Shuoming;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5)] public string JingzhiCeyaliXishu;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 7)] public string Kongxidu;//7
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5)] public string Zhuichenliang;//2
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 5)] public string Fuzhuoli;//3
         /// <summary>
         /// A raw byte, not a bool, so exactly one byte is written and its value passes through
         /// unchanged. Keep it a byte, because a bool field marshals as a 4-byte value and would
         /// shift everything after it.
         /// </summary>
         public byte IsShowYasuoQuxianFutu;//4
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 3, ArraySubType = UnmanagedType.ByValTStr)] public string ShiceBiaoguanJishu;//5
-        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 40, ArraySubType = UnmanagedType.ByValTStr)] public string Beizhu;//6
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 3)] public string ShiceBiaoguanJishu;//5
+        [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 40)] public string Beizhu;//6
         /// <summary>
         /// Ten entries, matching the ten of PengzhangWuzaiPengzhanglv above. Each entry has its own
         /// width from String6 rather than String5.

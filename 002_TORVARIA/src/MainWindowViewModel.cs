@@ -297,25 +297,25 @@ namespace TORVARIA
                                     SetCellValue(row, 21, item.Split(':')[1]);
                                 item = zongbiao.YasuoMoliang.Find(s => s.StartsWith("Po～Po+0.2:"));
                                 if (item != null)
-                                    SetCellValue(row, 21, item.Split(':')[1]);
+                                    SetCellValue(row, 22, item.Split(':')[1]);
                                 item = zongbiao.YasuoMoliang.Find(s => s.StartsWith("Po～Po+0.3:"));
                                 if (item != null)
-                                    SetCellValue(row, 21, item.Split(':')[1]);
+                                    SetCellValue(row, 23, item.Split(':')[1]);
                                 item = zongbiao.YasuoMoliang.Find(s => s.StartsWith("Po～Po+0.4:"));
                                 if (item != null)
-                                    SetCellValue(row, 21, item.Split(':')[1]);
+                                    SetCellValue(row, 24, item.Split(':')[1]);
                                 item = zongbiao.YasuoMoliang.Find(s => s.StartsWith("Po～Po+0.5:"));
                                 if (item != null)
-                                    SetCellValue(row, 21, item.Split(':')[1]);
+                                    SetCellValue(row, 25, item.Split(':')[1]);
                                 item = zongbiao.YasuoMoliang.Find(s => s.StartsWith("Po～Po+0.6:"));
                                 if (item != null)
-                                    SetCellValue(row, 21, item.Split(':')[1]);
+                                    SetCellValue(row, 26, item.Split(':')[1]);
                                 item = zongbiao.YasuoMoliang.Find(s => s.StartsWith("Po～Po+0.7:"));
                                 if (item != null)
-                                    SetCellValue(row, 21, item.Split(':')[1]);
+                                    SetCellValue(row, 27, item.Split(':')[1]);
                                 item = zongbiao.YasuoMoliang.Find(s => s.StartsWith("Po～Po+0.8:"));
                                 if (item != null)
-                                    SetCellValue(row, 21, item.Split(':')[1]);
+                                    SetCellValue(row, 28, item.Split(':')[1]);
 
                                 SetCellValue(row, 29, zongbiao.ZhijianKuaijianNianjuli);
                                 SetCellValue(row, 30, zongbiao.ZhijianKuaijianMocajiao);
@@ -324,7 +324,7 @@ namespace TORVARIA
                             }
 
                             // Makes the saved workbook open with A1 selected.
-                            ActiveSheet.SetActiveCell(0, 0);
+                            ActiveSheet.ActiveCell = new CellAddress(0, 0);
 
                             // Remembers the first workbook written so that Explorer can highlight
                             // it later.
@@ -998,7 +998,7 @@ namespace TORVARIA
                                                     ActiveSheet.GetRow(j * perRow + templateRowIndex).Height = height;
                                                 }
 
-                                            ActiveSheet.SetActiveCell(0, 0);
+                                            ActiveSheet.ActiveCell = new CellAddress(0, 0);
                                         }
                                         #endregion
 
@@ -1175,7 +1175,7 @@ namespace TORVARIA
                                                         ActiveSheet2.GetRow(j * perRow2 + templateRowIndex).Height = height;
                                                     }
 
-                                                ActiveSheet2.SetActiveCell(0, 0);
+                                                ActiveSheet2.ActiveCell = new CellAddress(0, 0);
                                             }
                                             #endregion
 
@@ -1358,7 +1358,7 @@ namespace TORVARIA
                                                         ActiveSheet3.GetRow(j * perRow3 + templateRowIndex).Height = height;
                                                     }
 
-                                                ActiveSheet3.SetActiveCell(0, 0);
+                                                ActiveSheet3.ActiveCell = new CellAddress(0, 0);
                                             }
                                             #endregion
 
@@ -1537,7 +1537,7 @@ namespace TORVARIA
                                                         ActiveSheet4.GetRow(j * perRow4 + templateRowIndex).Height = height;
                                                     }
 
-                                                ActiveSheet4.SetActiveCell(0, 0);
+                                                ActiveSheet4.ActiveCell = new CellAddress(0, 0);
                                             }
                                             #endregion
                                         }
