@@ -12,6 +12,7 @@ using NPOI.SS.UserModel;
 using NPOI.SS.UserModel.Charts;
 using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
+using NPOI.XSSF.UserModel.Charts;
 using ExcelPrinter.Model;
 
 namespace ExcelPrinter
@@ -50,7 +51,11 @@ namespace ExcelPrinter
                             // Specimen blocks have a fixed width: block i starts at 82 + i × 2430,
                             // e.g. block 2 starts at 4942.
                             var indexP2 = indexP + index * dataLength;
-                            var shuju = new Tanxingmoliang_Txt_Tuyang(ni.encode, fileBytes, indexP2);
+                            var shuju = new Tanxingmoliang_Txt_Tuyang(ni.encode, fileBytes, indexP2) { ShunxuIndex = index };
+                            lock (lockObject)
+                            {
+                                gongcheng.Txt_Tuyangs.Add(shuju);
+                            }
                         }, i));
                 }
 
@@ -358,7 +363,7 @@ namespace ExcelPrinter
                                                             ((XSSFValueAxis)xAxis1).IsVisible = true;
 
                                                             IValueAxis xAxis2 = bianxingYaliDuiT.ChartAxisFactory.CreateValueAxis(AxisPosition.Left);
-                                                            ((XSSFValueAxis)xAxis2).Orientation = AxisOrientation.MaxMin;
+                                                            ((XSSFValueAxis)xAxis2).Orientation = AxisOrientation.MaxToMin;
                                                             ((XSSFValueAxis)xAxis2).Crosses = AxisCrosses.AutoZero;
                                                             ((XSSFValueAxis)xAxis2).IsVisible = true;
 
@@ -608,7 +613,7 @@ namespace ExcelPrinter
                     ShowProgress("正在生成文件", null, 90);
                     using (var fs = new FileStream(targetFile, FileMode.OpenOrCreate))
                     {
-                        workbook.Write(fs);
+                        workbook.Write(fs, true);
                         fs.Flush();
                         fs.Close();
                     }
@@ -755,7 +760,7 @@ namespace ExcelPrinter
 
                             foreach (var jiaoluoShape in jiaoluoShapes)
                             {
-                                string weizhi = GetCornerMark(jiaoluoShape.RichText);
+                                string weizhi = GetEnd2Code(jiaoluoShape.RichText);
                                 int left = 0;
                                 int top = 0;
                                 if (weizhi == "LT" || weizhi == "LB")

@@ -2,7 +2,7 @@ using NPOI.SS.UserModel;
 using NPOI.SS.UserModel.Charts;
 using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
-using PM.Core;
+using Core;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -73,7 +73,7 @@ namespace ExcelPrinter
 				{
 					// Find returns null when no result row has this sample number. Chengguo is
 					// then left null.
-					data.Chengguo = chengguo.Datas.Find((Kelifenxi_Cgo_Tuyang_Chengguo p) => p.YangpinBianhao == data.TuyangBianhao);
+					data.Chengguo = chengguo.Datas.Find((Kelifenxi_Cgo_Tuyang_Chengguo p) => p.TuyangBianhao == data.TuyangBianhao);
 				}
 				ShowProgress("数据模板加载中...", null, 30.0);
 				XSSFWorkbook workbook = null;
@@ -337,7 +337,7 @@ namespace ExcelPrinter
 										IScatterChartData<double, double> scatterChartData = chart.ChartDataFactory.CreateScatterChartData<double, double>();
 										IValueAxis bottomAxis = chart.ChartAxisFactory.CreateValueAxis(AxisPosition.Bottom);
 										bottomAxis.Crosses = AxisCrosses.AutoZero;
-										bottomAxis.Orientation = AxisOrientation.MinMax;
+										bottomAxis.Orientation = AxisOrientation.MinToMax;
 										// Diameters span several decades, so the x axis is base-10
 										// logarithmic.
 										bottomAxis.LogBase = 10.0;
@@ -540,7 +540,7 @@ namespace ExcelPrinter
 					}
 					ShowProgress("正在生成文件", null, 90.0);
 					FileStream fileStream = new FileStream(filePath, FileMode.OpenOrCreate);
-					workbook.Write(fileStream);
+					workbook.Write(fileStream, true);
 					fileStream.Flush();
 					fileStream.Close();
 					ShowProgress("Excel文件已生成", 100.0, 90.0);
@@ -574,7 +574,7 @@ namespace ExcelPrinter
 							shape.RichText.SetFont(0, shape.RichText.Text.Length - 1, textFont);
 							shape.HtmlString = shape.HtmlString;
 							shape.RichText.SetFont(0, shape.RichText.Text.Length - 1, textFont);
-							HKPoint textSize = GetRichTextSize(shape.RichText);
+							HKPoint textSize = MeasureRichText(shape.RichText);
 							// Example: text 90 wide gives a width of 22 + 130 = 152.
 							shape.Width = Convert.ToInt32(22.0 + textSize.X * 130.0 / 90.0);
 							shape.Height = Convert.ToInt32(10.0 + textSize.Y * 130.0 / 90.0);
@@ -668,7 +668,7 @@ namespace ExcelPrinter
 							}
 							foreach (Spire.Xls.Core.IRectangleShape cornerShape in cornerShapes)
 							{
-								string corner = GetRichTextCorner(cornerShape.RichText);
+								string corner = GetEnd2Code(cornerShape.RichText);
 								int left = 0;
 								int top = 0;
 								if (corner == "LT" || corner == "LB")

@@ -3,7 +3,6 @@ using ExcelPrinter.BLL;
 using ExcelPrinter.Model;
 using ExcelPrinter.Model.Kelifenxi;
 using ExcelPrinter.Tools;
-using Metro.Tools;
 using NPOI.HPSF;
 using NPOI.SS.UserModel;
 using NPOI.SS.UserModel.Charts;
@@ -35,7 +34,7 @@ namespace ExcelPrinter
                 bool isGenDataTable = false;
                 List<byte> fileBytes = File.ReadAllBytes(FileDatPath).ToList();
 
-                Kelifenxi_Dat_Tuyang_ShaixiBizhongji gongcheng = ByteToModel.GetKelifenxi_Dat_Base<Kelifenxi_Dat_Tuyang_ShaixiBizhongji>(encode, fileBytes);
+                var gongcheng = ByteToModel.GetKelifenxi_Dat_Base<Kelifenxi_Dat_Tuyang_ShaixiBizhongji>(encode, fileBytes, 0);
                 // The header takes the first 500 bytes, and each sample record is 695 bytes.
                 // Sample k starts at 500 + k*695, so index 2 starts at byte 1890.
                 int indexP = 500;
@@ -54,25 +53,12 @@ namespace ExcelPrinter
                     tasks.Add(Task.Factory.StartNew(o =>
                     {
                         var index = (int)o;
-                        byte[] data = fileBytes.Skip(indexP + index * dataLength).Take(dataLength).ToArray();
-                        var tuyang = ByteToModel.GetKelifenxi_Dat_Tuyang_ShaixiBizhongji(encode, data);
+                        var tuyang = ByteToModel.GetKelifenxi_Dat_ShaixiBizhongji(encode, fileBytes, indexP + index * dataLength, index);
                         // Datas is shared by all parse tasks, so every add or insert happens under
                         // this lock.
                         lock (gongcheng)
                         {
-                            if (tuyang.ShunxuIndex == index)
-                                gongcheng.Datas.Add(tuyang);
-                            else if (tuyang.ShunxuIndex > index)
-                            {
-                                gongcheng.Datas.Insert(index, tuyang);
-                            }
-                            else
-                            {
-                                lock (gongcheng.Datas)
-                                {
-                                    gongcheng.Datas.Insert(index, tuyang);
-                                }
-                            }
+                            gongcheng.Datas.Add(tuyang);
                         }
                     }, indexT));
                 }
@@ -102,9 +88,9 @@ namespace ExcelPrinter
                 gongcheng.Chengguo = cgo;
                 foreach (var data in gongcheng.Datas)
                 {
-                    // Find returns null when no result has a RongqiNo equal to the sample number,
+                    // Find returns null when no result has a TuyangBianhao equal to the sample number,
                     // so Chengguo can be null.
-                    data.Chengguo = cgo.Datas.Find(p => p.RongqiNo == data.TuyangBianhao);
+                    data.Chengguo = cgo.Datas.Find(p => p.TuyangBianhao == data.TuyangBianhao);
                 }
                 #endregion
                 ShowProgress("数据模板加载中...", null,30);
@@ -348,15 +334,15 @@ namespace ExcelPrinter
                                                                 var chart = drawing.CreateChart(ca) as XSSFChart;
                                                                 chart.SetTitle("粒径含量与粒径关系曲线");
                                                                 var lineData = chart.ChartDataFactory.CreateScatterChartData<double, double>();
-                                                                var bottomAxis = chart.ChartAxisFactory.CreateValueAxis(AxisPosition.BOTTOM);
-                                                                bottomAxis.Crosses = AxisCrosses.AUTO_ZERO;
+                                                                var bottomAxis = chart.ChartAxisFactory.CreateValueAxis(AxisPosition.Bottom);
+                                                                bottomAxis.Crosses = AxisCrosses.AutoZero;
                                                                 // The log10 grain-size axis is reversed, so the
                                                                 // largest sizes sit on the left.
-                                                                bottomAxis.Orientation = AxisOrientation.MAX_MIN;
+                                                                bottomAxis.Orientation = AxisOrientation.MaxToMin;
                                                                 bottomAxis.LogBase = 10;
                                                                 bottomAxis.IsVisible = true;
-                                                                var leftAxis = chart.ChartAxisFactory.CreateValueAxis(AxisPosition.LEFT);
-                                                                leftAxis.Crosses = AxisCrosses.MAX;
+                                                                var leftAxis = chart.ChartAxisFactory.CreateValueAxis(AxisPosition.Left);
+                                                                leftAxis.Crosses = AxisCrosses.Max;
                                                                 leftAxis.IsVisible = true;
                                                                 var source1 = tuyang.CurveX_Lijings;
                                                                 var source2 = tuyang.CurveY_Baifenhanliangs;
@@ -540,7 +526,7 @@ namespace ExcelPrinter
                     ShowProgress("正在生成文件", null, 90);
                     // The path is new at this point, so OpenOrCreate creates the file.
                     FileStream fs = new FileStream(datePath, FileMode.OpenOrCreate);
-                    workbook.Write(fs);
+                    workbook.Write(fs, true);
                     fs.Flush();
                     fs.Close();
                     ShowProgress("Excel文件已生成", 100, 90);
@@ -578,7 +564,7 @@ namespace ExcelPrinter
                             item.RichText.SetFont(0, item.RichText.Text.Length - 1, font);
                             double w = item.Width;
                             double h = item.Height;
-                            var size = GetStringSize(item.RichText);
+                            var size = MeasureRichText(item.RichText);
                             // The shape is sized to its text, scaled by 130/90 plus padding. Text
                             // 90 wide and 45 high gives a shape of 152 by 75.
                             int width = Convert.ToInt32(22 + size.X * 130 / 90);
@@ -687,7 +673,7 @@ namespace ExcelPrinter
 
                             foreach (var rect in rects)
                             {
-                                string corner = GetCornerName(rect.RichText);
+                                string corner = GetEnd2Code(rect.RichText);
                                 int x = 0;
                                 int y = 0;
                                 switch (corner)

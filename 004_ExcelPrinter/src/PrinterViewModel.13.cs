@@ -15,7 +15,6 @@ using NPOI.POIFS.FileSystem;
 using ExcelPrinter.Tools;
 using ExcelPrinter.Model.Kelifenxi;
 using ExcelPrinter.Model;
-using NPOI.XSSF.UserModel.Charting;
 using NPOI.SS.UserModel.Charts;
 using NPOI.WP.UserModel;
 using Spire.Xls;
@@ -45,7 +44,7 @@ namespace ExcelPrinter
                 fileBytes = File.ReadAllBytes(this.FileDatPath).ToList();
                 // The header is read from offset 0, and its TuyangZongshu sets how many records
                 // are read.
-                Kelifenxi_Dat_Base<Kelifenxi_Dat_Tuyang_Bizhongji> gongcheng = BLL.ByteToModel.GetKelifenxi_Dat_Base<Kelifenxi_Dat_Tuyang_Bizhongji>(encode, fileBytes, 0);
+                Kelifenxi_Tuyang<Kelifenxi_Dat_Tuyang_Bizhongji> gongcheng = BLL.ByteToModel.GetKelifenxi_Dat_Base<Kelifenxi_Dat_Tuyang_Bizhongji>(encode, fileBytes, 0);
                 int indexP = 500;
                 int dataLength = 695;
                 ShowProgress("txt文件加载中...", 0, 0);
@@ -62,7 +61,7 @@ namespace ExcelPrinter
                             int temp_i = (int)p;
                             // Records follow a 500-byte header and are 695 bytes each, so record i
                             // starts at 500 + 695 * i; record 2 starts at byte 1890.
-                            var tuyang = BLL.ByteToModel.ToKelifenxi_Dat_Tuyang_Bizhongji(encode, fileBytes, indexP + dataLength * (int)temp_i);
+                            var tuyang = BLL.ByteToModel.GetKelifenxi_Dat_Bizhongji(encode, fileBytes, indexP + dataLength * (int)temp_i, temp_i);
                             lock (gongcheng.Datas)
                             {
                                 gongcheng.Datas.Add(tuyang);
@@ -94,8 +93,8 @@ namespace ExcelPrinter
                 gongcheng.Chengguo = cgo;
                 foreach (var item in gongcheng.Datas)
                 {
-                    // A sample with no result of matching ID gets null from Find.
-                    item.Chengguo = cgo.Datas.Find(p => p.ID == item.ShunxuIndex);
+                    // A sample with no result of matching TuyangBianhao gets null from Find.
+                    item.Chengguo = cgo.Datas.Find(p => p.TuyangBianhao == item.TuyangBianhao);
                 }
 
 
@@ -371,7 +370,7 @@ namespace ExcelPrinter
                                                         IScatterChartData<double, double> data1 = chart.ChartDataFactory.CreateScatterChartData<double, double>();
                                                         IValueAxis bottomAxis = chart.ChartAxisFactory.CreateValueAxis(AxisPosition.Bottom);
                                                         bottomAxis.Crosses = (AxisCrosses.AutoZero);
-                                                        bottomAxis.Orientation = AxisOrientation.MaxMin;
+                                                        bottomAxis.Orientation = AxisOrientation.MaxToMin;
                                                         bottomAxis.LogBase = 10;
                                                         bottomAxis.IsVisible = true;
                                                         IValueAxis leftAxis = chart.ChartAxisFactory.CreateValueAxis(AxisPosition.Left);
@@ -573,7 +572,7 @@ namespace ExcelPrinter
                     directory = aa;
                     ShowProgress("正在生成文件", null, 90);
                     FileStream fs = new FileStream(directory, FileMode.OpenOrCreate);
-                    hssfworkbook.Write(fs);
+                    hssfworkbook.Write(fs, true);
                     fs.Flush();
                     fs.Close();
                     ShowProgress("Excel文件已生成", 100, 90);
@@ -616,7 +615,7 @@ namespace ExcelPrinter
                             t1.RichText.SetFont(0, t1.RichText.Text.Length - 1, fonts1);
                             var oldwidth = t1.Width;
                             var oldheight = t1.Height;
-                            var size = GetTextSize(t1.RichText);
+                            var size = MeasureRichText(t1.RichText);
 
                             // Size grows with the measured text. A text measuring 90 by 45 gives a
                             // width of 22 + 130 = 152 and a height of 10 + 65 = 75.
@@ -723,7 +722,7 @@ namespace ExcelPrinter
                             }
                             foreach (var item in list)
                             {
-                                string key = GetCornerTag(item.RichText);
+                                string key = GetEnd2Code(item.RichText);
                                 int newleft = 0;
                                 int newtop = 0;
                                 // Left corners sit 58 in from the chart's left edge. Right corners

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using System.ComponentModel.Composition;
 using Core;
-using Core.BasicDataAssembly;
 using System.IO;
 using ExcelPrinter.Tools;
 using System.Windows;
@@ -20,7 +19,6 @@ using System.Threading.Tasks;
 using Spire.Xls;
 using System.Drawing;
 using NPOI.SS.UserModel.Charts;
-using PM.Metro.Views;
 using ExcelPrinter.Model;
 using ExcelPrinter.Model.Kelifenxi;
 
@@ -65,7 +63,7 @@ namespace ExcelPrinter
                         //ByteList中的索引
                         int p = indexP + temp * dataLength;
                         lock (gongcheng)
-                            gongcheng.AddTuyangShaixiYiyeguan(ByteToModel.GetKelifenxi_Dat_Tuyang_ShaixiYiyeguan(encode, fileBytes, p, temp));
+                            gongcheng.AddTuyangShaixiYiyeguan(ByteToModel.GetKelifenxi_Dat_ShaixiYiyeguan(encode, fileBytes, p, temp));
                     }, i));
                 }
                 // Polls until every task has run to completion and all TuyangZongshu samples are
@@ -335,7 +333,7 @@ namespace ExcelPrinter
                                                 var data = chart.ChartDataFactory.CreateScatterChartData<double, double>();
                                                 var bottomAxis = chart.ChartAxisFactory.CreateValueAxis(AxisPosition.Bottom);
                                                 bottomAxis.Crosses = AxisCrosses.AutoZero;
-                                                bottomAxis.Orientation = AxisOrientation.MinMax;
+                                                bottomAxis.Orientation = AxisOrientation.MinToMax;
                                                 bottomAxis.LogBase = 10;
                                                 bottomAxis.IsVisible = true;
                                                 var leftAxis = chart.ChartAxisFactory.CreateValueAxis(AxisPosition.Left);
@@ -504,7 +502,7 @@ namespace ExcelPrinter
                     ShowProgress("正在生成文件", null, 90);
                     // The path was just checked to be new, so OpenOrCreate always creates it here.
                     FileStream sw = new FileStream(file, FileMode.OpenOrCreate);
-                    workbook.Write(sw);
+                    workbook.Write(sw, true);
                     sw.Flush();
                     sw.Close();
                     ShowProgress("Excel文件已生成", 100, 90);
@@ -542,7 +540,7 @@ namespace ExcelPrinter
                             var width = txt.Width;
                             var height = txt.Height;
 
-                            var point = GetCurveTitleSize(txt.RichText);
+                            var point = MeasureRichText(txt.RichText);
                             // Example: a text extent of X = 90 gives 22 + 130 = 152 width, and Y =
                             // 45 gives 10 + 65 = 75 height.
                             var width1 = Convert.ToInt32(22 + point.X * 130.0 / 90.0);
@@ -640,7 +638,7 @@ namespace ExcelPrinter
                             }
                             foreach (var txt in txts)
                             {
-                                string v = GetCurveToryType(txt.RichText);
+                                string v = GetEnd2Code(txt.RichText);
                                 int left = 0;
                                 int top = 0;
                                 // Example: chart Left 100, Width 400 and box width 150 put an RT

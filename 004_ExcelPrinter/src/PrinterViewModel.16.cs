@@ -1,13 +1,10 @@
-using ExcelPrinter.Events;
-using ExcelPrinter.Extension;
 using ExcelPrinter.Model;
 using ExcelPrinter.Model.Zongbiao;
-using ExcelPrinter.Properties;
 using ExcelPrinter.Tools;
 using Microsoft.Win32;
 using NPOI.HSSF.UserModel;
 using NPOI.XSSF.UserModel;
-using PM.Core;
+using Core;
 using PM.Metro.Controls.Dialogs;
 using Spire.Xls;
 using Spire.Xls.Core;
@@ -184,20 +181,20 @@ namespace ExcelPrinter
                     foreach (var item1 in dictionary.Keys)
                     {
                         // Each borehole header is written before all of that borehole's records.
-                        AppendZuankong(hkExcel, item1);
+                        GenerateZuankongxinxi(hkExcel, item1);
                         for (var index2 = 0; index2 < dictionary[item1].Count; index2++)
                         {
                             Zongbiao_Dat_Tuyang tuyang = dictionary[item1][index2];
-                            AppendTuyang(hkExcel, tuyang);
+                            GenerateQuyangxinxi(hkExcel, tuyang);
 
                             // The GujieYali block is written only when GujieYaliJishu is positive,
                             // with exactly that many item rows.
                             if (tuyang.GujieYaliJishu > 0)
                             {
-                                AppendGujieYaliHeader(hkExcel, tuyang);
+                                GenerateGujiezhibiao(hkExcel, tuyang);
                                 for (int index3 = 0; index3 < tuyang.GujieYaliJishu; index3++)
                                 {
-                                    AppendGujieYaliItem(hkExcel, tuyang, index3);
+                                    GenerateGujieMingxi(hkExcel, tuyang, index3);
                                 }
                             }
 
@@ -206,10 +203,10 @@ namespace ExcelPrinter
                             // row, zero entries included.
                             if (tuyang.KefenLijingBaifenHanliang.Length > 0 && tuyang.KefenLijingBaifenHanliang.Count(s => System.Convert.ToSingle(s) > 0) > 0)
                             {
-                                AppendKefenLijingHeader(hkExcel, tuyang);
+                                GenerateQieliqumian(hkExcel, tuyang);
                                 for (int index3 = 0; index3 < tuyang.KefenLijingBaifenHanliang.Length; index3++)
                                 {
-                                    AppendKefenLijingItem(hkExcel, tuyang, index3);
+                                    GenerateQieliqumianMingxi(hkExcel, tuyang, index3);
                                 }
                             }
                             // The Zhijian block needs a positive ZhijianShiyanFangfa and a
@@ -219,10 +216,10 @@ namespace ExcelPrinter
                             {
                                 if (tuyang.ZhijianNianjuli > 0 || tuyang.ZhijianMocajiao > 0)
                                 {
-                                    AppendZhijianHeader(hkExcel, tuyang);
+                                    GenerateZhijianzhibiao(hkExcel, tuyang);
                                     for (int index3 = 0; index3 < tuyang.ZhijianChuiya.Length; index3++)
                                     {
-                                        AppendZhijianItem(hkExcel, tuyang, index3);
+                                        GenerateZhijianMingxi(hkExcel, tuyang, index3);
                                     }
                                 }
                             }
@@ -231,7 +228,7 @@ namespace ExcelPrinter
                             // check.
                             if (!string.IsNullOrEmpty(tuyang.CyrivexShiyanFangfa.Trim()))
                             {
-                                AppendCyrivexShiyan(hkExcel, tuyang);
+                                GenerateCyrivexzhibiao(hkExcel, tuyang);
                             }
                         }
                     }

@@ -648,7 +648,7 @@ namespace ExcelPrinter
                 // The loop above chose a path that did not exist, so OpenOrCreate creates a new
                 // file.
                 var fileStream = new FileStream(exportPath, FileMode.OpenOrCreate);
-                wookbook.Write(fileStream);
+                wookbook.Write(fileStream, true);
                 fileStream.Flush();
                 fileStream.Close();
                 ShowProgress("Excel文件已生成", 100, 100);

@@ -1283,7 +1283,7 @@ namespace ExcelPrinter
                                                         leftAxis3.NumberFormat = "0.00";
                                                         // The axis runs top to bottom, so larger values plot
                                                         // lower.
-                                                        leftAxis3.Orientation = AxisOrientation.MaxMin;
+                                                        leftAxis3.Orientation = AxisOrientation.MaxToMin;
                                                         leftAxis3.Crosses = AxisCrosses.Max;
                                                         leftAxis3.IsVisible = true;
                                                         List<double> xSP = new List<double>();
@@ -1437,7 +1437,7 @@ namespace ExcelPrinter
                                                         bottomAxis4.Crosses = AxisCrosses.Min;
                                                         bottomAxis4.IsVisible = true;
                                                         IValueAxis leftAxis4 = chart4.ChartAxisFactory.CreateValueAxis(AxisPosition.Left);
-                                                        leftAxis4.Orientation = AxisOrientation.MaxMin;
+                                                        leftAxis4.Orientation = AxisOrientation.MaxToMin;
                                                         leftAxis4.IsVisible = true;
                                                         List<double> xDanxian = new List<double>();
                                                         xDanxian.Add(0);
@@ -1633,7 +1633,7 @@ namespace ExcelPrinter
                                                         bottomAxis5.Crosses = AxisCrosses.Min;
                                                         bottomAxis5.IsVisible = true;
                                                         IValueAxis leftAxis5 = chart5.ChartAxisFactory.CreateValueAxis(AxisPosition.Left);
-                                                        leftAxis5.Orientation = AxisOrientation.MaxMin;
+                                                        leftAxis5.Orientation = AxisOrientation.MaxToMin;
                                                         leftAxis5.IsVisible = true;
                                                         List<double> xShuangxian = new List<double>();
                                                         xShuangxian.Add(0);
@@ -2099,7 +2099,7 @@ namespace ExcelPrinter
                                                         bottomAxis8.Crosses = AxisCrosses.Min;
                                                         bottomAxis8.IsVisible = true;
                                                         IValueAxis leftAxis8 = chart8.ChartAxisFactory.CreateValueAxis(AxisPosition.Left);
-                                                        leftAxis8.Orientation = AxisOrientation.MaxMin;
+                                                        leftAxis8.Orientation = AxisOrientation.MaxToMin;
                                                         leftAxis8.Crosses = AxisCrosses.AutoZero;
                                                         leftAxis8.IsVisible = true;
                                                         List<double> xSoft8 = new List<double>();
@@ -2329,7 +2329,7 @@ namespace ExcelPrinter
                                                         bottomAxis9.Maximum = 2000;
                                                         bottomAxis9.Minimum = 0.1;
                                                         IValueAxis leftAxis9 = chart9.ChartAxisFactory.CreateValueAxis(AxisPosition.Left);
-                                                        leftAxis9.Orientation = AxisOrientation.MaxMin;
+                                                        leftAxis9.Orientation = AxisOrientation.MaxToMin;
                                                         leftAxis9.Crosses = AxisCrosses.Max;
                                                         leftAxis9.IsVisible = true;
                                                         List<double> xSoft9 = new List<double>();
@@ -2581,7 +2581,7 @@ namespace ExcelPrinter
                     ShowProgress("正在生成文件", null, 90);
                     // The name was chosen to be free, so OpenOrCreate creates a new file here.
                     fs = new FileStream(fileName, FileMode.OpenOrCreate);
-                    templateBook.Write(fs);
+                    templateBook.Write(fs, true);
                     fs.Flush();
                     fs.Close();
                     ShowProgress("Excel文件已生成", 100, 90);
@@ -2627,7 +2627,7 @@ namespace ExcelPrinter
                             rangeShape.RichText.SetFont(0, rangeShape.RichText.Text.Length - 1, font);
                             var w = rangeShape.Width;
                             var h = rangeShape.Height;
-                            var point = GetRangeMaxSize(rangeShape.RichText);
+                            var point = MeasureRichText(rangeShape.RichText);
                             // Box size comes from the text's largest extent: width 22 + X × 130 /
                             // 90 and height 10 + Y × 130 / 90. Example: X = 180 and Y = 45 give
                             // 282 by 75.
@@ -2831,7 +2831,7 @@ namespace ExcelPrinter
                             //调整文字位置
                             foreach (var shape in shapes)
                             {
-                                string curveLabelType = GetCurveLabelType(shape.RichText);
+                                string curveLabelType = GetEnd2Code(shape.RichText);
                                 int left = 0, top = 0;
                                 switch (curveLabelType)
                                 {

@@ -1,15 +1,12 @@
 using Core;
 using ExcelPrinter.BLL;
 using ExcelPrinter.Model;
-using ExcelPrinter.Model.F0;
 using ExcelPrinter.Model.K0;
-using ExcelPrinter.MVVM;
 using ExcelPrinter.Tools;
 using NPOI.SS.UserModel;
 using NPOI.SS.UserModel.Charts;
 using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
-using PM.Core;
 using PM.Metro;
 using Spire.Xls;
 using System;
@@ -81,7 +78,7 @@ namespace ExcelPrinter
                         // Specimen records start at byte 82 and follow each other at a fixed
                         // length. For example, version 1, specimen 2 starts at 82 + 2 × 1666 =
                         // 3414.
-                        var tuyang = ByteToModel.GetK0_Txt_Tongyang(encode, fileBytes, 82 + k0tuyangLength);
+                        var tuyang = gongcheng.Version == 1 ? ByteToModel.GetK0_Txt_Tuyang_v1(encode, fileBytes, 82 + k0tuyangLength, indexed) : ByteToModel.GetK0_Txt_Tuyang_v2(encode, fileBytes, 82 + k0tuyangLength, indexed);
                         // Tasks add to the shared list concurrently, so additions are serialised.
                         lock (gongcheng.Txt_Tuyangs)
                         {
@@ -574,7 +571,7 @@ namespace ExcelPrinter
 
                                                                         // The chart fills the merged area of the template
                                                                         // cell.
-                                                                        var anchor = GetMergedCellAnchor(sheet, patriarch, cellToWrite) as XSSFClientAnchor;
+                                                                        var anchor = GetMergedCellAnchor(sheet as XSSFSheet, patriarch, cellToWrite) as XSSFClientAnchor;
                                                                         var chart = patriarch.CreateChart(anchor) as XSSFChart;
                                                                         chart.SetTitle("σ1～σ3关系曲线");
 
@@ -640,7 +637,7 @@ namespace ExcelPrinter
                                                                         if (item.IsZhu)
                                                                         {
                                                                             List<double> x11 = new List<double>() { 0.0d }, y11 = new List<double>() { ktuyangitem.Jieju1 };//XY数据源  
-                                                                            var maxX1 = ktuyangitem.Zhuyinglis1.Max().ToDouble();
+                                                                            var maxX1 = (double)ktuyangitem.Zhuyinglis1.Max();
                                                                             maxX1 = Math.Ceiling(maxX1 / 100) * 100;
                                                                             if (maxX1 < 200) maxX1 = 200;
                                                                             x11.Add(maxX1);
@@ -655,7 +652,7 @@ namespace ExcelPrinter
                                                                             List<double> x22 = new List<double>() { 0.0d }, y22 = new List<double>() { ktuyangitem.Jieju2 };//XY数据源     
                                                                             // The extent comes from Zhuyinglis1 as for the other
                                                                             // fitted line, so both lines end at the same x.
-                                                                            var maxX1 = ktuyangitem.Zhuyinglis1.Max().ToDouble();
+                                                                            var maxX1 = (double)ktuyangitem.Zhuyinglis1.Max();
                                                                             maxX1 = Math.Ceiling(maxX1 / 100) * 100;
                                                                             if (maxX1 < 200) maxX1 = 200;
                                                                             x22.Add(maxX1);
@@ -770,7 +767,7 @@ namespace ExcelPrinter
                                                                             }
                                                                         }
 
-                                                                        IRichTextString rstr = null;
+                                                                        XSSFRichTextString rstr = null;
                                                                         // The corner tag is appended as the last line so the
                                                                         // Spire pass can read back which corner the box
                                                                         // belongs to. Only one box is made per chart. When
@@ -873,7 +870,7 @@ namespace ExcelPrinter
                     // The path is known not to exist, so this creates a new file.
                     FileStream file = new FileStream(outpath, FileMode.OpenOrCreate);
 
-                    workbook.Write(file);
+                    workbook.Write(file, true);
                     file.Flush();
                     file.Close();
 
@@ -918,7 +915,7 @@ namespace ExcelPrinter
                             sp.HtmlString = sp.HtmlString;
                             sp.RichText.SetFont(0, sp.RichText.Text.Length - 1, font);
 
-                            var sp2 = GetStringOccupation(sp.RichText);
+                            var sp2 = MeasureRichText(sp.RichText);
                             // Box size follows the measured text. For example, a measure of 90 ×
                             // 45 gives width 22 + 130 = 152 and height 10 + 65 = 75.
                             int width = Convert.ToInt32(22.0 + sp2.X * 130.0 / 90.0);
@@ -1074,7 +1071,7 @@ namespace ExcelPrinter
 
                             foreach (var p in pl)
                             {
-                                var poi = GetHtmlPosition(p.RichText);
+                                var poi = GetEnd2Code(p.RichText);
                                 int left = 0;
                                 int top = 0;
 

@@ -9,7 +9,7 @@ using System.Reflection;
 using System.Windows;
 using System.Windows.Documents;
 
-using PM.Core.Mvvm;
+using Core;
 
 using Microsoft.Win32;
 using System.Threading.Tasks;
@@ -94,7 +94,7 @@ namespace ExcelPrinter
                                         // throws if the file holds fewer records than
                                         // TuyangZongshu.
                                         indexP = 81 + tuyangTxtIndex * dataLength;
-                                        gongcheng.Txt_Tuyangs.Add(ExcelPrinter.BLL.ByteToModel.GetWucexian_Txt_Tuyang1(encode, fileBytes.GetRange(indexP, dataLength)));
+                                        gongcheng.Txt_Tuyangs.Add(ExcelPrinter.BLL.ByteToModel.GetWucexian_Txt_Tuyang_v1(encode, fileBytes, indexP, tuyangTxtIndex));
                                     }
 
                                 }
@@ -108,7 +108,7 @@ namespace ExcelPrinter
                                     lock (gongcheng.Txt_Tuyangs)
                                     {
                                         indexP = 81 + tuyangTxtIndex * dataLength;
-                                        gongcheng.Txt_Tuyangs.Add(ExcelPrinter.BLL.ByteToModel.GetWucexian_Txt_Tuyang2(encode, fileBytes.GetRange(indexP, dataLength)));
+                                        gongcheng.Txt_Tuyangs.Add(ExcelPrinter.BLL.ByteToModel.GetWucexian_Txt_Tuyang_v2(encode, fileBytes, indexP, tuyangTxtIndex));
                                     }
 
                                 }
@@ -710,7 +710,7 @@ namespace ExcelPrinter
                     // The loop above guarantees the path does not exist yet, so OpenOrCreate
                     // always starts from an empty file.
                     FileStream fileStream = new FileStream(strOutResult, FileMode.OpenOrCreate);
-                    xssfWorkbook.Write(fileStream);
+                    xssfWorkbook.Write(fileStream, true);
                     fileStream.Flush();
                     fileStream.Close();
                     ShowProgress("Excel文件已生成", 100, 90);
@@ -750,7 +750,7 @@ namespace ExcelPrinter
                             textBox.RichText.SetFont(0, textBox.RichText.Text.Length - 1, tFont);
                             int tempStrW = textBox.Width;
                             int tempStrH = textBox.Height;
-                            Model.HKPoint richTextSize = GetStringSize(textBox.RichText);
+                            Model.HKPoint richTextSize = MeasureRichText(textBox.RichText);
 
                             // The box size is derived from the measured text. Example: a text
                             // width of 90 gives 22 + 90 * 130 / 90 = 152.
@@ -871,7 +871,7 @@ namespace ExcelPrinter
 
                             foreach (var textBox in textBoxs)
                             {
-                                string TextGravityType = GetTextGravityType(textBox.RichText);
+                                string TextGravityType = GetEnd2Code(textBox.RichText);
                                 int tempX = 0;
                                 int tempY = 0;
                                 switch (TextGravityType)

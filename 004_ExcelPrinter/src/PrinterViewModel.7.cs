@@ -68,7 +68,7 @@ namespace ExcelPrinter
                             // at indexP + index*dataLength; record 2 starts at 81 + 2*607 = 1295.
                             taskList.Add(Task.Factory.StartNew((index) =>
                             {
-                                Zhijian_Txt_Tuyang tuyang = ByteToModel.GetZhijian_Txt_Tuyang(encode, fileBytes, indexP + ((int)index * dataLength));
+                                Zhijian_Txt_Tuyang tuyang = ByteToModel.GetZhijian_Txt_Tuyang_v1(encode, fileBytes, indexP + ((int)index * dataLength), (int)index);
                                 // List<T> is not thread-safe, so additions from the parallel tasks
                                 // are serialised.
                                 lock (gc.Txt_Tuyangs)
@@ -806,7 +806,7 @@ namespace ExcelPrinter
                     outDirectory = outPath;
                     ShowProgress("正在生成文件", null, 90);
                     fileStream = new FileStream(outDirectory, FileMode.OpenOrCreate);
-                    wb.Write(fileStream);
+                    wb.Write(fileStream, true);
                     fileStream.Flush();
                     fileStream.Close();
                     ShowProgress("Excel文件已生成", 100, 90);
@@ -847,7 +847,7 @@ namespace ExcelPrinter
                             shape.RichText.SetFont(0, shape.RichText.Text.Length - 1, fontd);
                             shape.HtmlString = shape.HtmlString;
                             shape.RichText.SetFont(0, shape.RichText.Text.Length - 1, fontd);
-                            var maxWH = GetTextBoxWidthByHTML(shape.RichText);
+                            var maxWH = MeasureRichText(shape.RichText);
                             // Shape size comes from the measured text box. A measured width of 90
                             // gives 22 + 90·130/90 = 152.
                             int width = Convert.ToInt32(22d + (maxWH.X * 130d / 90d));
@@ -989,7 +989,7 @@ namespace ExcelPrinter
                             }
                             foreach (var shape in shapes)
                             {
-                                string posc = GetTextBoxPosByHTML(shape.RichText);
+                                string posc = GetEnd2Code(shape.RichText);
                                 int toLeftNum = 0;
                                 int toTopNum = 0;
                                 switch (posc)

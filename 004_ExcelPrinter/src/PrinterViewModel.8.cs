@@ -905,7 +905,7 @@ namespace ExcelPrinter
 					
 						ShowProgress("正在生成文件", null, 3 * 30.0);
 						FileStream file1 = new FileStream(newFilePath, FileMode.OpenOrCreate);
-						workbook.Write(file1);
+						workbook.Write(file1, true);
 						file1.Flush();
 						file1.Close();
 
@@ -948,7 +948,7 @@ namespace ExcelPrinter
 								recShapeTitle.RichText.SetFont(0, recShapeTitle.RichText.Text.Length - 1, fontStd);
 								var width1 = recShapeTitle.Width;
 								var height = recShapeTitle.Height;
-								var size1 = MeasureRichTextSize(recShapeTitle.RichText);
+								var size1 = MeasureRichText(recShapeTitle.RichText);
 								// The box is sized from the measured text. For example, a measured
 								// width of 90 gives 22 + 130 = 152.
 								var newWidth = Convert.ToInt32(22 + size1.X * 130.0 / 90.0);
@@ -1142,7 +1142,7 @@ namespace ExcelPrinter
 								foreach (var targetShape in targetShapes)
 								{
 									//腳邊浮動框放置位置規則
-									var shapeType = GetRichTextPosition(targetShape.RichText);
+									var shapeType = GetEnd2Code(targetShape.RichText);
 									int leftStd = 0;
 									int rightStd = 0;
 									switch (shapeType) {

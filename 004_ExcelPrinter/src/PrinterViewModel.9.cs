@@ -9,10 +9,7 @@ using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
 using Spire.Xls;
 using Spire.Xls.Core;
-using Spire.Xls.Core.Spreadsheet;
 using Spire.Xls.Core.Spreadsheet.Charts;
-using Spire.Xls.Core.Spreadsheet.Collections;
-using Spire.Xls.Core.Spreadsheet.Shapes;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -909,7 +906,7 @@ namespace ExcelPrinter
                     ShowProgress("正在生成文件", null, 90);
                     // The path does not exist yet, so OpenOrCreate creates a new file.
                     FileStream stream = new FileStream(filePath, FileMode.OpenOrCreate);
-                    workBook.Write(stream);
+                    workBook.Write(stream, true);
                     stream.Flush();
                     stream.Close();
                     ShowProgress("Excel文件已生成", 100, 90);
@@ -964,7 +961,7 @@ namespace ExcelPrinter
                             var width = shape.Width;
                             var height = shape.Height;
 
-                            var szzz = GetShapeWH(shape.RichText);
+                            var szzz = MeasureRichText(shape.RichText);
                             // Size grows with the text extent from GetShapeWH: X = 90 gives 22 +
                             // 130 = 152 wide, and Y = 45 gives 10 + 65 = 75 high.
                             var x = Convert.ToInt32(22.00 + szzz.X * 130 / 90);
@@ -1140,7 +1137,7 @@ namespace ExcelPrinter
 
                             foreach (var shape in shapes)
                             {
-                                var txt = GetShapeKwei(shape.RichText);
+                                var txt = GetEnd2Code(shape.RichText);
 
                                 var x = 0;
                                 var y = 0;

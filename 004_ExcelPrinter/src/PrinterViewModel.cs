@@ -16,11 +16,6 @@ namespace ExcelPrinter
     using PM.Metro.Controls;
     using Core;
 
-    using ExcelPrinter.Excel;
-    using ExcelPrinter.Txt;
-    using ExcelPrinter.Exceptions;
-    using ExcelPrinter.Models;
-    using ExcelPrinter.Dat;
 
     [Export(typeof(PrinterViewModel))]
     public partial class PrinterViewModel : PropertyChangedBase
@@ -148,6 +143,7 @@ namespace ExcelPrinter
 
             NotifyOfPropertyChange(() => MobanList);
             NotifyOfPropertyChange(() => Moban);
+            NotifyOfPropertyChange(() => FileExcelPath);
         }
 
         public DataTypeEnum DataType

@@ -72,7 +72,8 @@ namespace ExcelPrinter
                                 // List.CopyTo throws ArgumentException when the file is shorter
                                 // than the header's sample count implies.
                                 fileBytes.CopyTo(start2, bytes, 0, dataLength);
-                                gongcheng.Txt_Tuyangs.Add(ByteToModel.GetCyrivexK0_Txt_Tuyang(encode, bytes, index));
+                                lock (lockObject)
+                                    gongcheng.Txt_Tuyangs.Add(ByteToModel.GetCyrivexK0_Txt_Tuyang_v1(encode, fileBytes, start2, index));
                             }, i));
                             break;
                         case 2:
@@ -82,7 +83,8 @@ namespace ExcelPrinter
                                 byte[] bytes = new byte[dataLength];
                                 int start2 = index * dataLength + indexP;
                                 fileBytes.CopyTo(start2, bytes, 0, dataLength);
-                                gongcheng.Txt_Tuyangs.Add(ByteToModel.GetCyrivexK0_Txt_Tuyang_V2(encode, bytes, index));
+                                lock (lockObject)
+                                    gongcheng.Txt_Tuyangs.Add(ByteToModel.GetCyrivexK0_Txt_Tuyang_v2(encode, fileBytes, start2, index));
                             }, i));
                             break;
                     }
@@ -451,7 +453,7 @@ namespace ExcelPrinter
                             rectangleShape.RichText.SetFont(0, rectangleShape.RichText.Text.Length - 1, font);
                             var width = rectangleShape.Width;
                             var height = rectangleShape.Height;
-                            var cellSize = calcCellSize(rectangleShape.RichText);
+                            var cellSize = MeasureRichText(rectangleShape.RichText);
                             // Box size is the measured text size scaled by 130/90 plus padding.
                             // Example: a text width of 90 gives 22+130 = 152.
                             int width2 = Convert.ToInt32(22 + cellSize.X * 130.0 / 90.0);
@@ -568,7 +570,7 @@ namespace ExcelPrinter
                             }
                             foreach (Spire.Xls.Core.IRectangleShape rectangle in list_attach)
                             {
-                                string pos = calcPosition(rectangle.RichText);
+                                string pos = GetEnd2Code(rectangle.RichText);
                                 int left = 0;
                                 int top = 0;
                                 switch (pos)

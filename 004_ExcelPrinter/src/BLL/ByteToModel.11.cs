@@ -7,7 +7,7 @@ using System.Text;
 
 namespace ExcelPrinter.BLL
 {
-    public class ByteToModel
+    public partial class ByteToModel
     {
         /// <summary>
         /// Fills one sample's result record from fileBytes starting at fileBytesIndexP. The index

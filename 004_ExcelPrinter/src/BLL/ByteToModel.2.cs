@@ -1,11 +1,9 @@
 using System.Text;
 using System.Collections.Generic;
 using System.Linq;
-using ExcelPrinter.Model.Data;
 using ExcelPrinter.Tools;
 using System.Data;
 using System.Data.Common;
-using ExcelPrinter.Model.Result;
 using ExcelPrinter.Model;
 using ExcelPrinter.Model.Zongbiao;
 
@@ -15,7 +13,7 @@ namespace ExcelPrinter.BLL
     /// Converts fixed-width record bytes into sample models. Every offset is relative to the
     /// record's first byte.
     /// </summary>
-    public class ByteToModel
+    public partial class ByteToModel
     {
         /// <summary>
         /// Reads one sample record starting at indexP. The last field ends at indexP + 2294, so

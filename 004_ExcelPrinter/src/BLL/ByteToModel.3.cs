@@ -6,7 +6,7 @@ namespace ExcelPrinter.BLL
     /// <summary>
     /// Maps one fixed-width sample record onto a sample model and keeps no state between calls.
     /// </summary>
-    public class ByteToModel
+    public partial class ByteToModel
     {
         /// <summary>
         /// 岩土及土工合成料试验项目规范数据文件转白皮书模型

@@ -13,7 +13,7 @@ namespace ExcelPrinter.BLL
     /// the file or relative to a record start. Moving or resizing one field shifts every offset
     /// after it in the same layout.
     /// </summary>
-    public class ByteToModel
+    public partial class ByteToModel
     {
         /// <summary>
         /// 根据地址转ZongBiao_Dat_Tuyang

@@ -11,7 +11,7 @@ namespace ExcelPrinter.BLL
     /// Maps one fixed-layout binary record to a Gujie_Txt_Tuyang. Each file format version has its
     /// own reader, because the byte offsets differ between them.
     /// </summary>
-    public class ByteToModel
+    public partial class ByteToModel
     {
         /// <summary>
         /// Reads the record that starts at indexP in the 123456 layout. All offsets are relative to

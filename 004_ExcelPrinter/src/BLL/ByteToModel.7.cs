@@ -12,7 +12,7 @@ namespace ExcelPrinter.BLL
     /// Static readers that map the fixed byte layouts of instrument files onto model objects. Every
     /// offset is relative to indexP, except the project header, which starts at byte 0.
     /// </summary>
-    public class ByteToModel
+    public partial class ByteToModel
     {
         /// <summary>
         /// Reads one consolidation sample record starting at indexP. Text fields are fixed-width

@@ -9,7 +9,7 @@ namespace ExcelPrinter.BLL
     /// <summary>
     /// 用于将字节文件数组转换成模型对象
     /// </summary>
-    public class ByteToModel
+    public partial class ByteToModel
     {
         /// <summary>
         /// 获取综标数据模型

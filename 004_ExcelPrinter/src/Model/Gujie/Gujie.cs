@@ -26,6 +26,15 @@ namespace ExcelPrinter.Model.Gujie
     /// </summary>
     public class Gujie_Txt_Tuyang
     {
+        /// <summary>
+        /// Flags the 固结 report filters samples on (试验次数 and four change markers; 0 keeps a
+        /// sample). No reader gives their place in the record, so they stay 0 as read.
+        /// </summary>
+        public byte ShiyanCishu { get; set; }
+        public byte BizhongBianhua { get; set; }
+        public byte KongxibiBianhua { get; set; }
+        public byte ShixianQushixian { get; set; }
+        public byte ChanShixianQushixian { get; set; }
         public float[] Yalis { get; set; } = new float[22];
         public float[] ShixianXishus { get; set; } = new float[22];
         public float[] Bianxingliangs { get; set; } = new float[22];

@@ -66,6 +66,11 @@ namespace ExcelPrinter.Model.Kelifenxi
         /// </summary>
         public List<T> Datas { get; set; } = new List<T>();
         public Kelifenxi_Cgo Chengguo { get; set; }
+
+        public void AddTuyangShaixiYiyeguan(T tuyang)
+        {
+            Datas.Add(tuyang);
+        }
     }
 
     /// <summary>

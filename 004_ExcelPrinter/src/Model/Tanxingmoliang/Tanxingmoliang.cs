@@ -61,6 +61,36 @@ namespace ExcelPrinter.Model.Tanxingmoliang
         /// The constructor body is empty, so the field initializers above alone set every array
         /// size.
         /// </summary>
+        /// <summary>
+        /// One 2430-byte record of a 弹性模量 .txt file, at indexP:
+        ///    0 GongchengBianhao  text 15
+        ///   15 TuyangBianhao     text 15
+        ///   30 ShiyanRiqi        text 10
+        ///   40 Yalis             int16 x 21 x 11, tenths of kPa, (i, j) at 40 + (i * 11 + j) * 2
+        ///  502 Bianxingliangs    int16 x 21 x 11, thousandths of mm, the same order
+        ///  964 Xielv             double
+        ///  972 Jieju             double
+        ///  980 TanxingMoliang    double
+        ///  988 .. 2429           not read
+        /// </summary>
+        public Tanxingmoliang_Txt_Tuyang(System.Text.Encoding encode, List<byte> fileBytes, int indexP)
+        {
+            GongchengBianhao = Tools.ValueTools.GetString(encode, fileBytes, indexP, 15);
+            TuyangBianhao = Tools.ValueTools.GetString(encode, fileBytes, indexP + 15, 15);
+            ShiyanRiqi = Tools.ValueTools.GetStringDateTime(encode, fileBytes, indexP + 30, 10);
+            for (int i = 0; i < Yalis.GetLength(0); i++)
+            {
+                for (int j = 0; j < Yalis.GetLength(1); j++)
+                {
+                    Yalis[i, j] = Tools.ValueTools.GetInt16(fileBytes, indexP + 40 + (i * 11 + j) * 2) / 10f;
+                    Bianxingliangs[i, j] = Tools.ValueTools.GetInt16(fileBytes, indexP + 502 + (i * 11 + j) * 2) / 1000f;
+                }
+            }
+            Xielv = Tools.ValueTools.GetDouble(fileBytes, indexP + 964);
+            Jieju = Tools.ValueTools.GetDouble(fileBytes, indexP + 972);
+            TanxingMoliang = Tools.ValueTools.GetDouble(fileBytes, indexP + 980);
+        }
+
         public Tanxingmoliang_Txt_Tuyang(int version = 0)
         {
 

@@ -1,0 +1,188 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using ExcelPrinter.Tools;
+using ExcelPrinter.Model.Jichuangxishu;
+using ExcelPrinter.Model.Kelifenxi;
+using ExcelPrinter.Model.Tanxingmoliang;
+using ExcelPrinter.Model.Yali;
+
+namespace ExcelPrinter.BLL
+{
+    public partial class ByteToModel
+    {
+        #region kelifenxi dat
+
+        /// <summary>
+        /// The cover block of a 颗粒分析 .dat file, laid out as the .cgo cover, at fileBytesIndexP;
+        /// the samples are added to Datas by the caller.
+        /// </summary>
+        public static Kelifenxi_Tuyang<T> GetKelifenxi_Dat_Base<T>(Encoding encode, List<byte> fileBytes, int fileBytesIndexP = 0)
+        {
+            Kelifenxi_Cgo cover = GetKelifenxi_Cgo(encode, fileBytes, fileBytesIndexP);
+            return new Kelifenxi_Tuyang<T>()
+            {
+                GongchengBianhao = cover.GongchengBianhao,
+                ShiyanRiqi = cover.ShiyanRiqi,
+                ShiyanLeixing = cover.ShiyanLeixing,
+                BizhongjiLeixing = cover.BizhongjiLeixing,
+                BizhongjiBianhao = cover.BizhongjiBianhao,
+                IsBiaozhun = cover.IsBiaozhun,
+                GuoshaiLijing = cover.GuoshaiLijing,
+                WanyemianJiaozheng = cover.WanyemianJiaozheng,
+                FensanjiJiaozheng = cover.FensanjiJiaozheng,
+                FenleiBiaozhunIndex = cover.FenleiBiaozhunIndex,
+                TuyangZongshu = cover.TuyangZongshu,
+                RengongFenleiBiaozhun = cover.RengongFenleiBiaozhun,
+                Version1 = cover.Version1,
+                Version2 = cover.Version2,
+            };
+        }
+
+        /// <summary>
+        /// 读入筛析试样: one sieve record at fileBytesIndexP. A file whose cover has Version1 "A"
+        /// holds 21 sieves a record (813 bytes), any other 9 (381 bytes):
+        ///   0 TuyangBianhao text 15, 15 ShiyanRiqi text 10, 25 Shiyanzhe text 10,
+        ///  35 FengganZhiliang, 39 ZongtuZhiliangBaifenshu_Less01mm, 43 ShaishangtuZhiliang_2mm,
+        ///  47 ZongtuZhiliangBaifenshu_Less2mm, 51 ShaixiatuZhiliang_2mm, 55 XishaiShiyangZhiliang
+        ///     (4-byte floats),
+        ///  59 eight float arrays of N sieves one after another: Kongjings, LiushaituZhiliangs,
+        ///     LeijiLiushaituZhiliangs, XiaoyuKongjingtuZhiliangs, XiaoyuKongjingtuZhiliangBaifenshus,
+        ///     XiaoyuKongjingtuZhiliangZongtuBaifenshus, QuxianCharudianXs, QuxianCharudianYs;
+        ///     the rest of the record is not read.
+        /// The curve is the points with a sieve size above 0, percentage against size.
+        /// </summary>
+        public static Kelifenxi_Dat_Tuyang_Shaixi GetKelifenxi_Dat_Tuyang_Shaixi(Encoding encode, List<byte> fileBytes, int fileBytesIndexP, int shunxuIndex)
+        {
+            var model = new Kelifenxi_Dat_Tuyang_Shaixi(ValueTools.GetString(encode, fileBytes, 353, 1) == "A" ? 0 : 1)
+            {
+                ShunxuIndex = shunxuIndex,
+            };
+            model.TuyangBianhao = ValueTools.GetString(encode, fileBytes, fileBytesIndexP, 15);
+            model.ShiyanRiqi = ValueTools.GetStringDateTime(encode, fileBytes, fileBytesIndexP + 15, 10);
+            model.Shiyanzhe = ValueTools.GetString(encode, fileBytes, fileBytesIndexP + 25, 10);
+            model.FengganZhiliang = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 35);
+            model.ZongtuZhiliangBaifenshu_Less01mm = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 39);
+            model.ShaishangtuZhiliang_2mm = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 43);
+            model.ZongtuZhiliangBaifenshu_Less2mm = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 47);
+            model.ShaixiatuZhiliang_2mm = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 51);
+            model.XishaiShiyangZhiliang = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 55);
+            var arrays = new[] { model.Kongjings, model.LiushaituZhiliangs, model.LeijiLiushaituZhiliangs, model.XiaoyuKongjingtuZhiliangs,
+                model.XiaoyuKongjingtuZhiliangBaifenshus, model.XiaoyuKongjingtuZhiliangZongtuBaifenshus, model.QuxianCharudianXs, model.QuxianCharudianYs };
+            int p = fileBytesIndexP + 59;
+            foreach (float[] array in arrays)
+            {
+                for (int i = 0; i < array.Length; i++, p += 4)
+                {
+                    array[i] = ValueTools.GetFloat(fileBytes, p);
+                }
+            }
+            for (int i = 0; i < model.Kongjings.Length; i++)
+            {
+                if (model.Kongjings[i] > 0)
+                {
+                    model.CurveX_Lijings.Add(model.Kongjings[i]);
+                    model.CurveY_Baifenhanliangs.Add(model.XiaoyuKongjingtuZhiliangZongtuBaifenshus[i]);
+                }
+            }
+            return model;
+        }
+        #endregion
+
+        #region tanxingmoliang_txt
+        public static Tanxingmoliang_Txt_Gongcheng GetTanxingmoliang_Txt_Gongcheng(Encoding encode, List<byte> fileBytes)
+        {
+            return new Tanxingmoliang_Txt_Gongcheng()
+            {
+                TuyangZongshu = ValueTools.GetStringInt32(encode, fileBytes, 0, 5),
+                GongchengBianhao = ValueTools.GetString(encode, fileBytes, 5, 15),
+                WenjianChuangjianRiqi = ValueTools.GetStringDateTime(encode, fileBytes, 20, 10),
+                BaocunRiqi = ValueTools.GetStringDateTime(encode, fileBytes, 30, 10),
+                ShiyanRiqi = ValueTools.GetStringDateTime(encode, fileBytes, 40, 10),
+            };
+        }
+        #endregion
+
+        #region jichuangxishu_txt
+        /// <summary>
+        /// A version-1 基床系数 sample (宏观压机, 7582-byte records: the 7482 bytes that
+        /// GetJichuangxishu_Txt_Tuyang_v1 reads and 100 more) at indexP + index * dataLength, added
+        /// to the project's samples.
+        /// </summary>
+        public static void GetHongguanyaji_Txt_Tuyang_V1(Encoding encode, Jichuangxishu_Txt_Gongcheng gongcheng, int indexP, int dataLength, int index,
+            out Hongguanyaji_Txt_Tuyang tuyang, List<byte> cachefileBytes = null)
+        {
+            Jichuangxishu_Txt_Tuyang read = GetJichuangxishu_Txt_Tuyang_v1(encode, cachefileBytes, indexP + index * dataLength, index);
+            tuyang = new Hongguanyaji_Txt_Tuyang();
+            foreach (var property in typeof(Jichuangxishu_Txt_Tuyang).GetProperties())
+            {
+                property.SetValue(tuyang, property.GetValue(read, null), null);
+            }
+            lock (PrinterViewModel.lockObject)
+            {
+                gongcheng.Txt_Tuyangs.Add(tuyang);
+            }
+        }
+
+        /// <summary>
+        /// A version-2 基床系数 sample, 16592-byte records at indexP + index * dataLength, added to
+        /// the project's samples. The layout is version 1's with 201 readings a stage:
+        ///     0 .. 316 as version 1 (numbers, date and the ten 5-stage text arrays),
+        ///   317 eight int16 blocks of 5 stages x 201 readings, 2010 bytes each, stored reading by
+        ///       reading: K0Weiyas, K0Zhuyinglis, GujieKongyas (tenths), GujiePaishuis (hundredths),
+        ///       JianqieWeiyaZengliangs, JianqieZhuyingliZengliangs, JianqieKongyas (tenths),
+        ///       JianqiePaishuis (hundredths),
+        /// 16397 Yingbians int16 x 5 (hundredths), 16407 Xielvs double x 5, 16447 Jiejus double x 5,
+        /// 16487 IsShuipings byte x 5, 16492 .. 16591 not read.
+        /// </summary>
+        public static void GetJichuangxishu_Txt_Tuyang_V1(Encoding encode, Jichuangxishu_Txt_Gongcheng gongcheng, int indexP, int dataLength, int index,
+            out Jichuangxishu_Txt_Tuyang tuyang, List<byte> cachefileBytes = null)
+        {
+            int p = indexP + index * dataLength;
+            Jichuangxishu_Txt_Tuyang head = GetJichuangxishu_Txt_Tuyang_v1(encode, cachefileBytes, p, index);
+            tuyang = new Jichuangxishu_Txt_Tuyang()
+            {
+                ShunxuIndex = index,
+                GongchengBianhao = head.GongchengBianhao,
+                TuyangBianhao = head.TuyangBianhao,
+                KongzhiBizhi = head.KongzhiBizhi,
+                ShiyanRiqi = head.ShiyanRiqi,
+                Weiyas = head.Weiyas,
+                QishiGaodus = head.QishiGaodus,
+                GuhouGaodus = head.GuhouGaodus,
+                QishiMianjis = head.QishiMianjis,
+                GuhouMianjis = head.GuhouMianjis,
+                Paishuiliangs = head.Paishuiliangs,
+                JianqieSulvs = head.JianqieSulvs,
+                QishiKongyas = head.QishiKongyas,
+                GuhouKongyas = head.GuhouKongyas,
+            };
+            var blocks = new[] { tuyang.K0Weiyas, tuyang.K0Zhuyinglis, tuyang.GujieKongyas, tuyang.GujiePaishuis,
+                tuyang.JianqieWeiyaZengliangs, tuyang.JianqieZhuyingliZengliangs, tuyang.JianqieKongyas, tuyang.JianqiePaishuis };
+            var scales = new[] { 10f, 10f, 10f, 100f, 10f, 10f, 10f, 100f };
+            for (int b = 0; b < blocks.Length; b++)
+            {
+                int stages = blocks[b].GetLength(0);
+                for (int i = 0; i < stages; i++)
+                {
+                    for (int j = 0; j < blocks[b].GetLength(1); j++)
+                    {
+                        blocks[b][i, j] = ValueTools.GetInt16(cachefileBytes, p + 317 + b * 2010 + j * stages * 2 + i * 2) / scales[b];
+                    }
+                }
+            }
+            for (int i = 0; i < tuyang.Yingbians.Length; i++)
+            {
+                tuyang.Yingbians[i] = ValueTools.GetInt16(cachefileBytes, p + 16397 + i * 2) / 100f;
+                tuyang.Xielvs[i] = ValueTools.GetDouble(cachefileBytes, p + 16407 + i * 8);
+                tuyang.Jiejus[i] = ValueTools.GetDouble(cachefileBytes, p + 16447 + i * 8);
+                tuyang.IsShuipings[i] = cachefileBytes[p + 16487 + i] > 0;
+            }
+            lock (PrinterViewModel.lockObject)
+            {
+                gongcheng.Txt_Tuyangs.Add(tuyang);
+            }
+        }
+        #endregion
+    }
+}
