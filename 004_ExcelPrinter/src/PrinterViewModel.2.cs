@@ -24,8 +24,8 @@ namespace ExcelPrinter
             // becomes "A／B：1".
             Func<string, string> GetTargetFileName = (filename) =>
                 {
-                    string[] sources = new string[] { "\\", "/", ":", "^", "?", "\"", "<", ">", "|" };
-                    string[] targets = new string[] { "＼", "／", "：", "＾", "？", "＂", "＜", "＞", "｜" };
+                    string[] sources = new string[] { "\\", "/", ":", "*", "?", "\"", "<", ">", "|" };
+                    string[] targets = new string[] { "＼", "／", "：", "＊", "？", "＂", "＜", "＞", "｜" };
                     string result = filename;
                     for (int i = 0; i < sources.Length; i++)
                     {

@@ -183,7 +183,7 @@ namespace ExcelPrinter.BLL
             mc.K0 = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1897, 5);
             mc.HuangtuTezheng = fileBytes[indexP + 1902];
             mc.Kongxidu = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1903, 7);
-            for (int i = 0; i < mc.WuzaiPengzhanglv.Length; i++)
+            for (int i = 0; i < mc.ZhijianFengzhi.Length; i++)
             {
                 mc.ZhijianFengzhi[i] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1910 + (i * 4), 4);
             }

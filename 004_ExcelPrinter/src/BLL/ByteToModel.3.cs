@@ -192,7 +192,7 @@ namespace ExcelPrinter.BLL
 
             model.K0 = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1881, 5);//5字节,浮点数,K0
 
-            for (int i = 0; i < model.WuzaiPengzhanglv.Length; i++)
+            for (int i = 0; i < model.ZhijianFengzhi.Length; i++)
             {
                 model.ZhijianFengzhi[i] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1894 + i * 4, 4);//4字节,浮点数,直剪峰值
             }
