@@ -263,7 +263,6 @@ namespace ExcelPrinter
                 switch (str)
                 {
                     case "TuyangBianhao":
-                    case "ZuankongBianhao":
                     case "Lingmindu":
                     case "Qu0":
                     case "Qu1":

@@ -372,7 +372,7 @@ namespace ExcelPrinter
                                     {
                                         foreach (ICell cell in cellsDic[itemName])
                                         {
-                                            if ((cell.RowIndex >= HeadRowIndex) || (cell.RowIndex < HeadRowIndex + DataAreaRowNumber))
+                                            if ((cell.RowIndex >= HeadRowIndex) && (cell.RowIndex < HeadRowIndex + DataAreaRowNumber))
                                             {
                                                 // Project-level names were handled earlier; only
                                                 // per-sample names are filled here.
@@ -860,7 +860,7 @@ namespace ExcelPrinter
                                 chart.PrimaryValueAxis.MinorTickMark = Spire.Xls.TickMarkType.TickMarkNone;
                                 chart.PrimaryCategoryAxis.MajorTickMark = Spire.Xls.TickMarkType.TickMarkNone;
                                 chart.PrimaryCategoryAxis.MinorTickMark = Spire.Xls.TickMarkType.TickMarkNone;
-                                if (chart.PrimaryValueAxis.IsLogScale ||chart.Series[0].Name.StartsWith("wucexian"))
+                                if (chart.PrimaryValueAxis.IsLogScale ||chart.Series[0].Name.StartsWith("yingliyingbian"))
                                 {
                                     chart.PrimaryValueAxis.MinorGridLines.LineProperties.Color = Color.LightGray;
                                     chart.PrimaryValueAxis.MinorGridLines.LineProperties.Weight = Spire.Xls.ChartLineWeightType.Narrow;

@@ -107,7 +107,7 @@ namespace Spire.Xls.Core
         internal RectangleShape(XSSFSimpleShape shape, XSSFSheet sheet)
         {
             this.shape = shape;
-            anchor = new SheetAnchor(sheet, (XSSFClientAnchor)shape.GetAnchor());
+            anchor = new SheetAnchor(sheet, shape);
             Fill = new ShapeFill(shape);
             Line = new ShapeLine(shape);
         }

@@ -3,6 +3,7 @@
 using System;
 using System.Drawing;
 using NPOI.OpenXmlFormats.Dml;
+using NPOI.OpenXmlFormats.Dml.Spreadsheet;
 using NPOI.XSSF.UserModel;
 using Spire.Xls.Core;
 using ChartShapeProperties = NPOI.OpenXmlFormats.Dml.Chart.CT_ShapeProperties;
@@ -17,12 +18,18 @@ namespace Spire.Xls
     {
         private const int EmuPerPixel = 9525;
         private readonly XSSFSheet sheet;
-        private readonly XSSFClientAnchor anchor;
+        private readonly CT_Marker from;
+        private readonly CT_Marker to;
 
-        internal SheetAnchor(XSSFSheet sheet, XSSFClientAnchor anchor)
+        /// <summary>
+        /// The anchor of a shape as it stands in the drawing XML.
+        /// </summary>
+        internal SheetAnchor(XSSFSheet sheet, XSSFShape shape)
         {
             this.sheet = sheet;
-            this.anchor = anchor;
+            var anchor = (CT_TwoCellAnchor)shape.cellanchor;
+            from = anchor.from;
+            to = anchor.to;
         }
 
         private double ColumnWidth(int column)
@@ -36,7 +43,7 @@ namespace Spire.Xls
             return (r == null ? sheet.DefaultRowHeightInPoints : r.HeightInPoints) * 96 / 72;
         }
 
-        private double Position(int cell, int offset, Func<int, double> size)
+        private double Position(int cell, long offset, Func<int, double> size)
         {
             double position = 0;
             for (int i = 0; i < cell; i++)
@@ -63,49 +70,49 @@ namespace Spire.Xls
 
         public int Left
         {
-            get { return (int)Math.Round(Position(anchor.Col1, anchor.Dx1, ColumnWidth)); }
+            get { return (int)Math.Round(Position(from.col, from.colOff, ColumnWidth)); }
             set
             {
                 int width = Width;
                 Locate(value, ColumnWidth, out int col, out int dx);
-                anchor.Col1 = col;
-                anchor.Dx1 = dx;
+                from.col = col;
+                from.colOff = dx;
                 Width = width;
             }
         }
 
         public int Top
         {
-            get { return (int)Math.Round(Position(anchor.Row1, anchor.Dy1, RowHeight)); }
+            get { return (int)Math.Round(Position(from.row, from.rowOff, RowHeight)); }
             set
             {
                 int height = Height;
                 Locate(value, RowHeight, out int row, out int dy);
-                anchor.Row1 = row;
-                anchor.Dy1 = dy;
+                from.row = row;
+                from.rowOff = dy;
                 Height = height;
             }
         }
 
         public int Width
         {
-            get { return (int)Math.Round(Position(anchor.Col2, anchor.Dx2, ColumnWidth)) - Left; }
+            get { return (int)Math.Round(Position(to.col, to.colOff, ColumnWidth)) - Left; }
             set
             {
-                Locate(Position(anchor.Col1, anchor.Dx1, ColumnWidth) + value, ColumnWidth, out int col, out int dx);
-                anchor.Col2 = col;
-                anchor.Dx2 = dx;
+                Locate(Position(from.col, from.colOff, ColumnWidth) + value, ColumnWidth, out int col, out int dx);
+                to.col = col;
+                to.colOff = dx;
             }
         }
 
         public int Height
         {
-            get { return (int)Math.Round(Position(anchor.Row2, anchor.Dy2, RowHeight)) - Top; }
+            get { return (int)Math.Round(Position(to.row, to.rowOff, RowHeight)) - Top; }
             set
             {
-                Locate(Position(anchor.Row1, anchor.Dy1, RowHeight) + value, RowHeight, out int row, out int dy);
-                anchor.Row2 = row;
-                anchor.Dy2 = dy;
+                Locate(Position(from.row, from.rowOff, RowHeight) + value, RowHeight, out int row, out int dy);
+                to.row = row;
+                to.rowOff = dy;
             }
         }
     }

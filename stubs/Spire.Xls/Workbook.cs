@@ -54,7 +54,7 @@ namespace Spire.Xls
             // The charts and their frames stand in the same order in the drawing.
             var frames = shapes.OfType<XSSFGraphicFrame>().ToList();
             var charts = drawing == null ? new List<XSSFChart>() : drawing.GetCharts();
-            Charts = charts.Select((c, i) => new Chart(c, new SheetAnchor(sheet, frames[i].Anchor))).ToList();
+            Charts = charts.Select((c, i) => new Chart(c, new SheetAnchor(sheet, frames[i]))).ToList();
         }
 
         public List<IRectangleShape> RectangleShapes { get; }

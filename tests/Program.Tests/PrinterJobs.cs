@@ -54,7 +54,7 @@ namespace Program.Tests
             }
             if (error != null)
             {
-                throw error;
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
             }
             return result;
         }
