@@ -53,7 +53,6 @@ namespace ExcelPrinter
                 string str = names[i];
                 switch (str)
                 {
-                    case "TuyangBianhao":
                     case "ZuankongBianhao":
                     case "Pc":
                     case "Cc":

@@ -60,13 +60,13 @@ namespace ExcelPrinter
                     switch (gongcheng.Version)
                     {
                         case 0x01E240: //123456
-                            tasks.Add(Task.Factory.StartNew(o => { }, tuyangIndex));
+                            tasks.Add(Task.Factory.StartNew(o => { var t = ByteToModel.GetGujie_Txt_Tuyang_v123456(encode, fileBytes, indexP + (int)o * dataLength, (int)o); lock (lockObject) gongcheng.Txt_Tuyangs.Add(t); }, tuyangIndex));
                             break;
                         case 0x039447: //234567
-                            tasks.Add(Task.Factory.StartNew(o => { }, tuyangIndex));
+                            tasks.Add(Task.Factory.StartNew(o => { var t = ByteToModel.GetGujie_Txt_Tuyang_v234567(encode, fileBytes, indexP + (int)o * dataLength, (int)o); lock (lockObject) gongcheng.Txt_Tuyangs.Add(t); }, tuyangIndex));
                             break;
                         default:
-                            tasks.Add(Task.Factory.StartNew(o => { }, tuyangIndex));
+                            tasks.Add(Task.Factory.StartNew(o => { var t = ByteToModel.GetGujie_Txt_Tuyang(encode, fileBytes, indexP + (int)o * dataLength, (int)o); lock (lockObject) gongcheng.Txt_Tuyangs.Add(t); }, tuyangIndex));
                             break;
                     }
                 }
@@ -334,7 +334,7 @@ namespace ExcelPrinter
                                     {
                                         foreach (var setCell in labelCellsDic[lineName])
                                         {
-                                            if (setCell.RowIndex >= guishu || setCell.RowIndex < guishu + zhqDataRow)
+                                            if (setCell.RowIndex >= guishu && setCell.RowIndex < guishu + zhqDataRow)
                                             {
                                                 // This switch acts as a whitelist. Names not listed
                                                 // here, such as the header names filled above, reach

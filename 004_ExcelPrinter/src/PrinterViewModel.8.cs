@@ -62,6 +62,11 @@ namespace ExcelPrinter
 							case 1:
 								tasks.Add(Task.Factory.StartNew((j) =>
 								{
+									var tuyang = ExcelPrinter.BLL.ByteToModel.GetFanfujian_Txt_Tuyang(encode, fileBytes, indexP + (int)j * dataLength, (int)j);
+									lock (lockObject)
+									{
+										gongcheng.Txt_Tuyangs.Add(tuyang);
+									}
 								}, k));
 
 

@@ -225,6 +225,7 @@ namespace Spire.Xls
     {
         internal ChartDataPoint(CT_DLbls labels, int index)
         {
+            labels.dLbl = labels.dLbl ?? new List<CT_DLbl>();
             CT_DLbl label = labels.dLbl.FirstOrDefault(l => l.idx.val == index);
             if (label == null)
             {

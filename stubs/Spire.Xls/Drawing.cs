@@ -169,6 +169,7 @@ namespace Spire.Xls
         private System.Collections.Generic.IEnumerable<CT_TextCharacterProperties> Properties()
         {
             var textBody = body();
+            textBody.p = textBody.p ?? new System.Collections.Generic.List<CT_TextParagraph>();
             if (textBody.p.Count == 0)
             {
                 textBody.p.Add(new CT_TextParagraph());

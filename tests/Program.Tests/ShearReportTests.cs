@@ -8,7 +8,7 @@ using static Program.Tests.PrinterJobs;
 
 namespace Program.Tests
 {
-    /// <summary>004 直剪 and 无侧限 reports: one sample a page in the shipped templates.</summary>
+    /// <summary>004 直剪, 无侧限, 反复剪 and 固结 reports: one sample a page in the shipped templates.</summary>
     [Collection("PrinterViewModel")]
     public class ShearReportTests
     {
@@ -94,6 +94,67 @@ namespace Program.Tests
             var (sheet, workbook) = Open(report);
             Assert.Equal(new[] { "W1", "W2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
             Assert.Equal(2, Charts(workbook));
+        }
+
+        /// <summary>Seven shear rounds of 607 bytes a sample; rounds 1 and 2 have strengths.</summary>
+        [Fact]
+        public void FanfujianReportHasEachSampleOnItsPageWithItsCharts()
+        {
+            byte[] bytes = TxtFile(2, 4249);
+            for (int k = 0; k < 2; k++)
+            {
+                Array.Clear(bytes, 81 + k * 4249, 4249);
+                for (int round = 0; round < 2; round++)
+                {
+                    int p = 81 + k * 4249 + round * 607;
+                    bytes[p] = 200;
+                    Put(bytes, p + 17, "F" + (k + 1));
+                    Put(bytes, p + 32, (short)(12 - round));
+                    BitConverter.GetBytes(25.0 - round).CopyTo(bytes, p + 34);
+                    for (int i = 0; i < 4; i++)
+                    {
+                        Put(bytes, p + 42 + i * 2, (short)(60 + 20 * i - 10 * round));
+                        Put(bytes, p + 58 + i * 2, (short)(100 * (i + 1)));
+                        Put(bytes, p + 126 + i * 120, (short)(50 + 20 * i));
+                    }
+                }
+            }
+
+            string report = Run("ToFanfujianExcel", txtPath: Write(bytes, "fanfujian.txt"), templatePath: Template("反复剪", "反复剪.xlsx"));
+
+            var (sheet, workbook) = Open(report);
+            Assert.Equal(new[] { "F1", "F2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
+            // The shear curve is a data chart under an axis chart, beside the strength chart.
+            Assert.Equal(6, Charts(workbook));
+        }
+
+        /// <summary>Version 234567 records (9855 bytes): loads, void ratios and the first test type.</summary>
+        [Fact]
+        public void GujieReportHasEachSampleOnItsPageWithItsCharts()
+        {
+            byte[] bytes = TxtFile(2, 9855);
+            Put(bytes, 69, "234567");
+            for (int k = 0; k < 2; k++)
+            {
+                int p = 81 + k * 9855;
+                bytes[p + 9358] = 0;
+                Put(bytes, p, (k + 1).ToString());
+                Put(bytes, p + 6, "ZK" + (k + 1));
+                Put(bytes, p + 26, (k + 1).ToString());
+                Put(bytes, p + 330, "0.85" + k);
+                for (int i = 0; i < 4; i++)
+                {
+                    Put(bytes, p + 74 + i * 8, (50 * (1 << i)).ToString());
+                    Put(bytes, p + 7504 + i * 6, (0.8 - 0.02 * i).ToString("0.000"));
+                }
+            }
+
+            string report = Run("ToGujieExcel", txtPath: Write(bytes, "gujie.txt"), templatePath: Template("固结", "固结.xlsx"));
+
+            var (sheet, workbook) = Open(report);
+            Assert.Equal(new[] { "ZK1", "ZK2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
+            Assert.Equal(new[] { 0.850, 0.851 }, new[] { 2, 21 }.Select(r => Math.Round(sheet.GetRow(r).GetCell(5).NumericCellValue, 3)));
+            Assert.Equal(4, Charts(workbook));
         }
 
         [Fact]

@@ -95,11 +95,10 @@ namespace ExcelPrinter.Model.Gujie
         public float Cc { get; set; }
         public float Cs { get; set; }
         /// <summary>
-        /// Cv and Ccv have no initializer, so they stay null unless the version is 234567 or a
-        /// caller assigns them.
+        /// Cv and Ccv have 22 slots, or 32 under version 234567.
         /// </summary>
-        public float[] Cv { get; set; }
-        public float[] Ccv { get; set; }
+        public float[] Cv { get; set; } = new float[22];
+        public float[] Ccv { get; set; } = new float[22];
         public int YaliJishu { get; set; }
         public int ShijianJishu { get; set; }
 
