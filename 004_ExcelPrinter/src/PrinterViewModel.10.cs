@@ -292,7 +292,7 @@ namespace ExcelPrinter
                                             var rowIndex = cellTmp.RowIndex;
                                             var columnIndex = cellTmp.ColumnIndex;
 
-                                            if (rowIndex >= shuzuKuandu || rowIndex < shuzuKuandu + shuzuDaochu)
+                                            if (rowIndex >= shuzuKuandu && rowIndex < shuzuKuandu + shuzuDaochu)
                                             {
 
                                                 string datasKey = key;

@@ -81,11 +81,11 @@ namespace ExcelPrinter
                     }
                 }
 
-                // Nothing in this method adds to gongcheng.Txt_Tuyangs. The wait ends only when no
-                // task is running and that list holds TuyangZongshu entries.
-                while (tasks.Exists(p => p.Status == TaskStatus.Running) || gongcheng.Txt_Tuyangs.Count < gongcheng.TuyangZongshu)
+                // The readers add each sample to gongcheng.Txt_Tuyangs. The wait ends when every
+                // task has completed and that list holds TuyangZongshu entries.
+                while (tasks.Exists(p => !p.IsCompleted) || gongcheng.Txt_Tuyangs.Count < gongcheng.TuyangZongshu)
                 {
-                    var count = tasks.Count(p => p.Status == TaskStatus.Running);
+                    var count = tasks.Count(p => p.IsCompleted);
                     var pro = Convert.ToInt32(Math.Ceiling(count * 100.0 / tasks.Count));
                     ShowProgress($"txt加载中...{count.ToString("D" + tasks.Count.ToString().Length)}/{tasks.Count}", pro, pro * 0.3);
                 }

@@ -105,9 +105,31 @@ namespace ExcelPrinter.BLL
 
         #region jichuangxishu_txt
         /// <summary>
+        /// The last 100 bytes of a 基床系数 record (both versions) hold the curve choices: IsSelecteds1
+        /// byte x 5, IsSelecteds2 byte x 5, QiexianGexianDians int16 x 5 x 4 (1-based point numbers,
+        /// stage by stage), K01K02s float32 x 5 x 2, 10 bytes not read.
+        /// </summary>
+        private static void GetJichuangxishu_Txt_Xuanze(Jichuangxishu_Txt_Tuyang tuyang, List<byte> fileBytes, int indexP)
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                tuyang.IsSelecteds1[i] = fileBytes[indexP + i] > 0;
+                tuyang.IsSelecteds2[i] = fileBytes[indexP + 5 + i] > 0;
+                for (int j = 0; j < 4; j++)
+                {
+                    tuyang.QiexianGexianDians[i, j] = ValueTools.GetInt16(fileBytes, indexP + 10 + (i * 4 + j) * 2);
+                }
+                for (int j = 0; j < 2; j++)
+                {
+                    tuyang.K01K02s[i, j] = ValueTools.GetFloat(fileBytes, indexP + 50 + (i * 2 + j) * 4);
+                }
+            }
+        }
+
+        /// <summary>
         /// A version-1 基床系数 sample (宏观压机, 7582-byte records: the 7482 bytes that
-        /// GetJichuangxishu_Txt_Tuyang_v1 reads and 100 more) at indexP + index * dataLength, added
-        /// to the project's samples.
+        /// GetJichuangxishu_Txt_Tuyang_v1 reads and the 100-byte curve choices) at
+        /// indexP + index * dataLength, added to the project's samples.
         /// </summary>
         public static void GetHongguanyaji_Txt_Tuyang_V1(Encoding encode, Jichuangxishu_Txt_Gongcheng gongcheng, int indexP, int dataLength, int index,
             out Hongguanyaji_Txt_Tuyang tuyang, List<byte> cachefileBytes = null)
@@ -118,6 +140,7 @@ namespace ExcelPrinter.BLL
             {
                 property.SetValue(tuyang, property.GetValue(read, null), null);
             }
+            GetJichuangxishu_Txt_Xuanze(tuyang, cachefileBytes, indexP + index * dataLength + 7482);
             lock (PrinterViewModel.lockObject)
             {
                 gongcheng.Txt_Tuyangs.Add(tuyang);
@@ -133,7 +156,7 @@ namespace ExcelPrinter.BLL
         ///       JianqieWeiyaZengliangs, JianqieZhuyingliZengliangs, JianqieKongyas (tenths),
         ///       JianqiePaishuis (hundredths),
         /// 16397 Yingbians int16 x 5 (hundredths), 16407 Xielvs double x 5, 16447 Jiejus double x 5,
-        /// 16487 IsShuipings byte x 5, 16492 .. 16591 not read.
+        /// 16487 IsShuipings byte x 5, 16492 the 100-byte curve choices.
         /// </summary>
         public static void GetJichuangxishu_Txt_Tuyang_V1(Encoding encode, Jichuangxishu_Txt_Gongcheng gongcheng, int indexP, int dataLength, int index,
             out Jichuangxishu_Txt_Tuyang tuyang, List<byte> cachefileBytes = null)
@@ -178,6 +201,7 @@ namespace ExcelPrinter.BLL
                 tuyang.Jiejus[i] = ValueTools.GetDouble(cachefileBytes, p + 16447 + i * 8);
                 tuyang.IsShuipings[i] = cachefileBytes[p + 16487 + i] > 0;
             }
+            GetJichuangxishu_Txt_Xuanze(tuyang, cachefileBytes, p + 16492);
             lock (PrinterViewModel.lockObject)
             {
                 gongcheng.Txt_Tuyangs.Add(tuyang);
