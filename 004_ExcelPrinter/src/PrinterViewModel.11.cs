@@ -524,7 +524,7 @@ namespace ExcelPrinter
 					workbook.RemoveSheetAt(workbook.GetSheetIndex("设置"));
 					workbook.RemoveSheetAt(workbook.GetSheetIndex("标记说明"));
 					workbook.SetActiveSheet(workbook.GetSheetIndex(sheet.SheetName));
-					string directory = OutExcelTanxingmoliangDirectory + CommonTools.GetTargetFileName(gongcheng.GongchengBianhao) + "\\";
+					string directory = OutExcelKelifenxiShaixiDirectory + CommonTools.GetTargetFileName(gongcheng.GongchengBianhao) + "\\";
 					if (!Directory.Exists(directory))
 					{
 						Directory.CreateDirectory(directory);

@@ -301,7 +301,7 @@ namespace ExcelPrinter
                                     {
                                         foreach (var cell in dicDatacells[keyName])
                                         {
-                                            if (cell.RowIndex >= yangpinXinxiRows || cell.RowIndex < yangpinXinxiRows + tuyangXinxiRows)
+                                            if (cell.RowIndex >= yangpinXinxiRows && cell.RowIndex < yangpinXinxiRows + tuyangXinxiRows)
                                             {
                                                 if (keyName == "Xuhao" || keyName == "PageNo" || keyName == "TuyangBianhao" || keyName == "ShiyanRiqi" || keyName == "CurveLijingHanliang")
                                                 {

@@ -524,9 +524,8 @@ namespace ExcelPrinter
                         isAllEmpty = false;
                         break;
                     case "Dn":
-                        // Every Dn placeholder in the cell takes its percentage from the first
-                        // parameter, canshu1s[0], not from canshu1s[i].
-                        par[i] = tuyang.Chengguo.GetDn(Convert.ToSingle(canshu1s[0]));
+                        // Each Dn placeholder takes its percentage from its own parameter.
+                        par[i] = tuyang.Chengguo.GetDn(Convert.ToSingle(canshu1s[i]));
                         isAllEmpty = false;
                         break;
                     default:
@@ -562,7 +561,7 @@ namespace ExcelPrinter
                         isAllEmpty = false;
                         break;
                     case "Dn":
-                        par[i] = tuyang.Chengguo.GetDn(Convert.ToSingle(canshu1s[0]));
+                        par[i] = tuyang.Chengguo.GetDn(Convert.ToSingle(canshu1s[i]));
                         isAllEmpty = false;
                         break;
                     default:
@@ -602,7 +601,7 @@ namespace ExcelPrinter
                         // cell still counts as having data.
                         if (tuyang.Chengguo != null)
                         {
-                            par[i] = tuyang.Chengguo.GetDn(Convert.ToSingle(canshu1s[0]));
+                            par[i] = tuyang.Chengguo.GetDn(Convert.ToSingle(canshu1s[i]));
                         }
                         isAllEmpty = false;
                         break;
@@ -639,7 +638,7 @@ namespace ExcelPrinter
                         isAllEmpty = false;
                         break;
                     case "Dn":
-                        par[i] = tuyang.Chengguo.GetDn(Convert.ToSingle(canshu1s[0]));
+                        par[i] = tuyang.Chengguo.GetDn(Convert.ToSingle(canshu1s[i]));
                         isAllEmpty = false;
                         break;
                     default:

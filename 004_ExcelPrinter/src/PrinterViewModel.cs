@@ -162,15 +162,19 @@ namespace ExcelPrinter
 
                 switch (dataType)
                 {
-                    // These types read a dat file and show the dat picker. Every other type shows
+                    // 总表 reads a dat file and shows the dat picker; the 颗粒分析 types read a dat
+                    // file and its results file (.cgo) from the txt picker. Every other type shows
                     // the txt picker.
                     case DataTypeEnum.总表dat文件:
+                        IsShowSelectDatFile = true;
+                        IsShowSelectTxtFile = false;
+                        break;
                     case DataTypeEnum.颗粒分析筛析dat文件:
                     case DataTypeEnum.颗粒分析比重计dat文件:
                     case DataTypeEnum.颗粒分析筛析比重计dat文件:
                     case DataTypeEnum.颗粒分析筛析移液管dat文件:
                         IsShowSelectDatFile = true;
-                        IsShowSelectTxtFile = false;
+                        IsShowSelectTxtFile = true;
                         break;
                     default:
                         IsShowSelectDatFile = false;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using ExcelPrinter.Tools;
 using ExcelPrinter.Model.Jichuangxishu;
@@ -40,17 +41,16 @@ namespace ExcelPrinter.BLL
         }
 
         /// <summary>
-        /// 读入筛析试样: one sieve record at fileBytesIndexP. A file whose cover has Version1 "A"
-        /// holds 21 sieves a record (813 bytes), any other 9 (381 bytes):
-        ///   0 TuyangBianhao text 15, 15 ShiyanRiqi text 10, 25 Shiyanzhe text 10,
-        ///  35 FengganZhiliang, 39 ZongtuZhiliangBaifenshu_Less01mm, 43 ShaishangtuZhiliang_2mm,
-        ///  47 ZongtuZhiliangBaifenshu_Less2mm, 51 ShaixiatuZhiliang_2mm, 55 XishaiShiyangZhiliang
-        ///     (4-byte floats),
-        ///  59 eight float arrays of N sieves one after another: Kongjings, LiushaituZhiliangs,
-        ///     LeijiLiushaituZhiliangs, XiaoyuKongjingtuZhiliangs, XiaoyuKongjingtuZhiliangBaifenshus,
-        ///     XiaoyuKongjingtuZhiliangZongtuBaifenshus, QuxianCharudianXs, QuxianCharudianYs;
-        ///     the rest of the record is not read.
-        /// The curve is the points with a sieve size above 0, percentage against size.
+        /// 读入筛析试样: one sieve record at fileBytesIndexP, 57 + 36 x N bytes. A file whose cover
+        /// has Version1 "A" holds N = 21 sieves a record (813 bytes), any other N = 9 (381 bytes):
+        ///   0 TuyangBianhao text 15, 15 ShiyanRiqi text 10, 25 Shiyanzhe text 8,
+        ///  33 FengganZhiliang, ZongtuZhiliangBaifenshu_Less01mm, ShaishangtuZhiliang_2mm,
+        ///     ZongtuZhiliangBaifenshu_Less2mm, ShaixiatuZhiliang_2mm, XishaiShiyangZhiliang (float32),
+        ///  57 Kongjings text N x 8, then float32 x N each: LiushaituZhiliangs, LeijiLiushaituZhiliangs,
+        ///     XiaoyuKongjingtuZhiliangs, XiaoyuKongjingtuZhiliangBaifenshus,
+        ///     XiaoyuKongjingtuZhiliangZongtuBaifenshus, QuxianCharudianXs, QuxianCharudianYs.
+        /// The curve is percentage (of the whole soil) passing against sieve size, for the sieves
+        /// with both above 0, after (0, 100) when no percentage reaches 100, as its siblings do.
         /// </summary>
         public static Kelifenxi_Dat_Tuyang_Shaixi GetKelifenxi_Dat_Tuyang_Shaixi(Encoding encode, List<byte> fileBytes, int fileBytesIndexP, int shunxuIndex)
         {
@@ -60,29 +60,38 @@ namespace ExcelPrinter.BLL
             };
             model.TuyangBianhao = ValueTools.GetString(encode, fileBytes, fileBytesIndexP, 15);
             model.ShiyanRiqi = ValueTools.GetStringDateTime(encode, fileBytes, fileBytesIndexP + 15, 10);
-            model.Shiyanzhe = ValueTools.GetString(encode, fileBytes, fileBytesIndexP + 25, 10);
-            model.FengganZhiliang = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 35);
-            model.ZongtuZhiliangBaifenshu_Less01mm = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 39);
-            model.ShaishangtuZhiliang_2mm = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 43);
-            model.ZongtuZhiliangBaifenshu_Less2mm = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 47);
-            model.ShaixiatuZhiliang_2mm = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 51);
-            model.XishaiShiyangZhiliang = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 55);
-            var arrays = new[] { model.Kongjings, model.LiushaituZhiliangs, model.LeijiLiushaituZhiliangs, model.XiaoyuKongjingtuZhiliangs,
-                model.XiaoyuKongjingtuZhiliangBaifenshus, model.XiaoyuKongjingtuZhiliangZongtuBaifenshus, model.QuxianCharudianXs, model.QuxianCharudianYs };
-            int p = fileBytesIndexP + 59;
-            foreach (float[] array in arrays)
+            model.Shiyanzhe = ValueTools.GetString(encode, fileBytes, fileBytesIndexP + 25, 8);
+            model.FengganZhiliang = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 33);
+            model.ZongtuZhiliangBaifenshu_Less01mm = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 37);
+            model.ShaishangtuZhiliang_2mm = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 41);
+            model.ZongtuZhiliangBaifenshu_Less2mm = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 45);
+            model.ShaixiatuZhiliang_2mm = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 49);
+            model.XishaiShiyangZhiliang = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 53);
+            int n = model.Kongjings.Length;
+            for (int i = 0; i < n; i++)
             {
-                for (int i = 0; i < array.Length; i++, p += 4)
+                model.Kongjings[i] = ValueTools.GetStringFloat(encode, fileBytes, fileBytesIndexP + 57 + i * 8, 8);
+            }
+            var arrays = new[] { model.LiushaituZhiliangs, model.LeijiLiushaituZhiliangs, model.XiaoyuKongjingtuZhiliangs, model.XiaoyuKongjingtuZhiliangBaifenshus,
+                model.XiaoyuKongjingtuZhiliangZongtuBaifenshus, model.QuxianCharudianXs, model.QuxianCharudianYs };
+            for (int a = 0; a < arrays.Length; a++)
+            {
+                for (int i = 0; i < n; i++)
                 {
-                    array[i] = ValueTools.GetFloat(fileBytes, p);
+                    arrays[a][i] = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 57 + n * 8 + (a * n + i) * 4);
                 }
             }
-            for (int i = 0; i < model.Kongjings.Length; i++)
+            if (!model.XiaoyuKongjingtuZhiliangZongtuBaifenshus.Any(y => y >= 100))
             {
-                if (model.Kongjings[i] > 0)
+                model.CurveX_Lijings.Add(0);
+                model.CurveY_Baifenhanliangs.Add(100);
+            }
+            for (int i = 0; i < n; i++)
+            {
+                if (model.Kongjings[i] > 0 && model.XiaoyuKongjingtuZhiliangZongtuBaifenshus[i] > 0)
                 {
                     model.CurveX_Lijings.Add(model.Kongjings[i]);
-                    model.CurveY_Baifenhanliangs.Add(model.XiaoyuKongjingtuZhiliangZongtuBaifenshus[i]);
+                    model.CurveY_Baifenhanliangs.Add(Math.Min(100, model.XiaoyuKongjingtuZhiliangZongtuBaifenshus[i]));
                 }
             }
             return model;
