@@ -324,7 +324,7 @@ namespace ExcelPrinter
                                             // Template cells are handled whatever their row. Page
                                             // and slot placement comes from the offsets computed
                                             // below.
-                                            if (cell.RowIndex >= rows || cell.RowIndex < rows + cols)
+                                            if (cell.RowIndex >= rows && cell.RowIndex < rows + cols)
                                             {
                                                 switch (key)
                                                 {
@@ -656,7 +656,7 @@ namespace ExcelPrinter
                                                                             maxX1 = Math.Ceiling(maxX1 / 100) * 100;
                                                                             if (maxX1 < 200) maxX1 = 200;
                                                                             x22.Add(maxX1);
-                                                                            y22.Add(ktuyangitem.Xielv1 * maxX1 + ktuyangitem.Jieju2);
+                                                                            y22.Add(ktuyangitem.Xielv2 * maxX1 + ktuyangitem.Jieju2);
 
                                                                             var yhyl22 = DataSources.FromArray(x22.ToArray());
                                                                             var yhwy22 = DataSources.FromArray(y22.ToArray());

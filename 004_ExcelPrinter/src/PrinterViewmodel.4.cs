@@ -304,7 +304,7 @@ namespace ExcelPrinter
                                     {
                                         foreach (ICell cell in dictionary_arg_cell[fieldname])
                                         {
-                                            if (cell.RowIndex >= HeaderRows || cell.RowIndex < HeaderRows + DataRows)
+                                            if (cell.RowIndex >= HeaderRows && cell.RowIndex < HeaderRows + DataRows)
                                             {
                                                 // Only these fields are filled per sample. Any other
                                                 // data name leaves its cells blank.
@@ -383,7 +383,7 @@ namespace ExcelPrinter
 
                     // All defined names are dropped before the settings and notes sheets are
                     // removed, so no name is left pointing at a removed sheet.
-                    foreach (String str in book.GetAllNames().Select(p => p.ToString()).ToList())
+                    foreach (String str in book.GetAllNames().Select(p => p.NameName).ToList())
                     {
                         book.RemoveName(str);
                     }
@@ -415,7 +415,7 @@ namespace ExcelPrinter
                     targetDir = targetFilePath;
                     ShowProgress("正在生成文件", null, 90);
                     FileStream fileStream = new FileStream(targetDir, System.IO.FileMode.OpenOrCreate);
-                    book.Write(fileStream);
+                    book.Write(fileStream, true);
                     fileStream.Flush();
                     fileStream.Close();
                     ShowProgress("Excel文件已生成", 100, 90);

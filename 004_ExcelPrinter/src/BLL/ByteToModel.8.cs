@@ -282,9 +282,9 @@ namespace ExcelPrinter.BLL
                 for (int j = 0; j < item.YaliDatas.GetLength(1); j++)
                 {
                     // The offsets hard-code 31 rows of 7 characters per column instead of using
-                    // GetLength(0). The array's first dimension must stay 31 to match the file.
+                    // GetLength(1). The array's second dimension must stay 31 to match the file.
                     // With 10 columns this block spans 31 * 7 * 10 = 2170 bytes (242 to 2411).
-                    item.YaliDatas[i, j] = ValueTools.GetStringFloat(encode,fileBytes, indexP + 242 + j * 31 * 7 +i * 7, 7);
+                    item.YaliDatas[i, j] = ValueTools.GetStringFloat(encode,fileBytes, indexP + 242 + i * 31 * 7 +j * 7, 7);
                 }
             }
             for (int i = 0; i < item.WeiyiDatas.GetLength(0); i++)
@@ -292,7 +292,7 @@ namespace ExcelPrinter.BLL
                 for (int j = 0; j < item.WeiyiDatas.GetLength(1); j++)
                 {
                     // WeiyiDatas starts right after YaliDatas, at indexP + 2412.
-                    item.WeiyiDatas[i, j] = ValueTools.GetStringFloat(encode,fileBytes, indexP + 242 + 31 * 7 * 10 + j * 31 * 7 + i * 7, 7);
+                    item.WeiyiDatas[i, j] = ValueTools.GetStringFloat(encode,fileBytes, indexP + 242 + 31 * 7 * 10 + i * 31 * 7 + j * 7, 7);
                 }
             }
             for (int i = 0; i < item.T90Xielvs.Length; i++)
