@@ -7,7 +7,7 @@ using static Program.Tests.PrinterJobs;
 
 namespace Program.Tests
 {
-    /// <summary>004 三轴K0 and K0 reports in the shipped templates.</summary>
+    /// <summary>004 三轴, 三轴K0 and K0 reports in the shipped templates.</summary>
     [Collection("PrinterViewModel")]
     public class TriaxialReportTests
     {
@@ -35,6 +35,27 @@ namespace Program.Tests
 
             Assert.Equal(new[] { "C1", "C2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
             Assert.Equal(new[] { 1.90, 1.91 }, new[] { 2, 21 }.Select(r => Math.Round(sheet.GetRow(r).GetCell(5).NumericCellValue, 2)));
+        }
+
+        /// <summary>Version 1, told by the length: 14224-byte records from 81.</summary>
+        [Fact]
+        public void CyrivexReportHasEachSampleInItsSlot()
+        {
+            byte[] bytes = Blank(81 + 2 * 14224);
+            Put(bytes, 0, "2");
+            Put(bytes, 4, "P-6");
+            for (int k = 0; k < 2; k++)
+            {
+                int p = 81 + k * 14224;
+                Array.Clear(bytes, p + 29, 5);
+                Put(bytes, p + 15, "T" + (k + 1));
+                Put(bytes, p + 231, "2.0" + k);
+            }
+
+            var sheet = Report("ToCyrivexExcel", bytes, "sanzhou.txt", "三轴");
+
+            Assert.Equal(new[] { "T1", "T2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
+            Assert.Equal(new[] { 2.00, 2.01 }, new[] { 2, 21 }.Select(r => Math.Round(sheet.GetRow(r).GetCell(5).NumericCellValue, 2)));
         }
 
         /// <summary>
