@@ -1,10 +1,14 @@
+extern alias Printer;
+
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
 using Xunit;
 using static Program.Tests.PrinterJobs;
+using ByteToModel = Printer::ExcelPrinter.BLL.ByteToModel;
 
 namespace Program.Tests
 {
@@ -155,6 +159,33 @@ namespace Program.Tests
             Assert.Equal(new[] { "ZK1", "ZK2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
             Assert.Equal(new[] { 0.850, 0.851 }, new[] { 2, 21 }.Select(r => Math.Round(sheet.GetRow(r).GetCell(5).NumericCellValue, 3)));
             Assert.Equal(4, Charts(workbook));
+        }
+
+        /// <summary>
+        /// Versions 103 (4931-byte records, 22 steps x 22 readings) and 123456 (6815, 22 x 31): a
+        /// reading lands in its step and slot, and the file's last record is read without running past it.
+        /// </summary>
+        [Fact]
+        public void GujieReadersReadTheReadingsTableOfTheirOwnRecord()
+        {
+            byte[] v103 = Blank(2 * 4931);
+            Put(v103, 4931 + 416 + 2 * 154 + 3 * 7, "0.123");
+            BitConverter.GetBytes(1440).CopyTo(v103, 4931 + 4843 + 21 * 4);
+            var last103 = ByteToModel.GetGujie_Txt_Tuyang(Gb2312, new List<byte>(v103), 4931, 1);
+            Assert.Equal(0.123f, last103.T90Bianxingliangs[2, 3]);
+            Assert.Equal(1440, last103.Shijian[21]);
+
+            // Test type 2 keeps its table by reading (columns of 22 steps), the other types by step.
+            byte[] v123456 = Blank(2 * 6815);
+            v123456[6478] = 2;
+            Put(v123456, 410 + 3 * 154 + 2 * 7, "0.456");
+            Put(v123456, 6815 + 410 + 2 * 217 + 3 * 7, "0.789");
+            BitConverter.GetBytes(2880).CopyTo(v123456, 6815 + 6691 + 30 * 4);
+            var first = ByteToModel.GetGujie_Txt_Tuyang_v123456(Gb2312, new List<byte>(v123456), 0, 0);
+            var last = ByteToModel.GetGujie_Txt_Tuyang_v123456(Gb2312, new List<byte>(v123456), 6815, 1);
+            Assert.Equal(0.456f, first.T90Bianxingliangs[2, 3]);
+            Assert.Equal(0.789f, last.T90Bianxingliangs[2, 3]);
+            Assert.Equal(2880, last.Shijian[30]);
         }
 
         [Fact]

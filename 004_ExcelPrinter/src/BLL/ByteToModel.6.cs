@@ -111,7 +111,7 @@ namespace ExcelPrinter.BLL
                     model.ShixianXishu = ValueTools.GetFloat(fileBytes, indexP + 6499);
                     for (int n = 0; n < model.T90Bianxingliangs.GetLength(0); n++)
                         for (int m = 0; m < model.T90Bianxingliangs.GetLength(1); m++)
-                            model.T90Bianxingliangs[n, m] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 410 + m * 224 + n * 7, 7);
+                            model.T90Bianxingliangs[n, m] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 410 + m * 154 + n * 7, 7);
                     break;
                 case 3:
                     // For type 3 the last Yalis slot is not read, so it keeps whatever the model
@@ -119,10 +119,10 @@ namespace ExcelPrinter.BLL
                     for (int n = 0; n < model.Yalis.Length - 1; n++)
                         model.Yalis[n] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 74 + n * 8, 8);
                     // Row 0 is skipped because its bytes hold the ShuixiaBianxingliangs read
-                    // below. Here the first index steps by 224 and the second by 7.
+                    // below. Here the first index steps by 217 and the second by 7.
                     for (int n = 1; n < model.T90Bianxingliangs.GetLength(0); n++)
                         for (int m = 0; m < model.T90Bianxingliangs.GetLength(1); m++)
-                            model.T90Bianxingliangs[n, m] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 410 + n * 224 + m * 7, 7);
+                            model.T90Bianxingliangs[n, m] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 410 + n * 217 + m * 7, 7);
 
                     // Re-reads the pressure slot at index Length-2 as raw text. That slot was also
                     // parsed as a float just above.
@@ -147,7 +147,7 @@ namespace ExcelPrinter.BLL
                     model.Cc = ValueTools.GetFloat(fileBytes, indexP + 6503);
                     for (int n = 0; n < model.T90Bianxingliangs.GetLength(0); n++)
                         for (int m = 0; m < model.T90Bianxingliangs.GetLength(1); m++)
-                            model.T90Bianxingliangs[n, m] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 410 + n * 224 + m * 7, 7);
+                            model.T90Bianxingliangs[n, m] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 410 + n * 217 + m * 7, 7);
 
                     break;
             }

@@ -24,7 +24,7 @@ namespace ExcelPrinter.BLL
         {
             // ShunxuIndex1 holds the caller's position. ShunxuIndex below is the text stored in
             // the record, and the two need not agree.
-            Gujie_Txt_Tuyang m = new Gujie_Txt_Tuyang(0) { ShunxuIndex1 = shunxuIndex };
+            Gujie_Txt_Tuyang m = new Gujie_Txt_Tuyang(103) { ShunxuIndex1 = shunxuIndex };
             m.Xuhao = ValueTools.GetStringInt32(encode, fileBytes, indexP, 6);       //序号             文本/6
             m.ZuankongBianhao = ValueTools.GetString(encode, fileBytes, indexP + 6 * 1, 20);         //钻孔编号         文本/20
             m.ShunxuIndex = ValueTools.GetString(encode, fileBytes, indexP + 6 + 20, 20);       //顺序索引         文本/20
@@ -110,11 +110,11 @@ namespace ExcelPrinter.BLL
                     m.ShixianXishu = ValueTools.GetFloat(fileBytes, indexP + 4739);//试现系数
                     m.RonglvBianxingXishu = ValueTools.GetFloat(fileBytes, indexP + 4743);//容量变形系数
 
-                    // In this branch j steps by 224 bytes and i by 7, the reverse of the other two
+                    // In this branch j steps by 154 bytes and i by 7, the reverse of the other two
                     // branches, so the same cell [i, j] comes from different bytes here.
                     for (int i = 0; i < m.T90Bianxingliangs.GetLength(0); i++)
                         for (int j = 0; j < m.T90Bianxingliangs.GetLength(1); j++)
-                            m.T90Bianxingliangs[i, j] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 416 + j * 224 + i * 7, 7);//压缩变形量
+                            m.T90Bianxingliangs[i, j] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 416 + j * 154 + i * 7, 7);//压缩变形量
                     break;
                 case 3:
                     // For type 3 the last Yalis slot is never read. The slot before it is read
@@ -122,11 +122,11 @@ namespace ExcelPrinter.BLL
                     for (int i = 0; i < m.Yalis.Length - 1; i++)
                         m.Yalis[i] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 80 + i * 8, 8);//荷载值
                     // Row 0 is skipped; its bytes (from indexP + 416) go into
-                    // ShuixiaBianxingliangs below. Example: [2, 3] is at indexP + 416 + 2*224 +
-                    // 3*7 = indexP + 885.
+                    // ShuixiaBianxingliangs below. Example: [2, 3] is at indexP + 416 + 2*154 +
+                    // 3*7 = indexP + 745.
                     for (int i = 1; i < m.T90Bianxingliangs.GetLength(0); i++)
                         for (int j = 0; j < m.T90Bianxingliangs.GetLength(1); j++)
-                            m.T90Bianxingliangs[i, j] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 416 + i * 224 + j * 7, 7);//压缩变形量
+                            m.T90Bianxingliangs[i, j] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 416 + i * 154 + j * 7, 7);//压缩变形量
                     // These are the same 8 bytes as Yalis[Yalis.Length - 2], kept as text instead
                     // of a float.
                     m.ShixianQishiYali = ValueTools.GetString(encode, fileBytes, indexP + 80 + (m.Yalis.Length - 2) * 8, 8);
@@ -151,7 +151,7 @@ namespace ExcelPrinter.BLL
                         m.Yalis[i] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 80 + i * 8, 8);//荷载值
                     for (int i = 0; i < m.T90Bianxingliangs.GetLength(0); i++)
                         for (int j = 0; j < m.T90Bianxingliangs.GetLength(1); j++)
-                            m.T90Bianxingliangs[i, j] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 416 + i * 224 + j * 7, 7);//压缩变形量
+                            m.T90Bianxingliangs[i, j] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 416 + i * 154 + j * 7, 7);//压缩变形量
                     break;
             }
             return m;

@@ -22,7 +22,8 @@ namespace ExcelPrinter.Model.Gujie
 
     /// <summary>
     /// Default layout gives 22 slots to the step arrays such as Yalis and 31 to Shijian. The
-    /// version code 234567 widens the listed step arrays to 32 slots and Shijian to 51.
+    /// version code 234567 widens the listed step arrays to 32 slots and Shijian to 51; 103
+    /// keeps 22 readings a step (Shijian and the rows of T90Bianxingliangs).
     /// </summary>
     public class Gujie_Txt_Tuyang
     {
@@ -114,8 +115,8 @@ namespace ExcelPrinter.Model.Gujie
         }
 
         /// <summary>
-        /// Only the exact value 234567 resizes. Any other version, including the default 0, keeps
-        /// the 22-slot layout.
+        /// Only the exact values 234567 and 103 resize. Any other version, including the default 0,
+        /// keeps the 22-slot layout.
         /// </summary>
         public Gujie_Txt_Tuyang(int version = 0)
         {
@@ -145,6 +146,10 @@ namespace ExcelPrinter.Model.Gujie
                     Cv = new float[32];
                     Ccv = new float[32];
                     Shijian = new int[51];
+                    break;
+                case 103:
+                    T90Bianxingliangs = new float[22, 22];
+                    Shijian = new int[22];
                     break;
             }
         }
