@@ -41,23 +41,26 @@ namespace Program.Tests
             return ((XSSFDrawing)((XSSFSheet)workbook.GetSheet("数据")).GetDrawingPatriarch()).GetCharts().Count;
         }
 
-        /// <summary>Per record: method, number, cohesion, friction angle, and four loads with one reading each.</summary>
+        /// <summary>
+        /// Per record: method, number, cohesion, friction angle, and four loads with one reading each.
+        /// Six samples make twelve charts: from the tenth on, a chart must still get its own axes.
+        /// </summary>
         [Fact]
         public void ZhijianReportHasEachSampleOnItsPageWithItsCharts()
         {
-            byte[] bytes = TxtFile(2, 607);
-            for (int k = 0; k < 2; k++)
+            byte[] bytes = TxtFile(6, 607);
+            for (int k = 0; k < 6; k++)
             {
                 int p = 81 + k * 607;
                 Array.Clear(bytes, p, 607);
                 bytes[p] = 200;
-                bytes[p + 1] = (byte)(k + 1);
+                bytes[p + 1] = (byte)(k % 2 + 1);
                 Put(bytes, p + 17, "S" + (k + 1));
                 Put(bytes, p + 32, (short)125);
                 BitConverter.GetBytes(20.0 + k).CopyTo(bytes, p + 34);
                 for (int i = 0; i < 4; i++)
                 {
-                    Put(bytes, p + 42 + i * 2, (short)((60 + 20 * i) * 10));
+                    Put(bytes, p + 42 + i * 2, (short)((60 + 20 * i + 30 * k) * 10));
                     Put(bytes, p + 58 + i * 2, (short)(100 * (i + 1)));
                     Put(bytes, p + 126 + i * 120, (short)(60 + 20 * i));
                     Put(bytes, p + 128 + i * 120, (short)(70 + 20 * i));
@@ -68,11 +71,30 @@ namespace Program.Tests
 
             var (sheet, workbook) = Open(report);
             // Two header rows, sixteen data rows and a footer a page.
-            Assert.Equal(new[] { "S1", "S2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
+            Assert.Equal(new[] { "S1", "S2", "S6" }, new[] { 2, 21, 97 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
             Assert.Equal(new[] { "快剪", "固结快剪" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(5).StringCellValue));
             Assert.Equal(new[] { 1.0, 2.0 }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(1).NumericCellValue));
             Assert.Equal("P-2", sheet.GetRow(1).GetCell(1).StringCellValue);
-            Assert.Equal(4, Charts(workbook));
+            var charts = ((XSSFDrawing)((XSSFSheet)sheet).GetDrawingPatriarch()).GetCharts();
+            Assert.Equal(12, charts.Count);
+            // Each strength chart's value axis ends at 1.2 times its own sample's largest strength, in tens.
+            var strengthCharts = charts.Select(c => c.GetCTChart().plotArea)
+                .Where(a => a.scatterChart[0].ser[0].tx.v.StartsWith("kangjianqianduchuizhiyali")).ToList();
+            Assert.Equal(6, strengthCharts.Count);
+            foreach (var area in strengthCharts)
+            {
+                double strength = area.scatterChart[0].ser.Where(r => !r.tx.v.Contains("fuzhu"))
+                    .SelectMany(r => r.yVal.numLit.pt).Max(v => double.Parse(v.v, System.Globalization.CultureInfo.InvariantCulture));
+                var valueAxis = area.valAx.Single(a => a.axPos.val == NPOI.OpenXmlFormats.Dml.Chart.ST_AxPos.l);
+                Assert.Equal(Math.Ceiling(strength * 1.2 / 10) * 10, valueAxis.scaling.max.val);
+            }
+            // An axis minimum of 0 is written with its value.
+            using (var zip = System.IO.Compression.ZipFile.OpenRead(report))
+            {
+                string chartXml = new StreamReader(zip.GetEntry("xl/charts/chart12.xml").Open()).ReadToEnd();
+                Assert.Contains("<c:min val=\"0\"/>", chartXml);
+                Assert.DoesNotContain("<c:min/>", chartXml);
+            }
         }
 
         [Theory]
