@@ -59,17 +59,19 @@ namespace Program.Tests
         }
 
         /// <summary>
-        /// Version 2 (file name starting with W): six 1666-byte items a sample from 82; the first
-        /// item is the selected one and holds the readings and both fitted lines.
+        /// Version 2 (file name starting with W): six 1666-byte items a sample from 82; version 1:
+        /// one. The first item is the selected one and holds the readings and both fitted lines.
         /// </summary>
-        [Fact]
-        public void K0ReportHasEachSampleWithItsChart()
+        [Theory]
+        [InlineData("W-k0.txt", 9996)]
+        [InlineData("k0.txt", 1666)]
+        public void K0ReportHasEachSampleWithItsChart(string fileName, int recordLength)
         {
-            byte[] bytes = new byte[82 + 2 * 9996];
+            byte[] bytes = new byte[82 + 2 * recordLength];
             Put(bytes, 0, "   2 P-5");
             for (int k = 0; k < 2; k++)
             {
-                int p = 82 + k * 9996;
+                int p = 82 + k * recordLength;
                 Put(bytes, p + 25, "K" + (k + 1));
                 Put(bytes, p + 69, "20.0");
                 for (int j = 0; j < 3; j++)
@@ -81,10 +83,12 @@ namespace Program.Tests
                 BitConverter.GetBytes(0.45).CopyTo(bytes, p + 1549);
             }
 
-            var sheet = Report("ToK0Excel", bytes, "W-k0.txt", "K0");
+            var sheet = Report("ToK0Excel", bytes, fileName, "K0");
 
             Assert.Equal(new[] { "K1", "K2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
-            Assert.Equal(2, ((XSSFDrawing)sheet.GetDrawingPatriarch()).GetCharts().Count);
+            var charts = ((XSSFDrawing)sheet.GetDrawingPatriarch()).GetCharts();
+            Assert.Equal(2, charts.Count);
+            Assert.All(charts, c => Assert.Contains(c.GetCTChart().plotArea.scatterChart[0].ser, s => s.tx.v == "weiyazhuyingli_zhu"));
         }
     }
 }

@@ -350,6 +350,8 @@ namespace ExcelPrinter.BLL
                 // whatever its contents.
                 item.TuyangItems[i] = GetK0_Txt_TuyangItem(encode, fileBytes, indexP + 1666 * i);
             }
+            // The one item holds every curve: measured and fitted, total and effective.
+            item.IsNihe = item.IsYouxiao = item.IsZhu = true;
             return item;
         }
         public static K0_Txt_Tuyang GetK0_Txt_Tuyang_v2(Encoding encode, List<byte> fileBytes, int indexP, int shunxuIndex)
