@@ -581,7 +581,7 @@ namespace ExcelPrinter
                                         {
                                             Title = "试验txt文件",
                                             DefaultExt = ".txt",
-                                            Filter = "*.txt|*.txt",
+                                            Filter = "*.txt;*.cgo|*.txt;*.cgo",
                                         };
 
             dialog.FileOk += (sender, e) =>

@@ -1,9 +1,12 @@
+extern alias Printer;
+
 using System;
 using System.IO;
 using System.Linq;
 using NPOI.XSSF.UserModel;
 using Xunit;
 using static Program.Tests.PrinterJobs;
+using ByteToModel = Printer::ExcelPrinter.BLL.ByteToModel;
 
 namespace Program.Tests
 {
@@ -74,6 +77,25 @@ namespace Program.Tests
             Assert.Equal(new[] { "K1", "K2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
             Assert.Contains("颗粒分析", report);
             Assert.Equal(2, ((XSSFDrawing)((XSSFSheet)sheet).GetDrawingPatriarch()).GetCharts().Count);
+        }
+
+        /// <summary>
+        /// The 筛析 curve holds the interpolated points (base-10 exponents) as its siblings' do: the
+        /// first stands before the first sieve when it reaches a larger size, and a point of 100
+        /// there leaves out the (0, 100) start.
+        /// </summary>
+        [Fact]
+        public void ShaixiCurveTakesTheInterpolatedPoints()
+        {
+            byte[] bytes = new byte[500 + 381];
+            SievesAsText(bytes, 500 + 57, 500 + 273);
+            Put(bytes, 500 + 309, (float)Math.Log10(40));
+            Put(bytes, 500 + 345, 100f);
+
+            var sample = ByteToModel.GetKelifenxi_Dat_Tuyang_Shaixi(Gb2312, bytes.ToList(), 500, 0);
+
+            Assert.Equal(new[] { 40, 20, 2, 0.5, 0.25, 0.075 }, sample.CurveX_Lijings.Select(x => Math.Round(x, 3)));
+            Assert.Equal(new double[] { 100, 95, 80, 60, 40, 20 }, sample.CurveY_Baifenhanliangs);
         }
     }
 }

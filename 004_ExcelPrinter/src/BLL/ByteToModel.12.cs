@@ -50,7 +50,8 @@ namespace ExcelPrinter.BLL
         ///     XiaoyuKongjingtuZhiliangs, XiaoyuKongjingtuZhiliangBaifenshus,
         ///     XiaoyuKongjingtuZhiliangZongtuBaifenshus, QuxianCharudianXs, QuxianCharudianYs.
         /// The curve is percentage (of the whole soil) passing against sieve size, for the sieves
-        /// with both above 0, after (0, 100) when no percentage reaches 100, as its siblings do.
+        /// with both above 0, with the interpolated points (QuxianCharudianXs are base-10 exponents)
+        /// and after (0, 100) when no percentage reaches 100, as its siblings do.
         /// </summary>
         public static Kelifenxi_Dat_Tuyang_Shaixi GetKelifenxi_Dat_Tuyang_Shaixi(Encoding encode, List<byte> fileBytes, int fileBytesIndexP, int shunxuIndex)
         {
@@ -81,18 +82,31 @@ namespace ExcelPrinter.BLL
                     arrays[a][i] = ValueTools.GetFloat(fileBytes, fileBytesIndexP + 57 + n * 8 + (a * n + i) * 4);
                 }
             }
-            if (!model.XiaoyuKongjingtuZhiliangZongtuBaifenshus.Any(y => y >= 100))
+            var kept = Enumerable.Range(0, n).Where(i => model.Kongjings[i] > 0 && model.XiaoyuKongjingtuZhiliangZongtuBaifenshus[i] > 0).ToList();
+            double xMaxOriginal = kept.Count > 0 ? kept.Max(i => model.Kongjings[i]) : 1;
+            double yMaxOriginal = kept.Count > 0 ? kept.Max(i => model.XiaoyuKongjingtuZhiliangZongtuBaifenshus[i]) : 0;
+            bool xLinkPoint = Math.Pow(10, model.QuxianCharudianXs.Max()) > xMaxOriginal;
+            if (!(yMaxOriginal >= 100 || model.QuxianCharudianYs.Max() >= 100))
             {
                 model.CurveX_Lijings.Add(0);
                 model.CurveY_Baifenhanliangs.Add(100);
             }
-            for (int i = 0; i < n; i++)
+            void AddPoint(double x, double y)
             {
-                if (model.Kongjings[i] > 0 && model.XiaoyuKongjingtuZhiliangZongtuBaifenshus[i] > 0)
-                {
-                    model.CurveX_Lijings.Add(model.Kongjings[i]);
-                    model.CurveY_Baifenhanliangs.Add(Math.Min(100, model.XiaoyuKongjingtuZhiliangZongtuBaifenshus[i]));
-                }
+                model.CurveX_Lijings.Add(x);
+                model.CurveY_Baifenhanliangs.Add(Math.Min(100, y));
+            }
+            void AddCharudian(int k)
+            {
+                if (model.QuxianCharudianXs[k] > 0) AddPoint(Math.Pow(10, model.QuxianCharudianXs[k]), model.QuxianCharudianYs[k]);
+            }
+            // The k-th kept sieve pairs with the k-th interpolated point, which goes first when the
+            // interpolated curve reaches a larger size than any sieve.
+            for (int k = 0; k < kept.Count; k++)
+            {
+                if (xLinkPoint) AddCharudian(k);
+                AddPoint(model.Kongjings[kept[k]], model.XiaoyuKongjingtuZhiliangZongtuBaifenshus[kept[k]]);
+                if (!xLinkPoint) AddCharudian(k);
             }
             return model;
         }
