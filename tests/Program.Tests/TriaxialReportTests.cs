@@ -35,6 +35,7 @@ namespace Program.Tests
 
             Assert.Equal(new[] { "C1", "C2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
             Assert.Equal(new[] { 1.90, 1.91 }, new[] { 2, 21 }.Select(r => Math.Round(sheet.GetRow(r).GetCell(5).NumericCellValue, 2)));
+            Assert.Equal("0.00", sheet.GetRow(21).GetCell(5).CellStyle.GetDataFormatString());
         }
 
         /// <summary>Version 1, told by the length: 14224-byte records from 81.</summary>
