@@ -321,9 +321,9 @@ namespace ExcelPrinter
                                     {
                                         foreach (var cell in dic_Cells[key])
                                         {
-                                            // Template cells are handled whatever their row. Page
-                                            // and slot placement comes from the offsets computed
-                                            // below.
+                                            // Only template cells in the data area (the rows after
+                                            // the header) are handled. Page and slot placement
+                                            // comes from the offsets computed below.
                                             if (cell.RowIndex >= rows && cell.RowIndex < rows + cols)
                                             {
                                                 switch (key)

@@ -61,6 +61,11 @@ namespace ExcelPrinter.Model.Tanxingmoliang
         /// The constructor body is empty, so the field initializers above alone set every array
         /// size.
         /// </summary>
+        public Tanxingmoliang_Txt_Tuyang(int version = 0)
+        {
+
+        }
+
         /// <summary>
         /// One 2430-byte record of a 弹性模量 .txt file, at indexP:
         ///    0 GongchengBianhao  text 15
@@ -89,11 +94,6 @@ namespace ExcelPrinter.Model.Tanxingmoliang
             Xielv = Tools.ValueTools.GetDouble(fileBytes, indexP + 964);
             Jieju = Tools.ValueTools.GetDouble(fileBytes, indexP + 972);
             TanxingMoliang = Tools.ValueTools.GetDouble(fileBytes, indexP + 980);
-        }
-
-        public Tanxingmoliang_Txt_Tuyang(int version = 0)
-        {
-
         }
     }
 }
