@@ -10,6 +10,7 @@ using ExcelPrinter.BLL;
 using ExcelPrinter.Model.Cyrivex;
 using ExcelPrinter.Tools;
 using NPOI.SS.UserModel;
+using NPOI.SS.UserModel.Charts;
 using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
 
@@ -19,8 +20,9 @@ namespace ExcelPrinter
     {
         /// <summary>
         /// 三轴 report, called by SaveAs and ToPrint for 三轴txt文件, in the shape of
-        /// ToCyrivexK0Excel: the samples' values in their slots of the 三轴 template, saved to
-        /// 模板输出\三轴\; returns the path of the workbook, or null when a file is missing.
+        /// ToCyrivexK0Excel: the samples' values and curves in their slots of the 三轴 template,
+        /// saved to 模板输出\三轴\ and restyled by the Spire pass; returns the path of the
+        /// workbook, or null when a file is missing.
         /// </summary>
         private string ToCyrivexExcel()
         {
@@ -57,10 +59,14 @@ namespace ExcelPrinter
                     tasks.Add(Task.Factory.StartNew((o) =>
                     {
                         int index = (int)o;
-                        int start = index * dataLength + indexP;
-                        Cyrivex_Txt_Tuyang tuyang = version == 3 ? ByteToModel.GetCyrivex_Txt_Tuyang_v3(encode, fileBytes, start, index)
-                            : version == 2 ? ByteToModel.GetCyrivex_Txt_Tuyang_v2(encode, fileBytes, start, index)
-                            : ByteToModel.GetCyrivex_Txt_Tuyang_v1(encode, fileBytes, start, index);
+                        // Each record is read from its own copy: the binary reads copy the list
+                        // they are given.
+                        byte[] bytes = new byte[dataLength];
+                        fileBytes.CopyTo(index * dataLength + indexP, bytes, 0, dataLength);
+                        List<byte> record = bytes.ToList();
+                        Cyrivex_Txt_Tuyang tuyang = version == 3 ? ByteToModel.GetCyrivex_Txt_Tuyang_v3(encode, record, 0, index)
+                            : version == 2 ? ByteToModel.GetCyrivex_Txt_Tuyang_v2(encode, record, 0, index)
+                            : ByteToModel.GetCyrivex_Txt_Tuyang_v1(encode, record, 0, index);
                         lock (lockObject)
                             gongcheng.Txt_Tuyangs.Add(tuyang);
                     }, i));
@@ -144,6 +150,11 @@ namespace ExcelPrinter
                     int DataHSpace = 0;
                     int DataVSpace = 0;
                     string DataPlaceDirection = "";
+                    IFont wenziFont = null;
+                    bool HasChartTitle = true;
+                    bool HasDashedLine = true;
+                    bool HasGridLine = true;
+                    bool optimizeCharts = false;
                     // Layout values come from the named cells on "设置". A key that is absent keeps
                     // its default of 0 or an empty string.
                     foreach (String key in dictionary_value_cell.Keys)
@@ -174,6 +185,9 @@ namespace ExcelPrinter
                                 break;
                             case "DataSpaceVertical":
                                 DataVSpace = Convert.ToInt32(cell.NumericCellValue);
+                                break;
+                            case "CurveTextFont":
+                                wenziFont = cell.CellStyle.GetFont(book);
                                 break;
                         }
                     }
@@ -286,6 +300,11 @@ namespace ExcelPrinter
                                                     case "TuyangMingcheng":
                                                     case "QutuShendu":
                                                     case "Midu":
+                                                    case "CurveYingliYingbian":
+                                                    case "CurveKongxiyaliYingbian":
+                                                    case "CurveYingliBiYingbian":
+                                                    case "CurveYingliLujing":
+                                                    case "CurveQiangduBaoxian":
                                                         break;
                                                     default:
                                                         continue;
@@ -340,6 +359,91 @@ namespace ExcelPrinter
                                                             }
                                                         }
                                                         break;
+                                                    case "CurveYingliYingbian":
+                                                    case "CurveKongxiyaliYingbian":
+                                                    case "CurveYingliBiYingbian":
+                                                    case "CurveYingliLujing":
+                                                    case "CurveQiangduBaoxian":
+                                                        var seriesList = GetCyrivexSeries(fieldname, tuyang, out string title);
+                                                        // A chart with no curve is left out, as the Spire pass
+                                                        // reads each chart's first series.
+                                                        if (seriesList.Count == 0)
+                                                        {
+                                                            break;
+                                                        }
+                                                        // The chart fills the merged area of the template cell.
+                                                        XSSFDrawing drawing = mySheet.CreateDrawingPatriarch() as XSSFDrawing;
+                                                        XSSFClientAnchor anchor = GetMergedCellAnchor(mySheet, drawing, curCell) as XSSFClientAnchor;
+                                                        XSSFChart chart = drawing.CreateChart(anchor) as XSSFChart;
+                                                        chart.SetTitle(title);
+                                                        IScatterChartData<double, double> chartData = chart.ChartDataFactory.CreateScatterChartData<double, double>();
+                                                        IValueAxis bottomAxis = chart.ChartAxisFactory.CreateValueAxis(AxisPosition.Bottom);
+                                                        bottomAxis.IsVisible = true;
+                                                        IValueAxis leftAxis = chart.ChartAxisFactory.CreateValueAxis(AxisPosition.Left);
+                                                        leftAxis.Crosses = AxisCrosses.AutoZero;
+                                                        leftAxis.IsVisible = true;
+                                                        // The series names are what the Spire pass styles them by.
+                                                        foreach (var series in seriesList)
+                                                        {
+                                                            chartData.AddSeries(DataSources.FromArray(series.X.ToArray()), DataSources.FromArray(series.Y.ToArray())).SetTitle(series.Name);
+                                                        }
+                                                        chart.Plot(chartData, bottomAxis, leftAxis);
+                                                        // Each line of the template text is "POS@text" or
+                                                        // "POS@text,name$a$b,…" with POS one of RT, RB, LT and LB;
+                                                        // the names' values go into text through GetItemDataString.
+                                                        // A "Curve@option:1|0" line sets a chart option instead.
+                                                        // Every line must hold '@'.
+                                                        Dictionary<string, StringBuilder> corners = new Dictionary<string, StringBuilder>();
+                                                        foreach (string line in argStr.Split('\n'))
+                                                        {
+                                                            string[] parts = line.Split('@');
+                                                            string[] values = parts[1].Split(',');
+                                                            switch (parts[0])
+                                                            {
+                                                                case "RT":
+                                                                case "RB":
+                                                                case "LT":
+                                                                case "LB":
+                                                                    if (corners.ContainsKey(parts[0]))
+                                                                    {
+                                                                        corners[parts[0]].AppendLine();
+                                                                    }
+                                                                    else
+                                                                    {
+                                                                        corners.Add(parts[0], new StringBuilder());
+                                                                    }
+                                                                    List<string[]> items = values.Skip(1).Select(v => v.Split('$')).ToList();
+                                                                    corners[parts[0]].Append(values.Length == 1 ? values[0] : GetItemDataString(tuyang, values[0], items.Select(v => v[0]).ToList(),
+                                                                        items.Select(v => v.Length > 1 ? v[1] : "").ToList(), items.Select(v => v.Length > 2 ? v[2] : "").ToList()));
+                                                                    break;
+                                                                case "Curve":
+                                                                    string[] option = parts[1].Split(':');
+                                                                    switch (option[0])
+                                                                    {
+                                                                        case "显示标题":
+                                                                            HasChartTitle = option[1] == "1";
+                                                                            break;
+                                                                        case "角落数据背景透明":
+                                                                            HasDashedLine = option[1] == "1";
+                                                                            break;
+                                                                        case "网格线":
+                                                                            HasGridLine = option[1] == "1";
+                                                                            break;
+                                                                    }
+                                                                    break;
+                                                            }
+                                                        }
+                                                        // One box a chart: the last of RT, RB, LT and LB that has
+                                                        // text, ended by its position code.
+                                                        string corner = new[] { "RT", "RB", "LT", "LB" }.LastOrDefault(corners.ContainsKey);
+                                                        if (corner != null)
+                                                        {
+                                                            XSSFSimpleShape shape = drawing.CreateSimpleShape(anchor);
+                                                            shape.ShapeType = 5;
+                                                            shape.SetText(new XSSFRichTextString(corners[corner].AppendLine().Append(corner).ToString()));
+                                                        }
+                                                        optimizeCharts = true;
+                                                        break;
                                                 }
                                             }
                                         }
@@ -388,7 +492,16 @@ namespace ExcelPrinter
                     book.Write(fileStream, true);
                     fileStream.Flush();
                     fileStream.Close();
-                    ShowProgress("Excel文件已生成", 100, 100);
+                    ShowProgress("Excel文件已生成", 100, 90);
+                    // The Spire pass runs once a chart is drawn.
+                    if (optimizeCharts)
+                    {
+                        YouhuaQuxian(targetDir, wenziFont, HasChartTitle, HasDashedLine, HasGridLine);
+                    }
+                    else
+                    {
+                        ShowProgress("Excel文件已生成", 100, 100);
+                    }
                     return targetDir;
                 }
                 else
@@ -398,6 +511,95 @@ namespace ExcelPrinter
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// The title and series of one 三轴 chart of a sample, by its template name. The curves
+        /// against axial strain (deviator stress, pore pressure, effective principal stress ratio
+        /// σ1′/σ3′) and the effective stress path (p′ = (σ1′ + σ3′) / 2, q = (σ1′ − σ3′) / 2) have one
+        /// series a cell pressure, over its readings up to the last of positive strain. The Mohr
+        /// chart has a half circle a cell pressure, total and effective, each with its strength
+        /// envelope c + σ·tanφ up to the largest circle.
+        /// </summary>
+        private static List<(string Name, List<double> X, List<double> Y)> GetCyrivexSeries(string key, Cyrivex_Txt_Tuyang tuyang, out string title)
+        {
+            var seriesList = new List<(string Name, List<double> X, List<double> Y)>();
+            string[] titles = { "主应力差与轴向应变关系曲线", "孔隙水压力与轴向应变关系曲线", "有效主应力比与轴向应变关系曲线", "有效应力路径曲线", "摩尔圆及强度包线" };
+            string[] keys = { "CurveYingliYingbian", "CurveKongxiyaliYingbian", "CurveYingliBiYingbian", "CurveYingliLujing", "CurveQiangduBaoxian" };
+            string[] prefixes = { "yingliyingbian", "kongxiyaliyingbian", "yinglibiyingbian", "yinglilujing" };
+            int kind = Array.IndexOf(keys, key);
+            title = titles[kind];
+            if (key == "CurveQiangduBaoxian")
+            {
+                AddMoeryuan(seriesList, "yinglichaqiangdubaoxian_zhu", tuyang.MoeryuanYuanxin_Zhus, tuyang.MoeryuanBanjing_Zhus, tuyang.Nianjuli_Zhu, tuyang.Mocajiao_Zhu);
+                AddMoeryuan(seriesList, "yinglichaqiangdubaoxian_youxiao", tuyang.MoeryuanYuanxin_Youxiaos, tuyang.MoeryuanBanjing_Youxiaos, tuyang.Nianjuli_Youxiao, tuyang.Mocajiao_Youxiao);
+                return seriesList;
+            }
+            int readings = Math.Min(tuyang.JianqieYingbians.GetLength(1), tuyang.JianqieZhuyinglichas.GetLength(1));
+            for (int s = 0; s < tuyang.JianqieYingbians.GetLength(0); s++)
+            {
+                var x = new List<double>();
+                var y = new List<double>();
+                int last = Enumerable.Range(0, readings).Where(k => tuyang.JianqieYingbians[s, k] > 0).DefaultIfEmpty(-1).Last();
+                for (int k = 0; k <= last; k++)
+                {
+                    double yingbian = tuyang.JianqieYingbians[s, k];
+                    double zhuyingli = tuyang.ZhuyingliPies[s, k];
+                    double weiya = tuyang.WeiyaPies[s, k];
+                    switch (kind)
+                    {
+                        case 0:
+                            x.Add(yingbian);
+                            y.Add(tuyang.JianqieZhuyinglichas[s, k]);
+                            break;
+                        case 1:
+                            x.Add(yingbian);
+                            y.Add(tuyang.JianqieKongyas[s, k]);
+                            break;
+                        case 2:
+                            if (weiya > 0)
+                            {
+                                x.Add(yingbian);
+                                y.Add(zhuyingli / weiya);
+                            }
+                            break;
+                        case 3:
+                            if (zhuyingli > 0 || weiya > 0)
+                            {
+                                x.Add((zhuyingli + weiya) / 2);
+                                y.Add((zhuyingli - weiya) / 2);
+                            }
+                            break;
+                    }
+                }
+                if (x.Count > 0)
+                {
+                    seriesList.Add((prefixes[kind] + (s + 1), x, y));
+                }
+            }
+            return seriesList;
+        }
+
+        /// <summary>
+        /// Half circles from 37 points, one for each cell pressure with a radius, then the envelope
+        /// "_fuzhu" from (0, c) to the right end of the largest circle, φ in degrees.
+        /// </summary>
+        private static void AddMoeryuan(List<(string Name, List<double> X, List<double> Y)> seriesList, string prefix, float[] yuanxins, float[] banjings, float nianjuli, float mocajiao)
+        {
+            double maxX = 0;
+            for (int s = 0; s < banjings.Length; s++)
+            {
+                if (banjings[s] > 0)
+                {
+                    var points = Enumerable.Range(0, 37).Select(n => n * Math.PI / 36).ToList();
+                    seriesList.Add((prefix + (s + 1), points.Select(a => yuanxins[s] - banjings[s] * Math.Cos(a)).ToList(), points.Select(a => banjings[s] * Math.Sin(a)).ToList()));
+                    maxX = Math.Max(maxX, yuanxins[s] + banjings[s]);
+                }
+            }
+            if (maxX > 0)
+            {
+                seriesList.Add((prefix + "_fuzhu", new List<double> { 0, maxX }, new List<double> { nianjuli, nianjuli + maxX * Math.Tan(mocajiao * Math.PI / 180d) }));
+            }
         }
     }
 }

@@ -73,7 +73,7 @@ namespace ExcelPrinter
                                 // than the header's sample count implies.
                                 fileBytes.CopyTo(start2, bytes, 0, dataLength);
                                 lock (lockObject)
-                                    gongcheng.Txt_Tuyangs.Add(ByteToModel.GetCyrivexK0_Txt_Tuyang_v1(encode, fileBytes, start2, index));
+                                    gongcheng.Txt_Tuyangs.Add(ByteToModel.GetCyrivexK0_Txt_Tuyang_v1(encode, bytes.ToList(), 0, index));
                             }, i));
                             break;
                         case 2:
@@ -84,7 +84,7 @@ namespace ExcelPrinter
                                 int start2 = index * dataLength + indexP;
                                 fileBytes.CopyTo(start2, bytes, 0, dataLength);
                                 lock (lockObject)
-                                    gongcheng.Txt_Tuyangs.Add(ByteToModel.GetCyrivexK0_Txt_Tuyang_v2(encode, fileBytes, start2, index));
+                                    gongcheng.Txt_Tuyangs.Add(ByteToModel.GetCyrivexK0_Txt_Tuyang_v2(encode, bytes.ToList(), 0, index));
                             }, i));
                             break;
                     }
@@ -423,191 +423,7 @@ namespace ExcelPrinter
                     // goes straight to 100.
                     if (optimizeCharts)
                     {
-                        ShowProgress("正在优化曲线", 0, 90);
-                        Workbook spireWorkbook = new Workbook();
-                        spireWorkbook.LoadFromFile(targetDir);
-                        Worksheet spireSheet = spireWorkbook.ActiveSheet;
-                        Spire.Xls.Core.IFont font = null;
-                        if (wenziFont == null)
-                        {
-                            // Falls back to 宋体 8 pt when the template defines no CurveTextFont.
-                            font = spireWorkbook.CreateFont(new System.Drawing.Font("宋体", 8));
-                        }
-                        else
-                        {
-                            font = spireWorkbook.CreateFont(new System.Drawing.Font(wenziFont.FontName, Convert.ToSingle(wenziFont.FontHeightInPoints)));
-                        }
-                        for (int i = 0; i < spireSheet.RectangleShapes.Count; i++)
-                        {
-                            double percentage = (i + 1) * 100.0 / spireSheet.RectangleShapes.Count;
-                            ShowProgress("正在优化曲线", percentage, percentage * 0.05 + 90);
-                            Spire.Xls.Core.IRectangleShape rectangleShape = spireSheet.RectangleShapes[i];
-                            if (!HasDashedLine)
-                            {
-                                rectangleShape.Fill.ForeColor = System.Drawing.Color.White;
-                                rectangleShape.Line.DashStyle = ShapeDashLineStyleType.Solid;
-                                rectangleShape.Line.ForeColor = System.Drawing.Color.Black;
-                            }
-                            rectangleShape.RichText.SetFont(0, rectangleShape.RichText.Text.Length - 1, font);
-                            rectangleShape.HtmlString = rectangleShape.HtmlString;
-                            rectangleShape.RichText.SetFont(0, rectangleShape.RichText.Text.Length - 1, font);
-                            var width = rectangleShape.Width;
-                            var height = rectangleShape.Height;
-                            var cellSize = MeasureRichText(rectangleShape.RichText);
-                            // Box size is the measured text size scaled by 130/90 plus padding.
-                            // Example: a text width of 90 gives 22+130 = 152.
-                            int width2 = Convert.ToInt32(22 + cellSize.X * 130.0 / 90.0);
-                            rectangleShape.Width = width2;
-                            int height2 = Convert.ToInt32(10 + cellSize.Y * 130.0 / 90.0);
-                            rectangleShape.Height = height2;
-                        }
-                        for (int i = 0; i < spireSheet.Charts.Count; i++)
-                        {
-                            double percentage = (i + 1) * 100.0 / spireSheet.Charts.Count;
-                            ShowProgress("正在优化曲线", percentage, percentage * 0.05 + 95);
-                            Spire.Xls.Chart chart = spireSheet.Charts[i];
-                            List<Spire.Xls.Core.IRectangleShape> list_attach = new List<Spire.Xls.Core.IRectangleShape>();
-                            for (int j = 0; j < spireSheet.RectangleShapes.Count; j++)
-                            {
-                                // The attached text boxes are matched by an exact top-left match
-                                // with the chart, so this has to run before the chart is shifted
-                                // by 2 below; after the shift nothing would match.
-                                if (spireSheet.RectangleShapes[j].Left == chart.Left && spireSheet.RectangleShapes[j].Top == chart.Top)
-                                {
-                                    list_attach.Add(spireSheet.RectangleShapes[j]);
-                                }
-                            }
-                            if (HasChartTitle)
-                            {
-                                chart.ChartTitleArea.Font.Size = 18;
-                                chart.ChartTitleArea.Font.FontName = "宋体";
-                            }
-                            else
-                            {
-                                chart.ChartTitle = "";
-                            }
-                            chart.Width -= 3;
-                            chart.Height -= 3;
-                            chart.Top += 2;
-                            chart.Left += 2;
-                            chart.ChartArea.Border.Color = System.Drawing.Color.Transparent;
-                            chart.PrimaryValueAxis.NumberFormat = "0.00";
-                            for (int j = 0; j < chart.Series.Count; j++)
-                            {
-                                if (chart.Series[j].Name != null)
-                                {
-                                    switch (chart.Series[j].Name)
-                                    {
-                                        case string serieName when serieName.StartsWith("yingliyingbian") || serieName.StartsWith("yinglichaqiangdubaoxian_zhu") || serieName.StartsWith("yinglilujing") || serieName.StartsWith("kongxiyaliyingbian") || serieName.StartsWith("yinglibiyingbian"):
-                                            chart.Series[j].SerieType = ExcelChartType.ScatterSmoothedLineMarkers;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerForegroundColor = System.Drawing.Color.Black;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerStyle = ChartMarkerType.None;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerBackgroundColor = System.Drawing.Color.Transparent;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerSize = 4;
-                                            chart.Series[j].Format.LineProperties.Pattern = ChartLinePatternType.Solid;
-                                            chart.Series[j].Format.LineProperties.Color = System.Drawing.Color.Black;
-                                            chart.Series[j].Format.LineProperties.Weight = ChartLineWeightType.Narrow;
-                                            break;
-                                        case string serieName when serieName.StartsWith("yinglichaqiangdubaoxian_youxiao"):
-                                            chart.Series[j].SerieType = ExcelChartType.ScatterSmoothedLineMarkers;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerForegroundColor = System.Drawing.Color.Black;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerStyle = ChartMarkerType.None;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerBackgroundColor = System.Drawing.Color.Transparent;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerSize = 4;
-                                            chart.Series[j].Format.LineProperties.Pattern = ChartLinePatternType.Dash;
-                                            chart.Series[j].Format.LineProperties.Color = System.Drawing.Color.Black;
-                                            chart.Series[j].Format.LineProperties.Weight = ChartLineWeightType.Narrow;
-                                            break;
-                                        case "yinglichaqiangdubaoxian_zhu_fuzhu":
-                                            chart.Series[j].SerieType = ExcelChartType.ScatterLineMarkers;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerForegroundColor = System.Drawing.Color.Black;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerStyle = ChartMarkerType.None;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerBackgroundColor = System.Drawing.Color.Transparent;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerSize = 4;
-                                            chart.Series[j].Format.LineProperties.Pattern = ChartLinePatternType.Solid;
-                                            chart.Series[j].Format.LineProperties.Color = System.Drawing.Color.Black;
-                                            chart.Series[j].Format.LineProperties.Weight = ChartLineWeightType.Narrow;
-                                            break;
-                                        case "yinglichaqiangdubaoxian_youxiao_fuzhu":
-                                            chart.Series[j].SerieType = ExcelChartType.ScatterLineMarkers;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerForegroundColor = System.Drawing.Color.Black;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerStyle = ChartMarkerType.None;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerBackgroundColor = System.Drawing.Color.Transparent;
-                                            chart.Series[j].DataPoints.DefaultPointFormat.MarkerSize = 4;
-                                            chart.Series[j].Format.LineProperties.Pattern = ChartLinePatternType.Dash;
-                                            chart.Series[j].Format.LineProperties.Color = System.Drawing.Color.Black;
-                                            chart.Series[j].Format.LineProperties.Weight = ChartLineWeightType.Narrow;
-                                            break;
-                                    }
-                                }
-                            }
-                            if (HasGridLine)
-                            {
-                                chart.PrimaryValueAxis.MajorGridLines.LineProperties.Color = System.Drawing.Color.LightGray;
-                                chart.PrimaryValueAxis.MajorGridLines.LineProperties.Weight = ChartLineWeightType.Narrow;
-                                chart.PrimaryValueAxis.HasMajorGridLines = true;
-                                chart.PrimaryCategoryAxis.MajorGridLines.LineProperties.Color = System.Drawing.Color.LightGray;
-                                chart.PrimaryCategoryAxis.MajorGridLines.LineProperties.Weight = ChartLineWeightType.Narrow;
-                                chart.PrimaryCategoryAxis.HasMajorGridLines = true;
-                                chart.PrimaryValueAxis.MajorTickMark = TickMarkType.None;
-                                chart.PrimaryValueAxis.MinorTickMark = TickMarkType.None;
-                                chart.PrimaryCategoryAxis.MajorTickMark = TickMarkType.None;
-                                chart.PrimaryCategoryAxis.MinorTickMark = TickMarkType.None;
-                                // With grid lines on, every chart needs at least one series,
-                                // because Series[0] is read here.
-                                if (chart.PrimaryValueAxis.IsLogScale || chart.Series[0].Name.StartsWith("yingliyingbian"))
-                                {
-                                    chart.PrimaryValueAxis.MinorGridLines.LineProperties.Color = System.Drawing.Color.LightGray;
-                                    chart.PrimaryValueAxis.MinorGridLines.LineProperties.Weight = ChartLineWeightType.Narrow;
-                                    chart.PrimaryValueAxis.HasMinorGridLines = true;
-                                }
-                                if (chart.PrimaryCategoryAxis.IsLogScale || chart.Series[0].Name.StartsWith("yingliyingbian"))
-                                {
-                                    chart.PrimaryCategoryAxis.MinorGridLines.LineProperties.Color = System.Drawing.Color.LightGray;
-                                    chart.PrimaryCategoryAxis.MinorGridLines.LineProperties.Weight = ChartLineWeightType.Narrow;
-                                    chart.PrimaryCategoryAxis.HasMinorGridLines = true;
-                                }
-                            }
-                            foreach (Spire.Xls.Core.IRectangleShape rectangle in list_attach)
-                            {
-                                string pos = GetEnd2Code(rectangle.RichText);
-                                int left = 0;
-                                int top = 0;
-                                switch (pos)
-                                {
-                                    case "LT":
-                                    case "LB":
-                                        // Left-side boxes sit 58 from the chart's left edge.
-                                        // Right-side boxes end 25 short of its right edge.
-                                        left = chart.Left + 58;
-                                        break;
-                                    case "RT":
-                                    case "RB":
-                                        left = chart.Width + chart.Left - rectangle.Width - 25;
-                                        break;
-                                }
-                                // Sets Left, then steps it down by one while the shape still
-                                // reports a value above the target. The loop stops once the stored
-                                // position is at or below left.
-                                for (int newLeft = rectangle.Left = left; rectangle.Left > left; rectangle.Left = --newLeft) ;
-                                switch (pos)
-                                {
-                                    case "LT":
-                                    case "RT":
-                                        top = chart.Top + 14;
-                                        break;
-                                    case "RB":
-                                    case "LB":
-                                        // Bottom boxes end 34 above the chart's bottom edge. Top
-                                        // boxes start 14 below its top edge.
-                                        top = chart.Height + chart.Top - rectangle.Height - 34;
-                                        break;
-                                }
-                                for (int newTop = rectangle.Top = top; rectangle.Top > top; rectangle.Top = --newTop) ;
-                            }
-                        }
-                        spireWorkbook.Save();
-                        ShowProgress("Excel文件已生成", 100, 100);
+                        YouhuaQuxian(targetDir, wenziFont, HasChartTitle, HasDashedLine, HasGridLine);
                     }
                     else
                     {
@@ -622,6 +438,201 @@ namespace ExcelPrinter
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// The Spire pass over a saved 三轴 or 三轴K0 report: corner boxes in the curve font and
+        /// placed at their corners, and each chart styled by its series names.
+        /// </summary>
+        private void YouhuaQuxian(string targetDir, IFont wenziFont, bool HasChartTitle, bool HasDashedLine, bool HasGridLine)
+        {
+            ShowProgress("正在优化曲线", 0, 90);
+            Workbook spireWorkbook = new Workbook();
+            spireWorkbook.LoadFromFile(targetDir);
+            Worksheet spireSheet = spireWorkbook.ActiveSheet;
+            Spire.Xls.Core.IFont font = null;
+            if (wenziFont == null)
+            {
+                // Falls back to 宋体 8 pt when the template defines no CurveTextFont.
+                font = spireWorkbook.CreateFont(new System.Drawing.Font("宋体", 8));
+            }
+            else
+            {
+                font = spireWorkbook.CreateFont(new System.Drawing.Font(wenziFont.FontName, Convert.ToSingle(wenziFont.FontHeightInPoints)));
+            }
+            for (int i = 0; i < spireSheet.RectangleShapes.Count; i++)
+            {
+                double percentage = (i + 1) * 100.0 / spireSheet.RectangleShapes.Count;
+                ShowProgress("正在优化曲线", percentage, percentage * 0.05 + 90);
+                Spire.Xls.Core.IRectangleShape rectangleShape = spireSheet.RectangleShapes[i];
+                if (!HasDashedLine)
+                {
+                    rectangleShape.Fill.ForeColor = System.Drawing.Color.White;
+                    rectangleShape.Line.DashStyle = ShapeDashLineStyleType.Solid;
+                    rectangleShape.Line.ForeColor = System.Drawing.Color.Black;
+                }
+                rectangleShape.RichText.SetFont(0, rectangleShape.RichText.Text.Length - 1, font);
+                rectangleShape.HtmlString = rectangleShape.HtmlString;
+                rectangleShape.RichText.SetFont(0, rectangleShape.RichText.Text.Length - 1, font);
+                var width = rectangleShape.Width;
+                var height = rectangleShape.Height;
+                var cellSize = MeasureRichText(rectangleShape.RichText);
+                // Box size is the measured text size scaled by 130/90 plus padding.
+                // Example: a text width of 90 gives 22+130 = 152.
+                int width2 = Convert.ToInt32(22 + cellSize.X * 130.0 / 90.0);
+                rectangleShape.Width = width2;
+                int height2 = Convert.ToInt32(10 + cellSize.Y * 130.0 / 90.0);
+                rectangleShape.Height = height2;
+            }
+            for (int i = 0; i < spireSheet.Charts.Count; i++)
+            {
+                double percentage = (i + 1) * 100.0 / spireSheet.Charts.Count;
+                ShowProgress("正在优化曲线", percentage, percentage * 0.05 + 95);
+                Spire.Xls.Chart chart = spireSheet.Charts[i];
+                List<Spire.Xls.Core.IRectangleShape> list_attach = new List<Spire.Xls.Core.IRectangleShape>();
+                for (int j = 0; j < spireSheet.RectangleShapes.Count; j++)
+                {
+                    // The attached text boxes are matched by an exact top-left match
+                    // with the chart, so this has to run before the chart is shifted
+                    // by 2 below; after the shift nothing would match.
+                    if (spireSheet.RectangleShapes[j].Left == chart.Left && spireSheet.RectangleShapes[j].Top == chart.Top)
+                    {
+                        list_attach.Add(spireSheet.RectangleShapes[j]);
+                    }
+                }
+                if (HasChartTitle)
+                {
+                    chart.ChartTitleArea.Font.Size = 18;
+                    chart.ChartTitleArea.Font.FontName = "宋体";
+                }
+                else
+                {
+                    chart.ChartTitle = "";
+                }
+                chart.Width -= 3;
+                chart.Height -= 3;
+                chart.Top += 2;
+                chart.Left += 2;
+                chart.ChartArea.Border.Color = System.Drawing.Color.Transparent;
+                chart.PrimaryValueAxis.NumberFormat = "0.00";
+                for (int j = 0; j < chart.Series.Count; j++)
+                {
+                    if (chart.Series[j].Name != null)
+                    {
+                        switch (chart.Series[j].Name)
+                        {
+                            // The straight envelope lines come before the prefix cases, which would
+                            // take their names too.
+                            case "yinglichaqiangdubaoxian_zhu_fuzhu":
+                                chart.Series[j].SerieType = ExcelChartType.ScatterLineMarkers;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerForegroundColor = System.Drawing.Color.Black;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerStyle = ChartMarkerType.None;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerBackgroundColor = System.Drawing.Color.Transparent;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerSize = 4;
+                                chart.Series[j].Format.LineProperties.Pattern = ChartLinePatternType.Solid;
+                                chart.Series[j].Format.LineProperties.Color = System.Drawing.Color.Black;
+                                chart.Series[j].Format.LineProperties.Weight = ChartLineWeightType.Narrow;
+                                break;
+                            case "yinglichaqiangdubaoxian_youxiao_fuzhu":
+                                chart.Series[j].SerieType = ExcelChartType.ScatterLineMarkers;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerForegroundColor = System.Drawing.Color.Black;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerStyle = ChartMarkerType.None;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerBackgroundColor = System.Drawing.Color.Transparent;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerSize = 4;
+                                chart.Series[j].Format.LineProperties.Pattern = ChartLinePatternType.Dash;
+                                chart.Series[j].Format.LineProperties.Color = System.Drawing.Color.Black;
+                                chart.Series[j].Format.LineProperties.Weight = ChartLineWeightType.Narrow;
+                                break;
+                            case string serieName when serieName.StartsWith("yingliyingbian") || serieName.StartsWith("yinglichaqiangdubaoxian_zhu") || serieName.StartsWith("yinglilujing") || serieName.StartsWith("kongxiyaliyingbian") || serieName.StartsWith("yinglibiyingbian"):
+                                chart.Series[j].SerieType = ExcelChartType.ScatterSmoothedLineMarkers;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerForegroundColor = System.Drawing.Color.Black;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerStyle = ChartMarkerType.None;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerBackgroundColor = System.Drawing.Color.Transparent;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerSize = 4;
+                                chart.Series[j].Format.LineProperties.Pattern = ChartLinePatternType.Solid;
+                                chart.Series[j].Format.LineProperties.Color = System.Drawing.Color.Black;
+                                chart.Series[j].Format.LineProperties.Weight = ChartLineWeightType.Narrow;
+                                break;
+                            case string serieName when serieName.StartsWith("yinglichaqiangdubaoxian_youxiao"):
+                                chart.Series[j].SerieType = ExcelChartType.ScatterSmoothedLineMarkers;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerForegroundColor = System.Drawing.Color.Black;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerStyle = ChartMarkerType.None;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerBackgroundColor = System.Drawing.Color.Transparent;
+                                chart.Series[j].DataPoints.DefaultPointFormat.MarkerSize = 4;
+                                chart.Series[j].Format.LineProperties.Pattern = ChartLinePatternType.Dash;
+                                chart.Series[j].Format.LineProperties.Color = System.Drawing.Color.Black;
+                                chart.Series[j].Format.LineProperties.Weight = ChartLineWeightType.Narrow;
+                                break;
+                            }
+                    }
+                }
+                if (HasGridLine)
+                {
+                    chart.PrimaryValueAxis.MajorGridLines.LineProperties.Color = System.Drawing.Color.LightGray;
+                    chart.PrimaryValueAxis.MajorGridLines.LineProperties.Weight = ChartLineWeightType.Narrow;
+                    chart.PrimaryValueAxis.HasMajorGridLines = true;
+                    chart.PrimaryCategoryAxis.MajorGridLines.LineProperties.Color = System.Drawing.Color.LightGray;
+                    chart.PrimaryCategoryAxis.MajorGridLines.LineProperties.Weight = ChartLineWeightType.Narrow;
+                    chart.PrimaryCategoryAxis.HasMajorGridLines = true;
+                    chart.PrimaryValueAxis.MajorTickMark = TickMarkType.None;
+                    chart.PrimaryValueAxis.MinorTickMark = TickMarkType.None;
+                    chart.PrimaryCategoryAxis.MajorTickMark = TickMarkType.None;
+                    chart.PrimaryCategoryAxis.MinorTickMark = TickMarkType.None;
+                    // With grid lines on, every chart needs at least one series,
+                    // because Series[0] is read here.
+                    if (chart.PrimaryValueAxis.IsLogScale || chart.Series[0].Name.StartsWith("yingliyingbian"))
+                    {
+                        chart.PrimaryValueAxis.MinorGridLines.LineProperties.Color = System.Drawing.Color.LightGray;
+                        chart.PrimaryValueAxis.MinorGridLines.LineProperties.Weight = ChartLineWeightType.Narrow;
+                        chart.PrimaryValueAxis.HasMinorGridLines = true;
+                    }
+                    if (chart.PrimaryCategoryAxis.IsLogScale || chart.Series[0].Name.StartsWith("yingliyingbian"))
+                    {
+                        chart.PrimaryCategoryAxis.MinorGridLines.LineProperties.Color = System.Drawing.Color.LightGray;
+                        chart.PrimaryCategoryAxis.MinorGridLines.LineProperties.Weight = ChartLineWeightType.Narrow;
+                        chart.PrimaryCategoryAxis.HasMinorGridLines = true;
+                    }
+                }
+                foreach (Spire.Xls.Core.IRectangleShape rectangle in list_attach)
+                {
+                    string pos = GetEnd2Code(rectangle.RichText);
+                    int left = 0;
+                    int top = 0;
+                    switch (pos)
+                    {
+                        case "LT":
+                        case "LB":
+                            // Left-side boxes sit 58 from the chart's left edge.
+                            // Right-side boxes end 25 short of its right edge.
+                            left = chart.Left + 58;
+                            break;
+                        case "RT":
+                        case "RB":
+                            left = chart.Width + chart.Left - rectangle.Width - 25;
+                            break;
+                    }
+                    // Sets Left, then steps it down by one while the shape still
+                    // reports a value above the target. The loop stops once the stored
+                    // position is at or below left.
+                    for (int newLeft = rectangle.Left = left; rectangle.Left > left; rectangle.Left = --newLeft) ;
+                    switch (pos)
+                    {
+                        case "LT":
+                        case "RT":
+                            top = chart.Top + 14;
+                            break;
+                        case "RB":
+                        case "LB":
+                            // Bottom boxes end 34 above the chart's bottom edge. Top
+                            // boxes start 14 below its top edge.
+                            top = chart.Height + chart.Top - rectangle.Height - 34;
+                            break;
+                    }
+                    for (int newTop = rectangle.Top = top; rectangle.Top > top; rectangle.Top = --newTop) ;
+                }
+            }
+            spireWorkbook.Save();
+            ShowProgress("Excel文件已生成", 100, 100);
         }
     }
 }

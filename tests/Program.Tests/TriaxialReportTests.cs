@@ -1,6 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using NPOI.OpenXmlFormats.Dml;
+using NPOI.OpenXmlFormats.Dml.Chart;
 using NPOI.XSSF.UserModel;
 using Xunit;
 using static Program.Tests.PrinterJobs;
@@ -33,12 +36,12 @@ namespace Program.Tests
 
             var sheet = Report("ToCyrivexK0Excel", bytes, "sanzhouk0.txt", "三轴");
 
-            Assert.Equal(new[] { "C1", "C2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
-            Assert.Equal(new[] { 1.90, 1.91 }, new[] { 2, 21 }.Select(r => Math.Round(sheet.GetRow(r).GetCell(5).NumericCellValue, 2)));
-            Assert.Equal("0.00", sheet.GetRow(21).GetCell(5).CellStyle.GetDataFormatString());
+            Assert.Equal(new[] { "C1", "C2" }, new[] { 2, 51 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
+            Assert.Equal(new[] { 1.90, 1.91 }, new[] { 2, 51 }.Select(r => Math.Round(sheet.GetRow(r).GetCell(5).NumericCellValue, 2)));
+            Assert.Equal("0.00", sheet.GetRow(51).GetCell(5).CellStyle.GetDataFormatString());
         }
 
-        /// <summary>Version 1, told by the length: 14224-byte records from 81.</summary>
+        /// <summary>Version 1, told by the length: 14224-byte records from 81, with no strain readings.</summary>
         [Fact]
         public void CyrivexReportHasEachSampleInItsSlot()
         {
@@ -55,8 +58,91 @@ namespace Program.Tests
 
             var sheet = Report("ToCyrivexExcel", bytes, "sanzhou.txt", "三轴");
 
-            Assert.Equal(new[] { "T1", "T2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
-            Assert.Equal(new[] { 2.00, 2.01 }, new[] { 2, 21 }.Select(r => Math.Round(sheet.GetRow(r).GetCell(5).NumericCellValue, 2)));
+            // Two header rows, 46 data rows and a footer a page.
+            Assert.Equal(new[] { "T1", "T2" }, new[] { 2, 51 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
+            Assert.Equal(new[] { 2.00, 2.01 }, new[] { 2, 51 }.Select(r => Math.Round(sheet.GetRow(r).GetCell(5).NumericCellValue, 2)));
+        }
+
+        private static double[] Values(CT_NumData data)
+        {
+            return data.pt.Select(p => double.Parse(p.v, CultureInfo.InvariantCulture)).ToArray();
+        }
+
+        /// <summary>
+        /// Version 2 (38394-byte records): three cell pressures a sample with four readings each, and
+        /// Mohr circles. Each chart holds its own sample's values and is styled by its series names.
+        /// </summary>
+        [Fact]
+        public void CyrivexReportDrawsEachSamplesCurves()
+        {
+            byte[] bytes = Blank(81 + 3 * 38394);
+            Put(bytes, 0, "3");
+            Put(bytes, 4, "P-7");
+            for (int k = 0; k < 3; k++)
+            {
+                int p = 81 + k * 38394;
+                Array.Clear(bytes, p + 29, 5);
+                Array.Clear(bytes, p + 34076, 212 * 5 * 4);
+                Put(bytes, p + 15, "V" + (k + 1));
+                Put(bytes, p + 46, 20f);
+                Put(bytes, p + 52, 25f);
+                Put(bytes, p + 38376, "10");
+                Put(bytes, p + 38385, "5");
+                for (int s = 0; s < 3; s++)
+                {
+                    Put(bytes, p + 206 + s * 5, (50 + 20 * s + k).ToString());
+                    Put(bytes, p + 256 + s * 5, (150 + 100 * s + 10 * k).ToString());
+                    Put(bytes, p + 236 + s * 4, (45 + 20 * s + k).ToString());
+                    Put(bytes, p + 281 + s * 5, (120 + 100 * s + 10 * k).ToString());
+                    for (int j = 0; j < 4; j++)
+                    {
+                        Put(bytes, p + 34076 + j * 20 + s * 4, j + 1f);
+                        Put(bytes, p + 476 + j * 30 + s * 6, (50 * (j + 1) + 100 * s + 10 * k).ToString());
+                        Put(bytes, p + 6836 + j * 30 + s * 6, (200 + 20 * j).ToString());
+                        Put(bytes, p + 13196 + j * 30 + s * 6, "100");
+                    }
+                }
+            }
+
+            var sheet = Report("ToCyrivexExcel", bytes, "sanzhou2.txt", "三轴");
+
+            Assert.Equal(new[] { "V1", "V2", "V3" }, new[] { 2, 51, 100 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
+            var series = ((XSSFDrawing)sheet.GetDrawingPatriarch()).GetCharts()
+                .Select(c => c.GetCTChart().plotArea.scatterChart[0].ser.ToDictionary(r => r.tx.v)).ToList();
+            Assert.Equal(15, series.Count);
+            // Stress-strain: each cell pressure's readings, of one sample each chart.
+            var strainCharts = series.Where(c => c.ContainsKey("yingliyingbian1")).ToList();
+            Assert.Equal(new[] { 0.0, 10, 20 }, strainCharts.Select(c => Values(c["yingliyingbian1"].yVal.numLit)[0] - 50).OrderBy(v => v));
+            foreach (var chart in strainCharts)
+            {
+                double k = (Values(chart["yingliyingbian1"].yVal.numLit)[0] - 50) / 10;
+                Assert.Equal(new[] { 1.0, 2, 3, 4 }, Values(chart["yingliyingbian3"].xVal.numLit));
+                Assert.Equal(new[] { 250 + 10 * k, 300 + 10 * k, 350 + 10 * k, 400 + 10 * k }, Values(chart["yingliyingbian3"].yVal.numLit));
+            }
+            // Stress path p' = (σ1' + σ3') / 2, q = (σ1' - σ3') / 2; stress ratio σ1' / σ3'.
+            var path = series.First(c => c.ContainsKey("yinglilujing1"))["yinglilujing1"];
+            Assert.Equal(new[] { 150.0, 160, 170, 180 }, Values(path.xVal.numLit));
+            Assert.Equal(new[] { 50.0, 60, 70, 80 }, Values(path.yVal.numLit));
+            Assert.Equal(new[] { 2.0, 2.2, 2.4, 2.6 }, Values(series.First(c => c.ContainsKey("yinglibiyingbian2"))["yinglibiyingbian2"].yVal.numLit).Select(v => Math.Round(v, 3)));
+            // Mohr circles: the top of each circle at its centre and radius, of one sample each chart.
+            var mohrCharts = series.Where(c => c.ContainsKey("yinglichaqiangdubaoxian_zhu1")).ToList();
+            Assert.Equal(3, mohrCharts.Count);
+            foreach (var chart in mohrCharts)
+            {
+                double k = Values(chart["yinglichaqiangdubaoxian_zhu1"].yVal.numLit)[18] - 50;
+                for (int s = 0; s < 3; s++)
+                {
+                    Assert.Equal(150 + 100 * s + 10 * k, Math.Round(Values(chart["yinglichaqiangdubaoxian_zhu" + (s + 1)].xVal.numLit)[18], 6));
+                    Assert.Equal(45 + 20 * s + k, Values(chart["yinglichaqiangdubaoxian_youxiao" + (s + 1)].yVal.numLit)[18], 6);
+                }
+                double right = 350 + 10 * k + 90 + k;
+                Assert.Equal(new[] { 0, right }, Values(chart["yinglichaqiangdubaoxian_zhu_fuzhu"].xVal.numLit));
+                Assert.Equal(10 + right * Math.Tan(20 * Math.PI / 180), Values(chart["yinglichaqiangdubaoxian_zhu_fuzhu"].yVal.numLit)[1], 4);
+                // The Spire pass: circles smoothed, the effective envelope a straight dashed line.
+                Assert.Equal(1, chart["yinglichaqiangdubaoxian_youxiao1"].smooth.val);
+                Assert.Equal(0, chart["yinglichaqiangdubaoxian_youxiao_fuzhu"].smooth.val);
+                Assert.Equal(ST_PresetLineDashVal.dash, chart["yinglichaqiangdubaoxian_youxiao_fuzhu"].spPr.ln.prstDash.val);
+            }
         }
 
         /// <summary>
