@@ -531,8 +531,8 @@ namespace ExcelPrinter
             title = titles[kind];
             if (key == "CurveQiangduBaoxian")
             {
-                AddMoeryuan(seriesList, "yinglichaqiangdubaoxian_zhu", tuyang.MoeryuanYuanxin_Zhus, tuyang.MoeryuanBanjing_Zhus, tuyang.Nianjuli_Zhu, tuyang.Mocajiao_Zhu);
-                AddMoeryuan(seriesList, "yinglichaqiangdubaoxian_youxiao", tuyang.MoeryuanYuanxin_Youxiaos, tuyang.MoeryuanBanjing_Youxiaos, tuyang.Nianjuli_Youxiao, tuyang.Mocajiao_Youxiao);
+                AddMoeryuan(seriesList, "yinglichaqiangdubaoxian_zhu", tuyang.Weiyas, tuyang.MoeryuanYuanxin_Zhus, tuyang.MoeryuanBanjing_Zhus, tuyang.Nianjuli_Zhu, tuyang.Mocajiao_Zhu);
+                AddMoeryuan(seriesList, "yinglichaqiangdubaoxian_youxiao", tuyang.Weiyas, tuyang.MoeryuanYuanxin_Youxiaos, tuyang.MoeryuanBanjing_Youxiaos, tuyang.Nianjuli_Youxiao, tuyang.Mocajiao_Youxiao);
                 return seriesList;
             }
             int readings = Math.Min(tuyang.JianqieYingbians.GetLength(1), tuyang.JianqieZhuyinglichas.GetLength(1));
@@ -584,12 +584,12 @@ namespace ExcelPrinter
         /// Half circles from 37 points, one for each cell pressure with a radius, then the envelope
         /// "_fuzhu" from (0, c) to the right end of the largest circle, φ in degrees.
         /// </summary>
-        private static void AddMoeryuan(List<(string Name, List<double> X, List<double> Y)> seriesList, string prefix, float[] yuanxins, float[] banjings, float nianjuli, float mocajiao)
+        private static void AddMoeryuan(List<(string Name, List<double> X, List<double> Y)> seriesList, string prefix, float[] weiyas, float[] yuanxins, float[] banjings, float nianjuli, float mocajiao)
         {
             double maxX = 0;
             for (int s = 0; s < banjings.Length; s++)
             {
-                if (banjings[s] > 0)
+                if (weiyas[s] > 0 && banjings[s] > 0)
                 {
                     var points = Enumerable.Range(0, 37).Select(n => n * Math.PI / 36).ToList();
                     seriesList.Add((prefix + (s + 1), points.Select(a => yuanxins[s] - banjings[s] * Math.Cos(a)).ToList(), points.Select(a => banjings[s] * Math.Sin(a)).ToList()));

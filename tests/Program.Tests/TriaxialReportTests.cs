@@ -90,6 +90,7 @@ namespace Program.Tests
                 Put(bytes, p + 38385, "5");
                 for (int s = 0; s < 3; s++)
                 {
+                    Put(bytes, p + 56 + s * 6, (100 * (s + 1)).ToString());
                     Put(bytes, p + 206 + s * 5, (50 + 20 * s + k).ToString());
                     Put(bytes, p + 256 + s * 5, (150 + 100 * s + 10 * k).ToString());
                     Put(bytes, p + 236 + s * 4, (45 + 20 * s + k).ToString());
@@ -142,6 +143,38 @@ namespace Program.Tests
                 Assert.Equal(1, chart["yinglichaqiangdubaoxian_youxiao1"].smooth.val);
                 Assert.Equal(0, chart["yinglichaqiangdubaoxian_youxiao_fuzhu"].smooth.val);
                 Assert.Equal(ST_PresetLineDashVal.dash, chart["yinglichaqiangdubaoxian_youxiao_fuzhu"].spPr.ln.prstDash.val);
+            }
+
+            // Version 1 (14224-byte records, no readings): Mohr cells 6 bytes apart, so the cells of the
+            // two untested stages hold the density and the centres' text. Only the tested stages are drawn.
+            byte[] v1 = Blank(81 + 3 * 14224);
+            Put(v1, 0, "3");
+            Put(v1, 4, "P-8");
+            for (int k = 0; k < 3; k++)
+            {
+                int p = 81 + k * 14224;
+                Array.Clear(v1, p + 29, 5);
+                Put(v1, p + 15, "U" + (k + 1));
+                Put(v1, p + 44, (short)25);
+                Put(v1, p + 46, 18.5f);
+                Put(v1, p + 231, "1.9" + k);
+                for (int s = 0; s < 3; s++)
+                {
+                    Put(v1, p + 56 + s * 6, (100 * (s + 1)).ToString());
+                    Put(v1, p + 206 + s * 6, (60 + 20 * s + k).ToString());
+                    Put(v1, p + 236 + s * 6, (50 + 20 * s + k).ToString());
+                    Put(v1, p + 256 + s * 6, (160 + 100 * s + 10 * k).ToString());
+                    Put(v1, p + 281 + s * 6, (110 + 100 * s + 10 * k).ToString());
+                }
+            }
+            var mohr = ((XSSFDrawing)Report("ToCyrivexExcel", v1, "sanzhou1.txt", "三轴").GetDrawingPatriarch()).GetCharts()
+                .Select(c => c.GetCTChart().plotArea.scatterChart[0].ser.ToDictionary(r => r.tx.v)).ToList();
+            Assert.Equal(3, mohr.Count);
+            foreach (var chart in mohr)
+            {
+                Assert.Equal(new[] { "1", "2", "3", "_fuzhu" }.SelectMany(n => new[] { "yinglichaqiangdubaoxian_zhu" + n, "yinglichaqiangdubaoxian_youxiao" + n }).OrderBy(n => n), chart.Keys.OrderBy(n => n));
+                double k = Values(chart["yinglichaqiangdubaoxian_zhu1"].yVal.numLit)[18] - 60;
+                Assert.Equal(310 + 11 * k + 90, Values(chart["yinglichaqiangdubaoxian_youxiao_fuzhu"].xVal.numLit)[1], 4);
             }
         }
 
