@@ -96,13 +96,13 @@ namespace ExcelPrinter.BLL
                     yOriginal.Add(model.TuzhongBaifenshus[i]);
                 }
             }
-            // Max throws on an empty list, so this reader needs at least one diameter with a
-            // positive percentage.
-            double xMaxOriginal = xOriginal.Max();
+            // With no diameter that has a positive percentage, xMaxOriginal is 1 and yMaxOriginal
+            // is 0, since Max throws on an empty list.
+            double xMaxOriginal = xOriginal.Count > 0 ? xOriginal.Max() : 1;
             // QuxianCharudianXs hold base-10 exponents of the diameter, so a stored 1.5 becomes
             // about 31.6 here and a stored 0 becomes 1.
             double xMaxCharudian = Math.Pow(10, model.QuxianCharudianXs.Max());
-            double yMaxOriginal = yOriginal.Max();
+            double yMaxOriginal = yOriginal.Count > 0 ? yOriginal.Max() : 0;
             double yMaxCharudian = model.QuxianCharudianYs.Max();
             bool xLinkPoint = xMaxCharudian > xMaxOriginal; //插点X轴交汇点
             //没有任何点超过100,增加默认点
@@ -511,11 +511,11 @@ namespace ExcelPrinter.BLL
                 }
             }
 
-            // At least one sieve or pipette point with a positive percentage is required, because
-            // Max throws on an empty list.
-            double xMaxOriginal = xOriginal.Max();
+            // With no sieve or pipette point that has a positive percentage, xMaxOriginal is 1 and
+            // yMaxOriginal is 0, since Max throws on an empty list.
+            double xMaxOriginal = xOriginal.Count > 0 ? xOriginal.Max() : 1;
             double xMaxCharudian = Math.Pow(10, model.QuxianCharudianXs.Max());
-            double yMaxOriginal = yOriginal.Max();
+            double yMaxOriginal = yOriginal.Count > 0 ? yOriginal.Max() : 0;
             double yMaxCharudian = model.QuxianCharudianYs.Max();
             bool xLinkPoint = xMaxCharudian > xMaxOriginal; //插点X轴交汇点
             //没有任何点超过100,增加默认点
