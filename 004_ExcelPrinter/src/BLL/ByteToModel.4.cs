@@ -177,7 +177,7 @@ namespace ExcelPrinter.BLL
 
             model.TudeFenleiFuhao = ValueTools.GetString(encode, fileBytes, indexP + 1950, 15);
             model.TudeYanse = ValueTools.GetString(encode, fileBytes, indexP + 1965, 30);
-            model.Shuoming = ValueTools.GetString(encode, fileBytes, indexP + 1995, 16);
+            model.Shuoming = ValueTools.GetString(encode, fileBytes, indexP + 1995, 11);
             model.K0 = ValueTools.GetStringFloat(encode, fileBytes, indexP + 2006, 5);
             // A single raw byte, stored as-is.
             model.HuangtuTezheng = fileBytes[indexP + 2011];
