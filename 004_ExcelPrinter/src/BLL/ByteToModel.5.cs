@@ -415,7 +415,7 @@ namespace ExcelPrinter.BLL
             // 扰期土 剪切 破坏时强度 起始压力
             zongbiao_Dat_Tuyang.RenyiYaliShixianXishu = ValueTools.GetStringFloat(encode, fileBytes, indexP + 5693, 8);
             // 野外定名
-            zongbiao_Dat_Tuyang.YewaiDingming = ValueTools.GetString(encode, fileBytes, indexP + 5701, 30);
+            zongbiao_Dat_Tuyang.YewaiDingming = ValueTools.GetString(encode, fileBytes, indexP + 5701, 60);
             // 液限10
             zongbiao_Dat_Tuyang.Yexian10 = ValueTools.GetStringFloat(encode, fileBytes, indexP + 5761, 8);
             // 塑限10
