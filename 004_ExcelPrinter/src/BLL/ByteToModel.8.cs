@@ -84,7 +84,7 @@ namespace ExcelPrinter.BLL
             item.TuyangMingcheng = ValueTools.GetString(encode, fileBytes, indexP + 703, 15);
             for (int i = 0; i < item.FengzhiIndex.Length; i++)
             {
-                item.FengzhiIndex[i] = fileBytes[indexP + 743];
+                item.FengzhiIndex[i] = fileBytes[indexP + 743 + i];
             }
             for (int i = 0; i < item.Paishuiliangs.Length; i++)
             {
@@ -326,13 +326,13 @@ namespace ExcelPrinter.BLL
         }
 
         /// <summary>
-        /// The layout matches the other headers except that the count is read as 5 characters.
+        /// The layout matches the other headers: a 4-character count and then fixed text fields from byte 4.
         /// </summary>
         public static K0_Txt_Gongcheng GetK0_Txt_Gongcheng(Encoding encode, List<byte> fileBytes)
         {
             return new K0_Txt_Gongcheng()
             {
-                TuyangZongshu = ValueTools.GetStringInt32(encode, fileBytes, 0, 5),
+                TuyangZongshu = ValueTools.GetStringInt32(encode, fileBytes, 0, 4),
                 GongchengBianhao = ValueTools.GetString(encode, fileBytes, 4, 15),
                 WenjianChuangjianRiqi = ValueTools.GetStringDateTime(encode, fileBytes, 19, 10),
                 BaocunRiqi = ValueTools.GetStringDateTime(encode, fileBytes, 29, 10),
