@@ -192,9 +192,12 @@ namespace ExcelPrinter.BLL
             // The peak cohesion and friction come from the first item. The residual ones come from
             // the last item that has strength.
             tuyang.Nianjuli_Fengzhi = tuyang.TuyangItems[0].Nianjuli;
-            tuyang.Nianjuli_Canzhi = tuyang.TuyangItems[index].Nianjuli;
             tuyang.Mocajiao_Fengzhi = tuyang.TuyangItems[0].Mocajiao;
-            tuyang.Mocajiao_Canzhi = tuyang.TuyangItems[index].Mocajiao;
+            if (index >= 0)
+            {
+                tuyang.Nianjuli_Canzhi = tuyang.TuyangItems[index].Nianjuli;
+                tuyang.Mocajiao_Canzhi = tuyang.TuyangItems[index].Mocajiao;
+            }
             // This counts the items up to and including the last one with strength. For example,
             // if items 0..2 have values and item 3 is all zero, the count is 3.
             tuyang.JianqieCishu = index + 1;
