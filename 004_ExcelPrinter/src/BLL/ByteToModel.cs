@@ -111,7 +111,7 @@ namespace ExcelPrinter.BLL
             zongbiao.DanweiChenjiangliang2 = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1094, 7);//单位沉降量 20  
             for (int i = 0; i < zongbiao.DanweiChenjiangliang100.Length; i++)//单位沉降量 100
             {
-                zongbiao.DanweiChenjiangliang100[i] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1101 + (i * 7), 10);
+                zongbiao.DanweiChenjiangliang100[i] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1101 + (i * 10), 10);
             }
             zongbiao.DizhizuBianhao = ValueTools.GetString(encode, fileBytes, indexP + 1211, 6);//地质组编号
             zongbiao.QuyangDidianLicheng = ValueTools.GetString(encode, fileBytes, indexP + 1217, 30);//取样地点里程
@@ -177,8 +177,8 @@ namespace ExcelPrinter.BLL
             zongbiao.LixinHanshuiDangliang = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1888, 7);//离心含水当量
             zongbiao.TudeFenleiFuhao = ValueTools.GetString(encode, fileBytes, indexP + 1895, 15);//土的分类符号
             zongbiao.TudeYanse = ValueTools.GetString(encode, fileBytes, indexP + 1910, 30);//土的颜色
-            zongbiao.Beizhu = ValueTools.GetString(encode, fileBytes, indexP + 1940, 11);//备注
-            zongbiao.Shuoming = ValueTools.GetString(encode, fileBytes, indexP + 1956, 16);//说明
+            zongbiao.Beizhu = ValueTools.GetString(encode, fileBytes, indexP + 1940, 16);//备注
+            zongbiao.Shuoming = ValueTools.GetString(encode, fileBytes, indexP + 1956, 11);//说明
             zongbiao.K0 = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1967, 5);//K0 
             zongbiao.HuangtuTezheng = fileBytes[indexP + 1972];//黄土特征
             zongbiao.Kongxidu = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1973, 7);//孔隙度 
