@@ -53,14 +53,15 @@ namespace ExcelPrinter
 						}
 					}, i));
 				}
-				// Polls until every task has finished and every sample has been added, updating
-				// progress for the first 30%. Example: 7 of 20 done gives 35%, overall 10.5.
-				while (tasks.Exists(task => !task.IsCompleted) || gongcheng.Datas.Count < gongcheng.TuyangZongshu)
+				// Polls until every task has finished, updating progress for the first 30%.
+				// Example: 7 of 20 done gives 35%, overall 10.5.
+				while (tasks.Exists(task => !task.IsCompleted))
 				{
 					int completedCount = tasks.Count(task => task.IsCompleted);
 					int loadPercent = Convert.ToInt32(Math.Ceiling(completedCount * 100.0 / tasks.Count));
 					ShowProgress("txt加载中..." + completedCount.ToString("D" + tasks.Count.ToString().Length) + "/" + tasks.Count, loadPercent, loadPercent * 0.3);
 				}
+				Task.WaitAll(tasks.ToArray());
 				ShowProgress("txt文件加载中...", 100.0, 30.0);
 				// Tasks finish in any order, so sorting by ShunxuIndex restores file order. The
 				// write loop relies on this for dataIndex.
@@ -482,19 +483,25 @@ namespace ExcelPrinter
 										{
 											rightTop.AppendLine();
 											rightTop.Append("RT");
-											richText = new XSSFRichTextString(rightTop.ToString());
+											XSSFSimpleShape rightTopShape = drawing.CreateSimpleShape(anchor);
+											rightTopShape.ShapeType = 5;
+											rightTopShape.SetText(new XSSFRichTextString(rightTop.ToString()));
 										}
 										if (rightBottom.Length > 0)
 										{
 											rightBottom.AppendLine();
 											rightBottom.Append("RB");
-											richText = new XSSFRichTextString(rightBottom.ToString());
+											XSSFSimpleShape rightBottomShape = drawing.CreateSimpleShape(anchor);
+											rightBottomShape.ShapeType = 5;
+											rightBottomShape.SetText(new XSSFRichTextString(rightBottom.ToString()));
 										}
 										if (leftTop.Length > 0)
 										{
 											leftTop.AppendLine();
 											leftTop.Append("LT");
-											richText = new XSSFRichTextString(leftTop.ToString());
+											XSSFSimpleShape leftTopShape = drawing.CreateSimpleShape(anchor);
+											leftTopShape.ShapeType = 5;
+											leftTopShape.SetText(new XSSFRichTextString(leftTop.ToString()));
 										}
 										if (leftBottom.Length > 0)
 										{
