@@ -70,6 +70,8 @@ namespace ExcelPrinter
                 // in Datas. Both conditions are required, since Datas is filled inside the tasks.
                 while (taskList.Exists(p => p.Status != TaskStatus.RanToCompletion) || gongcheng.Datas.Count < gongcheng.TuyangZongshu)
                 {
+                    var faultedTask = taskList.Find(p => p.IsFaulted);
+                    if (faultedTask != null) throw faultedTask.Exception;
                     int taskCount = taskList.Count(p => p.Status == TaskStatus.RanToCompletion);
                     // Example: 3 of 8 tasks done gives ceil(37.5) = 38 percent, shown as 38 * 0.3
                     // = 11.4 on the overall bar. Loading takes 0–30, page creation 30–60, writing
@@ -580,9 +582,9 @@ namespace ExcelPrinter
                             chart.Left = chart.Left + 2;
                             chart.ChartArea.Border.Color = System.Drawing.Color.Transparent;
 
-                            // The chart must have at least one series at this point. Curve charts
+                            // A chart without series gets no axis limits. Curve charts
                             // get y fixed at 0–105 in steps of 10 and x at 0.001–300.
-                            string seriesName = chart.Series[0].Name;
+                            string seriesName = chart.Series.Count > 0 ? chart.Series[0].Name : null;
                             if (seriesName != null && seriesName.StartsWith("lijinghanliang"))
                             {
                                 chart.PrimaryValueAxis.MaxValue = 105;
