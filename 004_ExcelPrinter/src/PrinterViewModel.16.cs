@@ -33,6 +33,8 @@ namespace ExcelPrinter
             // built. The path is taken from the dialog first, on the calling thread.
             Task.Factory.StartNew(() =>
             {
+                try
+                {
                 ProgressBarTools.ShowProgress("理政接口", "正在生成接口", true).Wait();
                 StringBuilder hkExcel = new StringBuilder();
                 // The same GB2312 encoding decodes the .dat fields and is also used to write the
@@ -153,11 +155,12 @@ namespace ExcelPrinter
                         }
                     }
 
-                    // The loop keeps polling while any task has neither completed nor faulted, or
-                    // while fewer records have been added than the header count. With zero records
+                    // The loop keeps polling while any task has neither completed nor faulted, or,
+                    // while no task has faulted, while fewer records have been added than the
+                    // header count. With zero records
                     // no task exists and both tests fail, so the loop is skipped and the division
                     // below never sees a zero count.
-                    while (taskList.Exists(s => s.Status != TaskStatus.RanToCompletion && s.Status != TaskStatus.Faulted) || gongcheng.Dat_Tuyangs.Count < gongcheng.TuyangZongshu)
+                    while (taskList.Exists(s => s.Status != TaskStatus.RanToCompletion && s.Status != TaskStatus.Faulted) || (gongcheng.Dat_Tuyangs.Count < gongcheng.TuyangZongshu && !taskList.Exists(s => s.Status == TaskStatus.Faulted)))
                     {
                         var index2 = taskList.Count(s => s.Status == TaskStatus.Faulted || s.Status == TaskStatus.RanToCompletion);
                         // The percentage is rounded up, so 1 of 3 done gives ceil(33.3) = 34.
@@ -168,6 +171,7 @@ namespace ExcelPrinter
                         // loading ends.
                         ShowProgress("Dat文件加载中..." + index2.ToString("D" + taskList.Count.ToString().Length) + "/" + taskList.Count, zongshu2, zongshu2 * 0.4);
                     }
+                    Task.WaitAll(taskList.ToArray());
                     ShowProgress("Dat文件加载中...", 100d, 40d);
 
                     // Tasks finish in any order, so Dat_Tuyangs fills up shuffled. This ascending
@@ -239,6 +243,12 @@ namespace ExcelPrinter
                 File.WriteAllText(path, hkExcel.ToString(), Encoding.GetEncoding("GB2312"));
                 MessageBoxTools.ShowMessage("理政接口", "理政接口文件生成成功", MessageDialogStyle.Affirmative, "确定", "取消", "", "").Wait();
                 CommonTools.SelectFile(path);
+                }
+                catch (Exception ex)
+                {
+                    ProgressBarTools.ShowProgress("理政接口", "正在生成接口", (int?)null).Wait();
+                    MessageBoxTools.ShowMessage("理政接口", ex.GetBaseException().Message, MessageDialogStyle.Affirmative, "确定", "取消", "", "").Wait();
+                }
             });
         }
         /// <summary>
