@@ -147,9 +147,9 @@ namespace ExcelPrinter
                             throw new Exception("文件版本错误");
                     }
                 }
-                // This waits until every task has run to completion or faulted and every record
-                // has been added. Loading takes 0–40% of the overall progress.
-                while (taskList.Exists(s => (s.Status != TaskStatus.RanToCompletion && s.Status != TaskStatus.Faulted)) || gongchengInfo.Dat_Tuyangs.Count < gongchengInfo.TuyangZongshu)
+                // This waits until every task has run to completion or faulted. Loading takes
+                // 0–40% of the overall progress.
+                while (taskList.Exists(s => (s.Status != TaskStatus.RanToCompletion && s.Status != TaskStatus.Faulted)))
                 {
                     var jindu = taskList.Count(s => s.Status == TaskStatus.Faulted || s.Status == TaskStatus.RanToCompletion);
                     var _jindu = (Convert.ToInt32(Math.Ceiling(jindu * 100.0 / taskList.Count)));
@@ -157,6 +157,7 @@ namespace ExcelPrinter
                     // shows "007/150" and ceil(4.67) = 5%, which is 2 overall.
                     ShowProgress("Dat文件加载中..." + jindu.ToString("D" + taskList.Count.ToString().Length) + "/" + taskList.Count, _jindu, _jindu * 0.4);
                 }
+                Task.WaitAll(taskList.ToArray());
                 ShowProgress("Dat文件加载中...", 100, 40);
                 // Because tasks finish in any order, the records are sorted by ShunxuIndex here.
                 // Rows are later assigned by list position.
@@ -358,7 +359,7 @@ namespace ExcelPrinter
                                             }
                                             var pointDown = points.Find(dj.MatchLowerLimit);
                                             var pointUp = points.Find(dj.MatchUpperLimit);
-                                            if (pointUp == null || pointDown == null || pointDown.Y <= pointUp.Y)
+                                            if (pointUp == null || pointDown == null || pointDown.X >= pointUp.X)
                                             {
                                                 continue;
                                             }
