@@ -1502,8 +1502,8 @@ namespace ExcelPrinter
                                                             data4.AddSeries(seriesxy2, seriesxy3).SetTitle("danxian2");
                                                             if (xshuiping.Count > 0)
                                                             {
-                                                                var seriesxy4 = DataSources.FromArray(x.ToArray());
-                                                                var seriesxy5 = DataSources.FromArray(y.ToArray());
+                                                                var seriesxy4 = DataSources.FromArray(xshuiping.ToArray());
+                                                                var seriesxy5 = DataSources.FromArray(yshuiping.ToArray());
                                                                 data4.AddSeries(seriesxy4, seriesxy5).SetTitle("danxian3");
                                                             }
                                                         }
