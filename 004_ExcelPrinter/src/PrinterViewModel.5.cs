@@ -90,6 +90,7 @@ namespace ExcelPrinter
                 // reporting progress meanwhile.
                 while (tasks.Where(p => p.IsCompleted).Count() < tasks.Count || gongcheng.Txt_Tuyangs.Count < gongcheng.TuyangZongshu)
                 {
+                    if (tasks.Any(p => p.IsFaulted)) Task.WaitAll(tasks.ToArray());
                     var count = tasks.Where(p => p.IsCompleted).Count();
                     // For example, 3 of 7 tasks done gives ceiling(42.86) = 43 percent, and 12.9
                     // percent overall, since loading takes the first 30 of 100.
