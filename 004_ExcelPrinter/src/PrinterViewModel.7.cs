@@ -81,9 +81,9 @@ namespace ExcelPrinter
                             break;
                     }
                 }
-                // Polls until every task has finished and the list holds TuyangZongshu records.
-                // Nothing below runs before all specimens are parsed.
-                while (taskList.Exists(p => !p.IsCompleted) || gc.Txt_Tuyangs.Count < gc.TuyangZongshu)
+                // Polls until every task has finished; a task that failed rethrows its exception
+                // after the loop. Nothing below runs before all specimens are parsed.
+                while (taskList.Exists(p => !p.IsCompleted))
                 {
                     int count = taskList.Count(p => p.IsCompleted);
                     // Progress bands for the whole run: 0–30 loading, 30–60 copying pages, 60–90
@@ -94,6 +94,7 @@ namespace ExcelPrinter
                     // as 007/120.
                     ShowProgress("txt加载中..." + count.ToString("D" + taskList.Count.ToString().Length) + "/" + taskList.Count, progress, 0.3 * progress);
                 }
+                Task.WaitAll(taskList.ToArray());
                 //txt-gongcheng-loadover
                 //txt-Sort
                 ShowProgress("txt文件加载中...", 100, 30);
