@@ -613,9 +613,14 @@ namespace ExcelPrinter
 
 																	if (richText != null)
 																	{
-																		var sShape = drawing1.CreateSimpleShape(anchorCu1);
-																		sShape.ShapeType = 5;
-																		sShape.SetText(richText);
+																		foreach (var cornerSb in new[] { rightTopSb, rightBottomSb, leftTopSb, leftBottomSb })
+																		{
+																			if (cornerSb.Length == 0)
+																				continue;
+																			var sShape = drawing1.CreateSimpleShape(anchorCu1);
+																			sShape.ShapeType = 5;
+																			sShape.SetText(new XSSFRichTextString(cornerSb.ToString()));
+																		}
 																	}
 
 #endregion
@@ -699,6 +704,7 @@ namespace ExcelPrinter
 																		 if (data.Yalis[times] > 0 && data.Canzhis[times] > 0)
 																		 {
 																			 List<double> canzhis = new List<double>();
+																			 xLiuliangs.Clear();
 																			 xLiuliangs.Add(data.Yalis[times]);
 																			 canzhis.Add(data.Canzhis[times]);
 																			 var xSeries =
