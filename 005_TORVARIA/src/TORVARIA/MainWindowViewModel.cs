@@ -288,8 +288,11 @@ namespace TORVARIA
                     // An empty path means no record was read, so no project was grouped.
                     if (path == "")
                     {
-                        DialogManager.ShowMessageAsync(Window, "接口", "没有可转换的数据",
+                        Window.Dispatcher.Invoke(new Action(() =>
+                        {
+                            DialogManager.ShowMessageAsync(Window, "接口", "没有可转换的数据",
                                  MessageDialogStyle.Affirmative, new MetroDialogSettings() { AffirmativeButtonText = "确定" });
+                        }));
                         return;
                     }
 
