@@ -64,6 +64,7 @@ namespace ExcelPrinter
                 // the first 30% of the overall bar.
                 while (txtTasks.Exists(p => p.IsCompleted == false) || gongcheng.Txt_Tuyangs.Count < gongcheng.TuyangZongshu)
                 {
+                    if (txtTasks.Any(p => p.IsFaulted)) Task.WaitAll(txtTasks.ToArray());
                     int yiwanchengShu = txtTasks.Count(p => p.IsCompleted);
                     int bfb = Convert.ToInt32(Math.Ceiling(yiwanchengShu * 100d / txtTasks.Count));
                     ShowProgress("txt加载中..." + yiwanchengShu.ToString("D" + txtTasks.Count.ToString().Length) + "/" + txtTasks.Count,

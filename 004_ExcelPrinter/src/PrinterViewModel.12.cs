@@ -67,6 +67,7 @@ namespace ExcelPrinter
                 // overall.
                 while(tasks.Exists(p=>!p.IsCompleted) || gongcheng.Datas.Count < gongcheng.TuyangZongshu)
                 {
+                    if (tasks.Any(p => p.IsFaulted)) Task.WaitAll(tasks.ToArray());
                     int num = tasks.Count(p => p.IsCompleted);
                     int pro = Convert.ToInt32(Math.Ceiling(num * 100d / tasks.Count));
                     // The counter is zero-padded to the width of the total, so 7 of 120 shows as

@@ -75,6 +75,7 @@ namespace ExcelPrinter
                     // loop is skipped.
                     while (tasks.Exists(p => p.IsCompleted == false) || gongcheng.Datas.Count < gongcheng.TuyangZongshu)
                     {
+                        if (tasks.Any(p => p.IsFaulted)) Task.WaitAll(tasks.ToArray());
                         int temp = tasks.Count(p => p.IsCompleted == true);
                         int prog = Convert.ToInt32(Math.Ceiling(temp * 100.0 / tasks.Count));
                         ShowProgress("txt加载中..." + temp.ToString("D" + tasks.Count.ToString().Length) + "/" + tasks.Count, prog, prog * 0.3);

@@ -73,6 +73,7 @@ namespace ExcelPrinter
                 }
                 while (tasks.Exists(p => !p.IsCompleted) || gongcheng.Txt_Tuyangs.Count < gongcheng.TuyangZongshu)
                 {
+                    if (tasks.Any(p => p.IsFaulted)) Task.WaitAll(tasks.ToArray());
                     int taskCount = tasks.Count(p => p.IsCompleted);
                     // Example: 3 of 8 tasks done gives ceil(37.5) = 38. The loading stage fills
                     // 0–30 of the overall bar.

@@ -72,6 +72,7 @@ namespace ExcelPrinter
                 }
                 while (tasks.Exists(t => t.Status == TaskStatus.Running || t.Status == TaskStatus.WaitingForActivation || t.Status == TaskStatus.WaitingForChildrenToComplete || t.Status == TaskStatus.WaitingToRun) || gongcheng.Txt_Tuyangs.Count < gongcheng.TuyangZongshu)
                 {
+                    if (tasks.Any(p => p.IsFaulted)) Task.WaitAll(tasks.ToArray());
                     int endedCount = tasks.Count(p => p.Status == TaskStatus.RanToCompletion);
                     int p0 = Convert.ToInt32(Math.Ceiling(endedCount * 100d / tasks.Count));
                     // "D" plus the digit count of the total pads the done count, so 7 of 12 shows

@@ -121,6 +121,7 @@ namespace ExcelPrinter
                 // The counter is zero-padded to the width of the total; 12 tasks give "03/12". The
                 // third progress value maps this stage onto 0–30 of the overall bar.
                 while (allTask.Exists(p=>p.Status==TaskStatus.Running)||gongcheng.Txt_Tuyangs.Count<gongcheng.TuyangZongshu){
+                    if (allTask.Any(p => p.IsFaulted)) Task.WaitAll(allTask.ToArray());
                     int count=allTask.Count(p=>p.Status==TaskStatus.RanToCompletion);
                     int per=Convert.ToInt32(Math.Ceiling(count*100.0/allTask.Count));
                     ShowProgress("txt加载中..."+count.ToString("D"+allTask.Count.ToString().Length)+"/"+allTask.Count,per,per*0.3);

@@ -76,6 +76,7 @@ namespace ExcelPrinter
 					}
 					while (tasks.Exists(p => !p.IsCompleted) || gongcheng.Txt_Tuyangs.Count < gongcheng.TuyangZongshu)
 					{
+						if (tasks.Any(p => p.IsFaulted)) Task.WaitAll(tasks.ToArray());
 
 						int completedCount = tasks.Count(p => p.IsCompleted);
 						int value1 = Convert.ToInt32(Math.Ceiling(completedCount * 100.0 / tasks.Count));

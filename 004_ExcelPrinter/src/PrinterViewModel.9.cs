@@ -85,6 +85,7 @@ namespace ExcelPrinter
                 // task has completed and that list holds TuyangZongshu entries.
                 while (tasks.Exists(p => !p.IsCompleted) || gongcheng.Txt_Tuyangs.Count < gongcheng.TuyangZongshu)
                 {
+                    if (tasks.Any(p => p.IsFaulted)) Task.WaitAll(tasks.ToArray());
                     var count = tasks.Count(p => p.IsCompleted);
                     var pro = Convert.ToInt32(Math.Ceiling(count * 100.0 / tasks.Count));
                     ShowProgress($"txt加载中...{count.ToString("D" + tasks.Count.ToString().Length)}/{tasks.Count}", pro, pro * 0.3);
