@@ -178,8 +178,8 @@ namespace ExcelPrinter.BLL
             mc.LixinHanshuiDangliang = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1818, 7);
             mc.TudeFenleiFuhao = ValueTools.GetString(encode, fileBytes, indexP + 1825, 15);
             mc.TudeYanse = ValueTools.GetString(encode, fileBytes, indexP + 1840, 30);
-            mc.Beizhu = ValueTools.GetString(encode, fileBytes, indexP + 1870, 11);
-            mc.Shuoming = ValueTools.GetString(encode, fileBytes, indexP + 1886, 16);
+            mc.Beizhu = ValueTools.GetString(encode, fileBytes, indexP + 1870, 16);
+            mc.Shuoming = ValueTools.GetString(encode, fileBytes, indexP + 1886, 11);
             mc.K0 = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1897, 5);
             mc.HuangtuTezheng = fileBytes[indexP + 1902];
             mc.Kongxidu = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1903, 7);

@@ -188,7 +188,7 @@ namespace ExcelPrinter.BLL
             model.TudeFenleiFuhao = ValueTools.GetString(encode, fileBytes, indexP + 1825, 15);
             model.TudeYanse = ValueTools.GetString(encode, fileBytes, indexP + 1840, 30);
 
-            model.Shuoming = ValueTools.GetString(encode, fileBytes, indexP + 1870, 16);//16字节,限定的文件名
+            model.Shuoming = ValueTools.GetString(encode, fileBytes, indexP + 1870, 11);//11字节,限定的文件名
 
             model.K0 = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1881, 5);//5字节,浮点数,K0
 
