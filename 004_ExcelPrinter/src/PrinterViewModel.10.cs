@@ -697,7 +697,7 @@ namespace ExcelPrinter
                             chart.Left = chart.Left + 2;
                             chart.ChartArea.Border.Color = System.Drawing.Color.Transparent;
 
-                            var serieName = chart.Series[0].Name;
+                            var serieName = chart.Series.Count > 0 ? chart.Series[0].Name : null;
                             if (serieName != null && serieName.StartsWith("bianxingyali"))
                             {
                                 // Assumes the i-th chart on the sheet belongs to the i-th entry of

@@ -663,7 +663,7 @@ namespace ExcelPrinter
                             chart.Left = chart.Left + 2;
                             #endregion
                             chart.ChartArea.Border.Color = Color.Transparent;
-                            var name = chart.Series[0].Name;
+                            var name = chart.Series.Count > 0 ? chart.Series[0].Name : null;
                             if (name != null && name.StartsWith("lijinghanliang"))
                             {
                                 // Applied only when the first series carries the curve marker. The

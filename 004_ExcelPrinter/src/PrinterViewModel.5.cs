@@ -962,7 +962,7 @@ namespace ExcelPrinter
 
                             // Axis rescaling applies only when the first series is one of the
                             // weiyazhuyingli series.
-                            var strs = chart.Series[0].Name;
+                            var strs = chart.Series.Count > 0 ? chart.Series[0].Name : null;
                             if (strs != null && strs.StartsWith("weiyazhuyingli"))
                             {
                                 // A 2:1 width-to-height ratio is kept by shrinking the larger

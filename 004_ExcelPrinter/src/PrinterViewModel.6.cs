@@ -799,7 +799,7 @@ namespace ExcelPrinter
                             chart.Left = chart.Left + 2;
                             chart.ChartArea.Border.Color = Color.Transparent;
 
-                            string firstSeriesName = chart.Series[0].Name;
+                            string firstSeriesName = chart.Series.Count > 0 ? chart.Series[0].Name : null;
                             if (firstSeriesName != null && firstSeriesName.StartsWith("yingliyingbian"))
                             {
                                 // Index i of usedTuyangList must be the sample drawn in chart i.
@@ -861,7 +861,7 @@ namespace ExcelPrinter
                                 chart.PrimaryValueAxis.MinorTickMark = Spire.Xls.TickMarkType.TickMarkNone;
                                 chart.PrimaryCategoryAxis.MajorTickMark = Spire.Xls.TickMarkType.TickMarkNone;
                                 chart.PrimaryCategoryAxis.MinorTickMark = Spire.Xls.TickMarkType.TickMarkNone;
-                                if (chart.PrimaryValueAxis.IsLogScale ||chart.Series[0].Name.StartsWith("yingliyingbian"))
+                                if (chart.PrimaryValueAxis.IsLogScale || (firstSeriesName != null && firstSeriesName.StartsWith("yingliyingbian")))
                                 {
                                     chart.PrimaryValueAxis.MinorGridLines.LineProperties.Color = Color.LightGray;
                                     chart.PrimaryValueAxis.MinorGridLines.LineProperties.Weight = Spire.Xls.ChartLineWeightType.Narrow;

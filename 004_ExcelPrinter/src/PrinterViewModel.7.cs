@@ -892,7 +892,7 @@ namespace ExcelPrinter
                             chart.Left += 2;
                             chart.ChartArea.Border.Color = System.Drawing.Color.Transparent;
                             // The first series name decides how both axes are scaled.
-                            switch (chart.Series[0].Name)
+                            switch (chart.Series.Count > 0 ? chart.Series[0].Name : null)
                             {
                                 case string _ when chart.Series[0].Name.StartsWith("kangjianqianduchuizhiyali"):
                                     // tys gets one specimen per chart, in the order the charts

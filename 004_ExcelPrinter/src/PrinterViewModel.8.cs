@@ -1007,15 +1007,15 @@ namespace ExcelPrinter
 								chartTarget.Left += 2;
 
 								chartTarget.ChartArea.Border.Color = System.Drawing.Color.Transparent;
-								// The chart kind is taken from the name of its first series, so
-								// every chart needs at least one series. The exact name
+								// The chart kind is taken from the name of its first series, and a chart
+								// without series is not scaled. The exact name
 								// "jianyingliweiyiAxis" must be tested before the
 								// "jianyingliweiyi" prefix, or the axis chart would be styled as a
 								// data chart.
-								switch (chartTarget.Series[0].Name)
+								switch (chartTarget.Series.Count > 0 ? chartTarget.Series[0].Name : null)
 								{
 
-									case var _ when(chartTarget.Series[0].Name.StartsWith("kangjianqianduchuizhiyali")):
+									case string _ when(chartTarget.Series[0].Name.StartsWith("kangjianqianduchuizhiyali")):
 										double bottomMax = tuyangs[i].Fengzhis.Max();
 										// The value axis top is 1.2 times the peak stress, rounded
 										// up to a multiple of 10. For example, 47 gives 56.4,
@@ -1058,7 +1058,7 @@ namespace ExcelPrinter
 										chartTarget.PlotArea.Fill.FillType = ShapeFillType.NoFill;
 										 
 										break;
-								    case var _ when (chartTarget.Series[0].Name.StartsWith("jianyingliweiyi")):
+								    case string _ when (chartTarget.Series[0].Name.StartsWith("jianyingliweiyi")):
 								        double bottomMax2 = tuyangs[i].Fengzhis.Max();
 								        bottomMax2 = Math.Ceiling(bottomMax2 * 1.2 / 10) * 10;
 								        var siderMax2 = tuyangs[i].JianqieCishu*10;

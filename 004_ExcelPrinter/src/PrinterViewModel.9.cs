@@ -1015,7 +1015,7 @@ namespace ExcelPrinter
 
 
                             // The first series' name decides which axis scaling applies.
-                            switch (chart.Series[0].Name)
+                            switch (chart.Series.Count > 0 ? chart.Series[0].Name : null)
                             {
                                 case string name when name.StartsWith("yingliyingbian"):
                                     double maxHeng = 0;
