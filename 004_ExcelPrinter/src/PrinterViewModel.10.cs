@@ -531,12 +531,9 @@ namespace ExcelPrinter
                                                                     }
                                                                 }
                                                             }
-                                                            // Only one text box is created per chart. When
-                                                            // several corners have text, later checks overwrite
-                                                            // rch, so LB wins over LT, LT over RB and RB over
-                                                            // RT. The corner tag goes on the last line so the
-                                                            // placement pass can recover the corner from the box
-                                                            // text.
+                                                            // Each corner with text gets its own text box. The
+                                                            // corner tag goes on the last line so the placement pass
+                                                            // can recover the corner from the box text.
                                                             XSSFRichTextString rch = null;
                                                             if (rts.Length > 0)
                                                             {
@@ -565,9 +562,14 @@ namespace ExcelPrinter
 
                                                             if (rch != null)
                                                             {
-                                                                var tempAnchor = bianxingYaliDui.CreateSimpleShape(bianxingYaliDuiMerge);
-                                                                tempAnchor.ShapeType = 5;
-                                                                tempAnchor.SetText(rch);
+                                                                foreach (var cornerSb in new[] { rts, rbs, lts, lbs })
+                                                                {
+                                                                    if (cornerSb.Length == 0)
+                                                                        continue;
+                                                                    var tempAnchor = bianxingYaliDui.CreateSimpleShape(bianxingYaliDuiMerge);
+                                                                    tempAnchor.ShapeType = 5;
+                                                                    tempAnchor.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                                }
                                                             }
                                                             shifouYouQuxian = true;
                                                             break;

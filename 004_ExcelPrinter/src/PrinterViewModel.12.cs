@@ -474,9 +474,14 @@ namespace ExcelPrinter
                                                                     // The shape uses the chart's own anchor, so it
                                                                     // starts at the chart's top-left corner. That is
                                                                     // what the Spire pass matches on.
-                                                                    var shape = drawing.CreateSimpleShape(ca);
-                                                                    shape.ShapeType = 5;
-                                                                    shape.SetText(richStr);
+                                                                    foreach (var cornerSb in new[] { topRight, bottomRight, topLeft, bottomLeft })
+                                                                    {
+                                                                        if (cornerSb.Length == 0)
+                                                                            continue;
+                                                                        var shape = drawing.CreateSimpleShape(ca);
+                                                                        shape.ShapeType = 5;
+                                                                        shape.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                                    }
                                                                 }
                                                                 // A second pass runs only when at least one chart
                                                                 // was drawn.

@@ -494,8 +494,7 @@ namespace ExcelPrinter
                                                         }
                                                         // Each corner text ends with its own tag on a last
                                                         // line, which GetCornerTag reads later to place the
-                                                        // shape. Only one shape is made per chart, from the
-                                                        // last non-empty builder in RT, RB, LT, LB order.
+                                                        // shape. Each non-empty builder gets its own shape.
                                                         XSSFRichTextString richtext = null;
                                                         if (RT.Length > 0)
                                                         {
@@ -524,9 +523,14 @@ namespace ExcelPrinter
 
                                                         if (richtext != null)
                                                         {
-                                                            XSSFSimpleShape tempShape = drawing.CreateSimpleShape(anchor);
-                                                            tempShape.ShapeType = 5;
-                                                            tempShape.SetText(richtext);
+                                                            foreach (var cornerSb in new[] { RT, RB, LT, LB })
+                                                            {
+                                                                if (cornerSb.Length == 0)
+                                                                    continue;
+                                                                XSSFSimpleShape tempShape = drawing.CreateSimpleShape(anchor);
+                                                                tempShape.ShapeType = 5;
+                                                                tempShape.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                            }
                                                         }
                                                         // The Spire.XLS pass runs only when at least one
                                                         // chart was drawn.

@@ -430,11 +430,8 @@ namespace ExcelPrinter
                                                         }
                                                     }
                                                 }
-                                                // Only one label box is made per chart. rstr is
-                                                // overwritten in the order RT, RB, LT, LB, so when
-                                                // several corners have text, the last non-empty one
-                                                // wins (LB over LT over RB over RT). Each box ends
-                                                // with its corner tag on its own line, and the
+                                                // Each corner with text gets its own label box. Each box
+                                                // ends with its corner tag on its own line, and the
                                                 // second pass places the box by the value
                                                 // GetCurveToryType reads from that text.
                                                 XSSFRichTextString rstr = null;
@@ -465,9 +462,14 @@ namespace ExcelPrinter
                                                 }
                                                 if (rstr != null)
                                                 {
-                                                    var shape = patriarch.CreateSimpleShape(anchor);
-                                                    shape.ShapeType = 5;
-                                                    shape.SetText(rstr);
+                                                    foreach (var cornerSb in new[] { RTsb, RBsb, LTsb, LBsb })
+                                                    {
+                                                        if (cornerSb.Length == 0)
+                                                            continue;
+                                                        var shape = patriarch.CreateSimpleShape(anchor);
+                                                        shape.ShapeType = 5;
+                                                        shape.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                    }
                                                 }
                                                 hasCurve = true;
                                             }

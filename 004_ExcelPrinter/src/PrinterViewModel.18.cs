@@ -434,10 +434,8 @@ namespace ExcelPrinter
                                                                     break;
                                                             }
                                                         }
-                                                        // One box a chart: the last of RT, RB, LT and LB that has
-                                                        // text, ended by its position code.
-                                                        string corner = new[] { "RT", "RB", "LT", "LB" }.LastOrDefault(corners.ContainsKey);
-                                                        if (corner != null)
+                                                        // One box a corner that has text, ended by its position code.
+                                                        foreach (string corner in new[] { "RT", "RB", "LT", "LB" }.Where(corners.ContainsKey))
                                                         {
                                                             XSSFSimpleShape shape = drawing.CreateSimpleShape(anchor);
                                                             shape.ShapeType = 5;

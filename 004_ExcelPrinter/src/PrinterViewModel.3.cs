@@ -957,9 +957,8 @@ namespace ExcelPrinter
                                                         }
                                                         XSSFRichTextString richTextString11 = null;
                                                         // A closing line with the corner code is appended to
-                                                        // each text. Only one text box is made per chart:
-                                                        // when several corners have text, the last non-empty
-                                                        // one in RT, RB, LT, LB order replaces the others.
+                                                        // each text, and each corner with text gets its own text
+                                                        // box.
                                                         if (stringRT11.Length > 0)
                                                         {
                                                             stringRT11.AppendLine();
@@ -989,9 +988,14 @@ namespace ExcelPrinter
                                                             // The text box uses the chart's anchor, so both
                                                             // start at the same top-left corner. The styling
                                                             // pass pairs them by that equal position.
-                                                            XSSFSimpleShape shape11 = patriarch1.CreateSimpleShape(anchor1);
-                                                            shape11.ShapeType = 5;
-                                                            shape11.SetText(richTextString11);
+                                                            foreach (var cornerSb in new[] { stringRT11, stringRB11, stringLT11, stringLB11 })
+                                                            {
+                                                                if (cornerSb.Length == 0)
+                                                                    continue;
+                                                                XSSFSimpleShape shape11 = patriarch1.CreateSimpleShape(anchor1);
+                                                                shape11.ShapeType = 5;
+                                                                shape11.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                            }
                                                         }
                                                         // Any chart at all makes the Spire.XLS pass below
                                                         // run.
@@ -1265,9 +1269,14 @@ namespace ExcelPrinter
                                                         }
                                                         if (richTextString2 != null)
                                                         {
-                                                            XSSFSimpleShape shape2 = patriarch2.CreateSimpleShape(anchor2);
-                                                            shape2.ShapeType = 5;
-                                                            shape2.SetText(richTextString2);
+                                                            foreach (var cornerSb in new[] { stringRT2, stringRB2, stringLT2, stringLB2 })
+                                                            {
+                                                                if (cornerSb.Length == 0)
+                                                                    continue;
+                                                                XSSFSimpleShape shape2 = patriarch2.CreateSimpleShape(anchor2);
+                                                                shape2.ShapeType = 5;
+                                                                shape2.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                            }
                                                         }
                                                         hasCurve = true;
                                                         break;
@@ -1421,9 +1430,14 @@ namespace ExcelPrinter
                                                         }
                                                         if (richTextString3 != null)
                                                         {
-                                                            XSSFSimpleShape shape3 = patriarch3.CreateSimpleShape(anchor3);
-                                                            shape3.ShapeType = 5;
-                                                            shape3.SetText(richTextString3);
+                                                            foreach (var cornerSb in new[] { stringRT3, stringRB3, stringLT3, stringLB3 })
+                                                            {
+                                                                if (cornerSb.Length == 0)
+                                                                    continue;
+                                                                XSSFSimpleShape shape3 = patriarch3.CreateSimpleShape(anchor3);
+                                                                shape3.ShapeType = 5;
+                                                                shape3.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                            }
                                                         }
                                                         hasCurve = true;
                                                         break;
@@ -1617,9 +1631,14 @@ namespace ExcelPrinter
                                                         }
                                                         if (richTextString4 != null)
                                                         {
-                                                            XSSFSimpleShape shape4 = patriarch4.CreateSimpleShape(anchor4);
-                                                            shape4.ShapeType = 5;
-                                                            shape4.SetText(richTextString4);
+                                                            foreach (var cornerSb in new[] { stringRT4, stringRB4, stringLT4, stringLB4 })
+                                                            {
+                                                                if (cornerSb.Length == 0)
+                                                                    continue;
+                                                                XSSFSimpleShape shape4 = patriarch4.CreateSimpleShape(anchor4);
+                                                                shape4.ShapeType = 5;
+                                                                shape4.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                            }
                                                         }
                                                         hasCurve = true;
                                                         break;
@@ -1886,9 +1905,14 @@ namespace ExcelPrinter
                                                         }
                                                         if (richTextString5 != null)
                                                         {
-                                                            XSSFSimpleShape shape5 = patriarch5.CreateSimpleShape(anchor5);
-                                                            shape5.ShapeType = 5;
-                                                            shape5.SetText(richTextString5);
+                                                            foreach (var cornerSb in new[] { stringRT5, stringRB5, stringLT5, stringLB5 })
+                                                            {
+                                                                if (cornerSb.Length == 0)
+                                                                    continue;
+                                                                XSSFSimpleShape shape5 = patriarch5.CreateSimpleShape(anchor5);
+                                                                shape5.ShapeType = 5;
+                                                                shape5.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                            }
                                                         }
                                                         hasCurve = true;
                                                         break;
@@ -2040,9 +2064,14 @@ namespace ExcelPrinter
                                                         }
                                                         if (richTextString6 != null)
                                                         {
-                                                            XSSFSimpleShape shape6 = patriarch6.CreateSimpleShape(anchor6);
-                                                            shape6.ShapeType = 5;
-                                                            shape6.SetText(richTextString6);
+                                                            foreach (var cornerSb in new[] { stringRT6, stringRB6, stringLT6, stringLB6 })
+                                                            {
+                                                                if (cornerSb.Length == 0)
+                                                                    continue;
+                                                                XSSFSimpleShape shape6 = patriarch6.CreateSimpleShape(anchor6);
+                                                                shape6.ShapeType = 5;
+                                                                shape6.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                            }
                                                         }
                                                         hasCurve = true;
                                                         break;
@@ -2274,9 +2303,14 @@ namespace ExcelPrinter
                                                         }
                                                         if (richTextString8 != null)
                                                         {
-                                                            XSSFSimpleShape shape8 = patriarch8.CreateSimpleShape(anchor8);
-                                                            shape8.ShapeType = 5;
-                                                            shape8.SetText(richTextString8);
+                                                            foreach (var cornerSb in new[] { stringRT8, stringRB8, stringLT8, stringLB8 })
+                                                            {
+                                                                if (cornerSb.Length == 0)
+                                                                    continue;
+                                                                XSSFSimpleShape shape8 = patriarch8.CreateSimpleShape(anchor8);
+                                                                shape8.ShapeType = 5;
+                                                                shape8.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                            }
                                                         }
                                                         hasCurve = true;
                                                         break;
@@ -2532,9 +2566,14 @@ namespace ExcelPrinter
                                                         }
                                                         if (richTextString9 != null)
                                                         {
-                                                            XSSFSimpleShape shape9 = patriarch9.CreateSimpleShape(anchor9);
-                                                            shape9.ShapeType = 5;
-                                                            shape9.SetText(richTextString9);
+                                                            foreach (var cornerSb in new[] { stringRT9, stringRB9, stringLT9, stringLB9 })
+                                                            {
+                                                                if (cornerSb.Length == 0)
+                                                                    continue;
+                                                                XSSFSimpleShape shape9 = patriarch9.CreateSimpleShape(anchor9);
+                                                                shape9.ShapeType = 5;
+                                                                shape9.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                            }
                                                         }
                                                         hasCurve = true;
                                                         break;

@@ -771,9 +771,7 @@ namespace ExcelPrinter
                                                                         XSSFRichTextString rstr = null;
                                                                         // The corner tag is appended as the last line so the
                                                                         // Spire pass can read back which corner the box
-                                                                        // belongs to. Only one box is made per chart. When
-                                                                        // several corners have text, the later one in the
-                                                                        // order RT, RB, LT, LB replaces the earlier.
+                                                                        // belongs to. Each corner with text gets its own box.
                                                                         if (rtStr.Length > 0)
                                                                         {
                                                                             rtStr.AppendLine();
@@ -804,9 +802,14 @@ namespace ExcelPrinter
                                                                             // the chart, so both start at the same top-left
                                                                             // corner. The Spire pass relies on this to pair each
                                                                             // box with its chart by equal Left and Top.
-                                                                            var shapereg = patriarch.CreateSimpleShape(anchor) as XSSFSimpleShape;
-                                                                            shapereg.ShapeType = 5;
-                                                                            shapereg.SetText(rstr);
+                                                                            foreach (var cornerSb in new[] { rtStr, rbStr, ltStr, lbStr })
+                                                                            {
+                                                                                if (cornerSb.Length == 0)
+                                                                                    continue;
+                                                                                var shapereg = patriarch.CreateSimpleShape(anchor) as XSSFSimpleShape;
+                                                                                shapereg.ShapeType = 5;
+                                                                                shapereg.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                                            }
                                                                         }
 
                                                                         // Any chart at all turns on the Spire

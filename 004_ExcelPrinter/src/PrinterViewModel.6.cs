@@ -615,9 +615,7 @@ namespace ExcelPrinter
                                                                         }
                                                                     }
                                                                     // Each non-empty corner gets its tag as a final
-                                                                    // line. Later corners overwrite richTextString, so
-                                                                    // only one shape is made per chart, with priority
-                                                                    // LB, then LT, then RB, then RT. The tag is the text
+                                                                    // line and its own shape. The tag is the text
                                                                     // that GetTextGravityType later receives, and its
                                                                     // result is matched against these same four tags.
                                                                     XSSFRichTextString richTextString = null;
@@ -648,10 +646,14 @@ namespace ExcelPrinter
 
                                                                     if (richTextString != null)
                                                                     {
-                                                                        XSSFSimpleShape shape = patriarch.CreateSimpleShape(anchor);
-                                                                        shape.ShapeType = 5;
-
-                                                                        shape.SetText(richTextString);
+                                                                        foreach (var cornerSb in new[] { RT, RB, LT, LB })
+                                                                        {
+                                                                            if (cornerSb.Length == 0)
+                                                                                continue;
+                                                                            XSSFSimpleShape shape = patriarch.CreateSimpleShape(anchor);
+                                                                            shape.ShapeType = 5;
+                                                                            shape.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                                        }
                                                                     }
 
                                                                 }

@@ -584,9 +584,14 @@ namespace ExcelPrinter
 
                                                                 if (xrt != null)
                                                                 {
-                                                                    XSSFSimpleShape xShapecd = draw.CreateSimpleShape(anchor);
-                                                                    xShapecd.ShapeType = 5;
-                                                                    xShapecd.SetText(xrt);
+                                                                    foreach (var cornerSb in new[] { rt, rb, lt, lb })
+                                                                    {
+                                                                        if (cornerSb.Length == 0)
+                                                                            continue;
+                                                                        XSSFSimpleShape xShapecd = draw.CreateSimpleShape(anchor);
+                                                                        xShapecd.ShapeType = 5;
+                                                                        xShapecd.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                                    }
                                                                 }
                                                                 // Set once any chart is drawn. The Spire restyling
                                                                 // pass runs only when this is true.
@@ -758,9 +763,14 @@ namespace ExcelPrinter
 
                                                                 if (xrtJ != null)
                                                                 {
-                                                                    XSSFSimpleShape xShapecd = draw1.CreateSimpleShape(anchor1);
-                                                                    xShapecd.ShapeType = 5;
-                                                                    xShapecd.SetText(xrtJ);
+                                                                    foreach (var cornerSb in new[] { rtJ, rbJ, ltJ, lbJ })
+                                                                    {
+                                                                        if (cornerSb.Length == 0)
+                                                                            continue;
+                                                                        XSSFSimpleShape xShapecd = draw1.CreateSimpleShape(anchor1);
+                                                                        xShapecd.ShapeType = 5;
+                                                                        xShapecd.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                                    }
                                                                 }
                                                                 isDeleteOtherSheet = true;
                                                                 break;

@@ -857,9 +857,14 @@ namespace ExcelPrinter
 
 																	if (richText != null)
 																	{
-																		var sShape = drawing.CreateSimpleShape(anchorCu);
-																		sShape.ShapeType = 5;
-																		sShape.SetText(richText);
+																		foreach (var cornerSb in new[] { rightTopSb, rightBottomSb, leftTopSb, leftBottomSb })
+																		{
+																			if (cornerSb.Length == 0)
+																				continue;
+																			var sShape = drawing.CreateSimpleShape(anchorCu);
+																			sShape.ShapeType = 5;
+																			sShape.SetText(new XSSFRichTextString(cornerSb.ToString()));
+																		}
 																	}
 #endregion
 																	hasGraph = true;

@@ -599,10 +599,7 @@ namespace ExcelPrinter
                                                                     }
                                                                 }
 
-                                                                // Only one note is drawn per chart. Each non-empty
-                                                                // corner overwrites richTextString, so when several
-                                                                // corners are filled the last of RT, RB, LT, LB
-                                                                // wins.
+                                                                // Each non-empty corner gets its own note.
                                                                 XSSFRichTextString richTextString = null;
 
                                                                 if (RT.Length > 0)
@@ -638,9 +635,14 @@ namespace ExcelPrinter
                                                                     // The note uses the chart's own anchor, so it starts
                                                                     // at the chart's Left and Top. The styling pass
                                                                     // relies on this to match notes to charts.
-                                                                    var textbox = drawingPatriarch.CreateSimpleShape(anchor);
-                                                                    textbox.ShapeType = 5;
-                                                                    textbox.SetText(richTextString);
+                                                                    foreach (var cornerSb in new[] { RT, RB, LT, LB })
+                                                                    {
+                                                                        if (cornerSb.Length == 0)
+                                                                            continue;
+                                                                        var textbox = drawingPatriarch.CreateSimpleShape(anchor);
+                                                                        textbox.ShapeType = 5;
+                                                                        textbox.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                                    }
                                                                 }
 
                                                                 // isQulv gates the Spire.XLS styling pass. Without
@@ -851,9 +853,14 @@ namespace ExcelPrinter
 
                                                                 if (richTextString1 != null)
                                                                 {
-                                                                    var textbox = drawingPatriarch1.CreateSimpleShape(anchor1);
-                                                                    textbox.ShapeType = 5;
-                                                                    textbox.SetText(richTextString1);
+                                                                    foreach (var cornerSb in new[] { RT1, RB1, LT1, LB1 })
+                                                                    {
+                                                                        if (cornerSb.Length == 0)
+                                                                            continue;
+                                                                        var textbox = drawingPatriarch1.CreateSimpleShape(anchor1);
+                                                                        textbox.ShapeType = 5;
+                                                                        textbox.SetText(new XSSFRichTextString(cornerSb.ToString()));
+                                                                    }
                                                                 }
 
                                                                 isQulv = true;
