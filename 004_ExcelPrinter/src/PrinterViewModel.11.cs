@@ -353,7 +353,7 @@ namespace ExcelPrinter
 										// none is larger, it becomes 1.5 times the first boundary.
 										// Example: boundaries "0.075,2,20,60" and a second
 										// diameter of 0.5 give 2.
-										if (curveX_Lijings.First() == 0.0)
+										if (curveX_Lijings.Count > 1 && curveX_Lijings.First() == 0.0)
 										{
 											double lj = curveX_Lijings[1];
 											// Entries that fail to parse become 0, so they never
