@@ -23,26 +23,28 @@ namespace Program.Tests
         /// </summary>
         private static string Dat(int recordLength, Action<byte[], int> sample)
         {
-            byte[] bytes = new byte[500 + 2 * recordLength];
+            byte[] bytes = new byte[500 + 3 * recordLength];
             Put(bytes, 0, "P-4");
             Put(bytes, 15, "2021-03-15");
-            Put(bytes, 53, (short)2);
+            Put(bytes, 53, (short)3);
             Put(bytes, 55, "0.075,0.25,0.5,2,20,60");
             for (int k = 0; k < 2; k++)
             {
                 Put(bytes, 500 + k * recordLength, "K" + (k + 1));
                 sample(bytes, 500 + k * recordLength);
             }
+            // The third sample is not filled in yet: its number only.
+            Put(bytes, 500 + 2 * recordLength, "K3");
             return Write(bytes, "kelifenxi.dat");
         }
 
         /// <summary>The .cgo: the result count, the cover at 199 with version byte 30, 308-byte results from 599.</summary>
         private static string Cgo()
         {
-            byte[] bytes = new byte[599 + 2 * 308];
-            Put(bytes, 0, (short)2);
+            byte[] bytes = new byte[599 + 3 * 308];
+            Put(bytes, 0, (short)3);
             bytes[553] = 30;
-            for (int k = 0; k < 2; k++)
+            for (int k = 0; k < 3; k++)
                 Put(bytes, 599 + k * 308, "K" + (k + 1));
             return Write(bytes, "kelifenxi.cgo");
         }
@@ -74,9 +76,9 @@ namespace Program.Tests
             using (var stream = File.OpenRead(report))
                 workbook = new XSSFWorkbook(stream);
             var sheet = workbook.GetSheet("数据");
-            Assert.Equal(new[] { "K1", "K2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
+            Assert.Equal(new[] { "K1", "K2", "K3" }, new[] { 2, 21, 40 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
             Assert.Contains("颗粒分析", report);
-            Assert.Equal(2, ((XSSFDrawing)((XSSFSheet)sheet).GetDrawingPatriarch()).GetCharts().Count);
+            Assert.Equal(3, ((XSSFDrawing)((XSSFSheet)sheet).GetDrawingPatriarch()).GetCharts().Count);
         }
 
         /// <summary>

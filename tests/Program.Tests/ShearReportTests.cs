@@ -95,6 +95,10 @@ namespace Program.Tests
                 Assert.Contains("<c:min val=\"0\"/>", chartXml);
                 Assert.DoesNotContain("<c:min/>", chartXml);
             }
+
+            // A file cut short in its last sample ends in the reader's error, not in a wait without end.
+            var error = Assert.ThrowsAny<Exception>(() => Run("ToZhijianExcel", txtPath: Write(bytes[..^300], "zhijian.txt"), templatePath: Template("直剪", "直剪.xlsx")));
+            Assert.IsNotType<TimeoutException>(error);
         }
 
         [Theory]
@@ -122,11 +126,17 @@ namespace Program.Tests
             Assert.Equal(2, Charts(workbook));
         }
 
-        /// <summary>Seven shear rounds of 607 bytes a sample; rounds 1 and 2 have strengths.</summary>
+        /// <summary>
+        /// Seven shear rounds of 607 bytes a sample; rounds 1 and 2 have strengths, the third
+        /// sample none yet.
+        /// </summary>
         [Fact]
         public void FanfujianReportHasEachSampleOnItsPageWithItsCharts()
         {
-            byte[] bytes = TxtFile(2, 4249);
+            byte[] bytes = TxtFile(3, 4249);
+            Array.Clear(bytes, 81 + 2 * 4249, 4249);
+            bytes[81 + 2 * 4249] = 200;
+            Put(bytes, 81 + 2 * 4249 + 17, "F3");
             for (int k = 0; k < 2; k++)
             {
                 Array.Clear(bytes, 81 + k * 4249, 4249);
@@ -149,9 +159,14 @@ namespace Program.Tests
             string report = Run("ToFanfujianExcel", txtPath: Write(bytes, "fanfujian.txt"), templatePath: Template("反复剪", "反复剪.xlsx"));
 
             var (sheet, workbook) = Open(report);
-            Assert.Equal(new[] { "F1", "F2" }, new[] { 2, 21 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
+            Assert.Equal(new[] { "F1", "F2", "F3" }, new[] { 2, 21, 40 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
             // The shear curve is a data chart under an axis chart, beside the strength chart.
-            Assert.Equal(6, Charts(workbook));
+            Assert.Equal(9, Charts(workbook));
+            // Each residual strength is one point at its own pressure.
+            var residuals = ((XSSFDrawing)((XSSFSheet)sheet).GetDrawingPatriarch()).GetCharts()
+                .SelectMany(c => c.GetCTChart().plotArea.scatterChart.SelectMany(s => s.ser)).Where(s => s.tx.v.StartsWith("kangjianqianduchuizhiyali_canzhi")).ToList();
+            Assert.Equal(8, residuals.Count);
+            Assert.All(residuals, s => Assert.Single(s.xVal.numLit.pt));
         }
 
         /// <summary>Version 234567 records (9855 bytes): loads, void ratios and the first test type.</summary>

@@ -188,7 +188,7 @@ namespace Program.Tests
         public void K0ReportHasEachSampleWithItsChart(string fileName, int recordLength)
         {
             byte[] bytes = new byte[82 + 2 * recordLength];
-            Put(bytes, 0, "   2 P-5");
+            Put(bytes, 0, "   2P-5");
             for (int k = 0; k < 2; k++)
             {
                 int p = 82 + k * recordLength;

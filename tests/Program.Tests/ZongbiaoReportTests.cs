@@ -36,10 +36,11 @@ namespace Program.Tests
             Put(bytes, v104 ? 228000 : 19, "P-1"); Put(bytes, v104 ? 228200 : 129, "某工程");
             for (int i = 0; i < Sizes.Length; i++)
                 Put(bytes, 399 + i * 4, Sizes[i]);
-            string[] percents = { "5", "10", "15", "25", "40" };
             for (int k = 0; k < samples; k++)
             {
                 int p = start + k * length;
+                // Even samples are fine soils, odd ones coarse (less in each finer fraction).
+                string[] percents = k % 2 == 0 ? new[] { "5", "10", "15", "25", "40" } : new[] { "40", "25", "15", "10", "5" };
                 Put(bytes, p + number, "S" + (k + 1));
                 Put(bytes, p + borehole, "ZK1-" + (k + 1));
                 Put(bytes, p + depth, (k + 1) + ".5-" + (k + 2) + ".0");
@@ -75,7 +76,7 @@ namespace Program.Tests
                     Assert.Equal(k + 1.5, row.GetCell(2).NumericCellValue, 3);
                     Assert.Equal(k + 2.0, row.GetCell(3).NumericCellValue, 3);
                     Assert.Equal(20.5 + k, row.GetCell(4).NumericCellValue, 3);
-                    Assert.Equal(new[] { 10.0, 15, 25, 40, 5 }, Enumerable.Range(16, 5).Select(c => Math.Round(row.GetCell(c).NumericCellValue, 3)));
+                    Assert.Equal(k % 2 == 0 ? new[] { 10.0, 15, 25, 40, 5 } : new[] { 25.0, 15, 10, 5, 5 }, Enumerable.Range(16, 5).Select(c => Math.Round(row.GetCell(c).NumericCellValue, 3)));
                 }
                 Assert.Equal("土样编号", sheet.GetRow(14 + 2).GetCell(0).StringCellValue);
             }
