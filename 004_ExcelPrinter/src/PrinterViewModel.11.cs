@@ -477,7 +477,7 @@ namespace ExcelPrinter
 											}
 										}
 										// The corner tag goes on the last line of the text.
-										// GetRichTextCorner reads it later to position the box.
+										// GetEnd2Code reads it later to position the box.
 										XSSFRichTextString richText = null;
 										if (rightTop.Length > 0)
 										{

@@ -493,7 +493,7 @@ namespace ExcelPrinter
                                                             }
                                                         }
                                                         // Each corner text ends with its own tag on a last
-                                                        // line, which GetCornerTag reads later to place the
+                                                        // line, which GetEnd2Code reads later to place the
                                                         // shape. Each non-empty builder gets its own shape.
                                                         XSSFRichTextString richtext = null;
                                                         if (RT.Length > 0)

@@ -433,7 +433,7 @@ namespace ExcelPrinter
                                                 // Each corner with text gets its own label box. Each box
                                                 // ends with its corner tag on its own line, and the
                                                 // second pass places the box by the value
-                                                // GetCurveToryType reads from that text.
+                                                // GetEnd2Code reads from that text.
                                                 XSSFRichTextString rstr = null;
 
                                                 if (RTsb.Length > 0)

@@ -616,7 +616,7 @@ namespace ExcelPrinter
                                                                     }
                                                                     // Each non-empty corner gets its tag as a final
                                                                     // line and its own shape. The tag is the text
-                                                                    // that GetTextGravityType later receives, and its
+                                                                    // that GetEnd2Code later receives, and its
                                                                     // result is matched against these same four tags.
                                                                     XSSFRichTextString richTextString = null;
                                                                     if (RT.Length > 0)

@@ -584,7 +584,7 @@ namespace ExcelPrinter
 																	if (rightTopSb.Length > 0)
 																	{
 																		// The corner key is added as the last line of the
-																		// text. GetRichTextPosition reads it back to decide
+																		// text. GetEnd2Code reads it back to decide
 																		// where the box is placed.
 																		rightTopSb.AppendLine();
 																		rightTopSb.Append("RT");
