@@ -450,8 +450,8 @@ namespace ExcelPrinter
 
                                                                 // Each series starts at the origin so that the curve
                                                                 // begins at (0,0).
-                                                                List<double> xvalues = new string[] { "0" }.Select(s => Convert.ToDouble(s)).ToList();
-                                                                List<double> yvalues = new string[] { "0" }.Select(s => Convert.ToDouble(s)).ToList();
+                                                                List<double> xvalues = new List<double> { 0 };
+                                                                List<double> yvalues = new List<double> { 0 };
 
                                                                 for (int ch = 0; ch < tuyangData.Jianyinglis_Yuanzhuang.Length; ch++)
                                                                 {
@@ -477,8 +477,8 @@ namespace ExcelPrinter
 
                                                                 }
 
-                                                                xvalues = new string[] { "0" }.Select(s => Convert.ToDouble(s)).ToList();
-                                                                yvalues = new string[] { "0" }.Select(s => Convert.ToDouble(s)).ToList();
+                                                                xvalues = new List<double> { 0 };
+                                                                yvalues = new List<double> { 0 };
 
 
                                                                 for (int ch = 0; ch < tuyangData.Jianyinglis_Raodong.Length; ch++)
