@@ -22,13 +22,14 @@ namespace Program.Tests
 
         /// <summary>
         /// A 总表 .dat of the version with samples S1..Sn: offsets of the sample fields per version
-        /// (number, borehole, depth, first grain-size percentage and its width, water content).
+        /// (number, borehole, depth, first grain-size percentage and its width, water content, porosity).
         /// </summary>
         internal static byte[] Dat(byte version, int samples)
         {
             bool v104 = version == 104;
-            int start = v104 ? 230000 : 22699, length = v104 ? 7086 : 2074;
+            int start = v104 ? 230000 : 22699, length = v104 ? 7086 : version == 102 ? 2965 : 2074;
             var (number, borehole, depth, percent, width, water) = v104 ? (6, 206, 606, 646, 8, 958) : (4, 19, 34, 49, 5, 189);
+            int porosity = v104 ? 4180 : version == 102 ? 1887 : 1973;
             byte[] bytes = Blank(start + samples * length);
             bytes[9] = version;
             Put(bytes, 49, (short)samples);
@@ -47,18 +48,29 @@ namespace Program.Tests
                 for (int i = 0; i < percents.Length; i++)
                     Put(bytes, p + percent + i * width, percents[i]);
                 Put(bytes, p + water, (20 + k) + ".5");
+                Put(bytes, p + porosity, (40 + k) + ".5");
             }
             return bytes;
         }
 
         [Theory]
         [InlineData(100)]
+        [InlineData(102)]
         [InlineData(104)]
         public void ReportHasOneRowPerSampleInFileOrderOnItsPages(byte version)
         {
             string dat = Write(Dat(version, 12), "zongbiao.dat");
+            // The shipped template names no 孔隙度 column, so this copy gives 密度's column that name.
+            string template = Path.Combine(TestSetup.NewTempFolder(), "总表.xlsx");
+            using (var stream = File.OpenRead(Template("总表", "总表.xlsx")))
+            using (var copy = File.Create(template))
+            {
+                var workbook = new XSSFWorkbook(stream);
+                workbook.GetName("Midu").NameName = "Kongxidu";
+                workbook.Write(copy);
+            }
 
-            string report = Run("ToZongbiaoExcel", datPath: dat, templatePath: Template("总表", "总表.xlsx"));
+            string report = Run("ToZongbiaoExcel", datPath: dat, templatePath: template);
 
             using (var stream = File.OpenRead(report))
             {
@@ -76,6 +88,7 @@ namespace Program.Tests
                     Assert.Equal(k + 1.5, row.GetCell(2).NumericCellValue, 3);
                     Assert.Equal(k + 2.0, row.GetCell(3).NumericCellValue, 3);
                     Assert.Equal(20.5 + k, row.GetCell(4).NumericCellValue, 3);
+                    Assert.Equal(40.5 + k, row.GetCell(5).NumericCellValue, 3);
                     Assert.Equal(k % 2 == 0 ? new[] { 10.0, 15, 25, 40, 5 } : new[] { 25.0, 15, 10, 5, 5 }, Enumerable.Range(16, 5).Select(c => Math.Round(row.GetCell(c).NumericCellValue, 3)));
                 }
                 Assert.Equal("土样编号", sheet.GetRow(14 + 2).GetCell(0).StringCellValue);

@@ -203,10 +203,8 @@ namespace ExcelPrinter.BLL
             model.YasuoXishu_1 = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1924, 10);//10字节,浮点数,压缩系数1
             model.YasuoMoliang_1 = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1934, 10);//10字节,浮点数,压缩模量1
 
-            // From here on the statements do not follow offset order. Each one only reads
-            // fileBytes and sets its own property, so reordering them does not change the result.
-            model.HuangtuTezheng = fileBytes[indexP + 1986];//1字节,黄土特征
-            model.Kongxidu = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1987, 7);//7字节,浮点数
+            model.HuangtuTezheng = fileBytes[indexP + 1886];//1字节,黄土特征
+            model.Kongxidu = ValueTools.GetStringFloat(encode, fileBytes, indexP + 1887, 7);//7字节,浮点数
 
             model.SCBGJS = ValueTools.GetString(encode, fileBytes, indexP + 1982, 3); //说明文件存储格式
             // GetRange plus ToArray gives the model its own 2-byte array, detached from fileBytes.
