@@ -113,10 +113,14 @@ namespace Program.Tests
             var bytes = Dat(version, 2);
             int start = version == 104 ? 230000 : 22699, length = version == 104 ? 7086 : 2074;
             int pressures = version == 104 ? 1094 : 306, pressure = version == 104 ? 1304 : 464;
+            // 直剪 pressures: four slots of 8 after the method byte at 3711 (v104), of 7 after 1754 (v100).
+            int zhijian = version == 104 ? 3712 : 1755, zhijianWidth = version == 104 ? 8 : 7;
             for (int k = 0; k < 2; k++)
             {
                 Put(bytes, start + k * length + pressures, "2");
                 Put(bytes, start + k * length + pressure, "50");
+                for (int i = 0; i < 4; i++)
+                    Put(bytes, start + k * length + zhijian + i * zhijianWidth, (100 * (i + 1)).ToString());
             }
             var fileBytes = bytes.ToList();
             var encode = Gb2312;
@@ -132,11 +136,15 @@ namespace Program.Tests
                 typeof(PrinterViewModel).GetMethod("GenerateQuyangxinxi", flags).Invoke(null, new[] { text, tuyang });
                 typeof(PrinterViewModel).GetMethod("GenerateGujiezhibiao", flags).Invoke(null, new[] { text, tuyang });
                 typeof(PrinterViewModel).GetMethod("GenerateGujieMingxi", flags).Invoke(null, new[] { text, tuyang, 0 });
+                for (int i = 0; i < 4; i++)
+                    typeof(PrinterViewModel).GetMethod("GenerateZhijianMingxi", flags).Invoke(null, new[] { text, tuyang, i });
             }
 
             string[] lines = text.ToString().Split(Environment.NewLine);
             Assert.Equal("#ZK#ZK1", lines[0].Split('\t')[0]);
-            Assert.Equal(new[] { "#QY#1", "#GJ#常规", "%GJ%1", "#QY#2", "#GJ#常规", "%GJ%1" }, lines.Skip(1).Select(l => l.Split('\t')[0]));
+            var zhijianLines = new[] { "%ZJ%1", "%ZJ%2", "%ZJ%3", "%ZJ%4" };
+            Assert.Equal(new[] { "#QY#1", "#GJ#常规", "%GJ%1" }.Concat(zhijianLines).Concat(new[] { "#QY#2", "#GJ#常规", "%GJ%1" }).Concat(zhijianLines), lines.Skip(1).Select(l => l.Split('\t')[0]));
+            Assert.Equal(new[] { 100.0, 200, 300, 400, 100, 200, 300, 400 }, lines.Where(l => l.StartsWith("%ZJ%")).Select(l => double.Parse(l.Split('\t')[1])));
             Assert.Equal("50", lines[3].Split('\t')[1]);
             Assert.Equal(112, lines[2].Split('\t').Length);
         }

@@ -263,10 +263,7 @@ namespace ExcelPrinter.BLL
             // 直剪 垂压
             for (int i = 0; i < zongbiao_Dat_Tuyang.ZhijianChuiya.Length; i++)
             {
-                // The direct-shear method byte is at 3711, but the pressures start at 3720, so
-                // bytes 3712 to 3719 are not read. Three slots of 8 fit before ZiyouPengzhanglv at
-                // 3744.
-                zongbiao_Dat_Tuyang.ZhijianChuiya[i] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 3720 + i * 8, 8);
+                zongbiao_Dat_Tuyang.ZhijianChuiya[i] = ValueTools.GetStringFloat(encode, fileBytes, indexP + 3712 + i * 8, 8);
             }
             // 自由膨胀率
             zongbiao_Dat_Tuyang.ZiyouPengzhanglv = ValueTools.GetStringFloat(encode, fileBytes, indexP + 3744, 8);
