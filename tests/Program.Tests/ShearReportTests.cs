@@ -218,11 +218,14 @@ namespace Program.Tests
             Put(v123456, 410 + 3 * 154 + 2 * 7, "0.456");
             Put(v123456, 6815 + 410 + 2 * 217 + 3 * 7, "0.789");
             BitConverter.GetBytes(2880).CopyTo(v123456, 6815 + 6691 + 30 * 4);
+            // The second t50 intercepts follow the second slopes' 88 bytes at 6280.
+            Put(v123456, 6815 + 6368 + 2 * 4, 0.625f);
             var first = ByteToModel.GetGujie_Txt_Tuyang_v123456(Gb2312, new List<byte>(v123456), 0, 0);
             var last = ByteToModel.GetGujie_Txt_Tuyang_v123456(Gb2312, new List<byte>(v123456), 6815, 1);
             Assert.Equal(0.456f, first.T90Bianxingliangs[2, 3]);
             Assert.Equal(0.789f, last.T90Bianxingliangs[2, 3]);
             Assert.Equal(2880, last.Shijian[30]);
+            Assert.Equal(0.625f, last.T50Jieju2[2]);
         }
 
         [Fact]

@@ -76,7 +76,7 @@ namespace ExcelPrinter.BLL
             for (int n = 0; n < model.T50Xielv2.Length; n++)
                 model.T50Xielv2[n] = ValueTools.GetFloat(fileBytes, indexP + 6280 + n * 4);
             for (int n = 0; n < model.T50Jieju2.Length; n++)
-                model.T50Jieju2[n] = ValueTools.GetFloat(fileBytes, indexP + 6386 + n * 4);
+                model.T50Jieju2[n] = ValueTools.GetFloat(fileBytes, indexP + 6368 + n * 4);
             for (int n = 0; n < model.IsT90Tiaozheng.Length; n++)
                 model.IsT90Tiaozheng[n] = fileBytes[indexP + 6456 + n] == 1;
 
