@@ -390,6 +390,9 @@ namespace TORVARIA
                     // VER keeps the version of the last file read. It later picks the template,
                     // and whether the extra sheets are written, for every project in this run.
                     float VER = 0;
+                    // Files read are deleted once the boreholes are settled, so a run that ends
+                    // before that leaves every input in place.
+                    List<string> readFiles = new List<string>();
                     foreach (var InFile in InFiles)
                     {
                         string ver = File.ReadLines(InFile).First();
@@ -424,10 +427,9 @@ namespace TORVARIA
                         }
                         else
                         {
-                            // A file without a version header ends the whole run. Files handled
-                            // before it are already deleted, while this file and any later ones
-                            // stay in the folder. No workbook is written, and the window is not
-                            // closed.
+                            // A file without a version header ends the whole run. Every input
+                            // file stays in the folder. No workbook is written, and the window is
+                            // not closed.
                             DialogManager.ShowMessageAsync(Window, "接口", "处理软件需要升级", MessageDialogStyle.Affirmative,
                                 new MetroDialogSettings()
                                 {
@@ -436,7 +438,7 @@ namespace TORVARIA
                             return;
                         }
 
-                        File.Delete(InFile);
+                        readFiles.Add(InFile);
                     }
 
                     // Lists each borehole once, ordered by its title part and then its number
@@ -454,8 +456,8 @@ namespace TORVARIA
                         dialog.Owner = Window;
                         dialog.ShowDialog();
                         // The selection is read from a static member of the dialog. A null or
-                        // empty selection ends the run before any workbook is written, but every
-                        // input file has already been deleted by this point.
+                        // empty selection ends the run before any workbook is written, and every
+                        // input file stays in the folder.
                         if (SelectZuankongBianhaoDialog.SelectedBianhaoList != null && SelectZuankongBianhaoDialog.SelectedBianhaoList.Count > 0)
                             groupZongbiao = Zongbiaos.Where(s => SelectZuankongBianhaoDialog.SelectedBianhaoList.Contains(s.ZuankongBianhao)).GroupBy(s => s.GongchengBianhao).ToDictionary(s => s.Key, s => s.OrderBy(d => d.TuyangBianhao_Title).ThenBy(d => d.TuyangBianhao_Number).ToList());
                         else
@@ -463,6 +465,7 @@ namespace TORVARIA
                     }
                     else
                         groupZongbiao = Zongbiaos.GroupBy(s => s.GongchengBianhao).ToDictionary(s => s.Key, s => s.OrderBy(d => d.TuyangBianhao_Title).ThenBy(d => d.TuyangBianhao_Number).ToList());
+                    readFiles.ForEach(File.Delete);
 
 
                     var Keys = groupZongbiao.Keys.ToList();
