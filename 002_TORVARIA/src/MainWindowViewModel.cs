@@ -366,7 +366,10 @@ namespace TORVARIA
                                     }));
                                 });
                 }));
-            });
+            }).ContinueWith(t => Window.Dispatcher.Invoke(new ThreadStart(() =>
+                // A job that throws (an empty or cut .dat file, say) ends with its message shown.
+                DialogManager.ShowMessageAsync(Window, "接口", t.Exception.GetBaseException().Message, MessageDialogStyle.Affirmative,
+                    new MetroDialogSettings() { AffirmativeButtonText = "确定" }))), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         /// <summary>
@@ -1588,7 +1591,10 @@ namespace TORVARIA
                                 });
                 }));
 
-            });
+            }).ContinueWith(t => Window.Dispatcher.Invoke(new ThreadStart(() =>
+                // A job that throws (an empty or cut .dat file, say) ends with its message shown.
+                DialogManager.ShowMessageAsync(Window, "接口", t.Exception.GetBaseException().Message, MessageDialogStyle.Affirmative,
+                    new MetroDialogSettings() { AffirmativeButtonText = "确定" }))), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private ICellStyle normalCellStyle;

@@ -283,7 +283,10 @@ namespace TORVARIA
                     return;
                 }));
 
-            });
+            }).ContinueWith(t => Window.Dispatcher.Invoke(new ThreadStart(() =>
+                // A job that throws (an empty or cut .dat file, say) ends with its message shown.
+                DialogManager.ShowMessageAsync(Window, "接口", t.Exception.GetBaseException().Message, MessageDialogStyle.Affirmative,
+                    new MetroDialogSettings() { AffirmativeButtonText = "确定" }))), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         public void ToInterface2()
@@ -522,7 +525,10 @@ namespace TORVARIA
                 // Keeps the worker alive until the final dialog has been answered.
                 task.Wait();
                 return;
-            }));
+            })).ContinueWith(t => Window.Dispatcher.Invoke(new ThreadStart(() =>
+                // A job that throws (an empty or cut .dat file, say) ends with its message shown.
+                DialogManager.ShowMessageAsync(Window, "接口", t.Exception.GetBaseException().Message, MessageDialogStyle.Affirmative,
+                    new MetroDialogSettings() { AffirmativeButtonText = "确定" }))), TaskContinuationOptions.OnlyOnFaulted);
 
         }
         private void SelectFile(string filePath)

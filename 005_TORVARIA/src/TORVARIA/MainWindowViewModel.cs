@@ -407,7 +407,10 @@ namespace TORVARIA
 
 
                     #endregion
-                });
+                }).ContinueWith(t => Window.Dispatcher.Invoke(new Action(() =>
+                    // A job that throws (an empty or cut .dat file, say) ends with its message shown.
+                    DialogManager.ShowMessageAsync(Window, "接口", t.Exception.GetBaseException().Message, MessageDialogStyle.Affirmative,
+                        new MetroDialogSettings() { AffirmativeButtonText = "确定" }))), TaskContinuationOptions.OnlyOnFaulted);
 
         }
 
