@@ -262,7 +262,8 @@ namespace TORVARIA
 
                                     foreach (var c1 in item.CaijiShuju)
                                     {
-                                        h1.measureList.Add(new Zhijian_DrameLioDetail() { Value = c1, Weiyi = item.JianqieSulv * item.CaijiShijian / 60 });
+                                        // Reading n (from 1) is taken n intervals into the shear: rate (mm/min) x n x interval (s) / 60.
+                                        h1.measureList.Add(new Zhijian_DrameLioDetail() { Value = c1, Weiyi = item.JianqieSulv * item.CaijiShijian * (h1.measureList.Count + 1) / 60 });
                                     }
 
                                     // HoleNo and GatherTime come only from the first load group's
