@@ -202,14 +202,15 @@ namespace ExcelPrinter
                         par[i] = tuyang.GetType().GetProperty(str).GetValue(tuyang, null);
                         break;
                     case "LujingNianjuli_Youxiao":
-                        // The effective cohesion from the stress path is the path's intercept,
-                        // taken as it is.
-                        par[i] = tuyang.YingliLujingJieju;
+                        // The stress path (p′, q) has slope sin φ′ and intercept c′·cos φ′, so the
+                        // effective cohesion is the intercept over cos φ′. For example, slope 0.5
+                        // and intercept 10 give 10 / 0.866 ≈ 11.55.
+                        par[i] = tuyang.YingliLujingJieju / Math.Cos(Math.Asin(tuyang.YingliLujingXielv));
                         break;
                     case "LujingMocajiao_Youxiao":
-                        // The stress-path slope is turned into an angle in degrees. For example, a
-                        // slope of 0.5 gives atan(0.5) ≈ 0.4636 rad ≈ 26.57°.
-                        par[i] = Math.Atan(tuyang.YingliLujingXielv) * 180 / Math.PI;
+                        // The stress-path slope is sin φ′, turned into an angle in degrees. For
+                        // example, a slope of 0.5 gives asin(0.5) = 30°.
+                        par[i] = Math.Asin(tuyang.YingliLujingXielv) * 180 / Math.PI;
                         break;
                     default:
                         break;

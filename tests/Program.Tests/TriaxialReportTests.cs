@@ -1,4 +1,7 @@
+extern alias Printer;
+
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -7,6 +10,8 @@ using NPOI.OpenXmlFormats.Dml.Chart;
 using NPOI.XSSF.UserModel;
 using Xunit;
 using static Program.Tests.PrinterJobs;
+using ByteToModel = Printer::ExcelPrinter.BLL.ByteToModel;
+using PrinterViewModel = Printer::ExcelPrinter.PrinterViewModel;
 
 namespace Program.Tests
 {
@@ -88,6 +93,8 @@ namespace Program.Tests
                 Put(bytes, p + 52, 25f);
                 Put(bytes, p + 38376, "10");
                 Put(bytes, p + 38385, "5");
+                Put(bytes, p + 38318, 0.5f);
+                Put(bytes, p + 38322, 8.660254f);
                 for (int s = 0; s < 3; s++)
                 {
                     Put(bytes, p + 56 + s * 6, (100 * (s + 1)).ToString());
@@ -125,6 +132,12 @@ namespace Program.Tests
             Assert.Equal(new[] { 150.0, 160, 170, 180 }, Values(path.xVal.numLit));
             Assert.Equal(new[] { 50.0, 60, 70, 80 }, Values(path.yVal.numLit));
             Assert.Equal(new[] { 2.0, 2.2, 2.4, 2.6 }, Values(series.First(c => c.ContainsKey("yinglibiyingbian2"))["yinglibiyingbian2"].yVal.numLit).Select(v => Math.Round(v, 3)));
+            // The corner values from the path line (slope sin φ', intercept c'·cos φ'): φ' 30°, c' 10.
+            var tuyang = ByteToModel.GetCyrivex_Txt_Tuyang_v2(Gb2312, bytes.Skip(81).Take(38394).ToList(), 0, 0);
+            var names = new List<string> { "LujingNianjuli_Youxiao", "LujingMocajiao_Youxiao" };
+            Assert.Equal("10.00 30.00", typeof(PrinterViewModel).GetMethod("GetItemDataString", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,
+                null, new[] { tuyang.GetType(), typeof(string), typeof(List<string>), typeof(List<string>), typeof(List<string>) }, null)
+                .Invoke(new PrinterViewModel(), new object[] { tuyang, "{0:F2} {1:F2}", names, new List<string> { "", "" }, new List<string> { "", "" } }));
             // Mohr circles: the top of each circle at its centre and radius, of one sample each chart.
             var mohrCharts = series.Where(c => c.ContainsKey("yinglichaqiangdubaoxian_zhu1")).ToList();
             Assert.Equal(3, mohrCharts.Count);
