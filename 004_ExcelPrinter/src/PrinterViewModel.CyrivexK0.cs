@@ -347,6 +347,7 @@ namespace ExcelPrinter
                                                     case "Midu":
                                                     case "TuyangBianhao":
                                                     case "TuyangMingcheng":
+                                                    case "QutuShendu":
                                                         PropertyInfo property = tuyang.GetType().GetProperty(fieldname);
                                                         if (property != null)
                                                         {

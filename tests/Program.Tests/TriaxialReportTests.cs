@@ -36,14 +36,30 @@ namespace Program.Tests
             for (int k = 0; k < 2; k++)
             {
                 Put(bytes, 81 + k * 242 + 15, "C" + (k + 1));
+                Put(bytes, 81 + k * 242 + 222, "1." + k + "-2.0");
                 Put(bytes, 81 + k * 242 + 237, "1.9" + k);
             }
+            // The shipped template names no depth cell; this copy names H3 QutuShendu.
+            string template = Path.Combine(TestSetup.NewTempFolder(), "三轴.xlsx");
+            using (var stream = File.OpenRead(Template("三轴", "三轴.xlsx")))
+            using (var copy = File.Create(template))
+            {
+                var workbook = new XSSFWorkbook(stream);
+                var name = workbook.CreateName();
+                name.NameName = "QutuShendu";
+                name.SheetIndex = 0;
+                name.RefersToFormula = "数据!$H$3";
+                workbook.Write(copy);
+            }
 
-            var sheet = Report("ToCyrivexK0Excel", bytes, "sanzhouk0.txt", "三轴");
+            XSSFSheet sheet;
+            using (var stream = File.OpenRead(Run("ToCyrivexK0Excel", txtPath: Write(bytes, "sanzhouk0.txt"), templatePath: template)))
+                sheet = (XSSFSheet)new XSSFWorkbook(stream).GetSheet("数据");
 
             Assert.Equal(new[] { "C1", "C2" }, new[] { 2, 51 }.Select(r => sheet.GetRow(r).GetCell(3).StringCellValue));
             Assert.Equal(new[] { 1.90, 1.91 }, new[] { 2, 51 }.Select(r => Math.Round(sheet.GetRow(r).GetCell(5).NumericCellValue, 2)));
             Assert.Equal("0.00", sheet.GetRow(51).GetCell(5).CellStyle.GetDataFormatString());
+            Assert.Equal(new[] { "1.0-2.0", "1.1-2.0" }, new[] { 2, 51 }.Select(r => sheet.GetRow(r).GetCell(7).StringCellValue));
         }
 
         /// <summary>Version 1, told by the length: 14224-byte records from 81, with no strain readings.</summary>
