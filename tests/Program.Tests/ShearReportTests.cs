@@ -60,7 +60,7 @@ namespace Program.Tests
                 BitConverter.GetBytes(20.0 + k).CopyTo(bytes, p + 34);
                 for (int i = 0; i < 4; i++)
                 {
-                    Put(bytes, p + 42 + i * 2, (short)((60 + 20 * i + 30 * k) * 10));
+                    Put(bytes, p + 42 + i * 2, (short)((60 + 20 * i + 30 * k) * 10 + 5));
                     Put(bytes, p + 58 + i * 2, (short)(100 * (i + 1)));
                     Put(bytes, p + 126 + i * 120, (short)(60 + 20 * i));
                     Put(bytes, p + 128 + i * 120, (short)(70 + 20 * i));
@@ -77,7 +77,8 @@ namespace Program.Tests
             Assert.Equal("P-2", sheet.GetRow(1).GetCell(1).StringCellValue);
             var charts = ((XSSFDrawing)((XSSFSheet)sheet).GetDrawingPatriarch()).GetCharts();
             Assert.Equal(12, charts.Count);
-            // Each strength chart's value axis ends at 1.2 times its own sample's largest strength, in tens.
+            // Each strength chart's value axis ends at 1.2 times its own sample's largest strength (read in
+            // tenths), in tens.
             var strengthCharts = charts.Select(c => c.GetCTChart().plotArea)
                 .Where(a => a.scatterChart[0].ser[0].tx.v.StartsWith("kangjianqianduchuizhiyali")).ToList();
             Assert.Equal(6, strengthCharts.Count);
@@ -85,6 +86,7 @@ namespace Program.Tests
             {
                 double strength = area.scatterChart[0].ser.Where(r => !r.tx.v.Contains("fuzhu"))
                     .SelectMany(r => r.yVal.numLit.pt).Max(v => double.Parse(v.v, System.Globalization.CultureInfo.InvariantCulture));
+                Assert.Equal(0.5, strength % 1);
                 var valueAxis = area.valAx.Single(a => a.axPos.val == NPOI.OpenXmlFormats.Dml.Chart.ST_AxPos.l);
                 Assert.Equal(Math.Ceiling(strength * 1.2 / 10) * 10, valueAxis.scaling.max.val);
             }

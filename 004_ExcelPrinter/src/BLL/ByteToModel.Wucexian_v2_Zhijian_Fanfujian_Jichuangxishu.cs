@@ -111,9 +111,10 @@ namespace ExcelPrinter.BLL
             tuyang.Nianjuli = ValueTools.GetInt16(fileBytes, indexP + 32) / 10f;
             // This is an 8-byte double at offsets 34..41. Strengths start right after it.
             tuyang.Mocajiao = ValueTools.GetDouble(fileBytes, indexP + 34);
+            // Strengths are stored in tenths, as cohesion is. For example, 125 gives 12.5.
             for (int i = 0; i < tuyang.Qiangdus.Length; i++)
             {
-                tuyang.Qiangdus[i] = ValueTools.GetInt16(fileBytes, indexP + 42 + i * 2) / 10;
+                tuyang.Qiangdus[i] = ValueTools.GetInt16(fileBytes, indexP + 42 + i * 2) / 10f;
             }
             for (int i = 0; i < tuyang.GanghuanXishus.Length; i++)
             {

@@ -53,7 +53,7 @@ namespace ExcelPrinter.Model.Zhijian
         /// <summary>
         /// 强度
         /// </summary>
-        public int[] Qiangdus { get; set; } = new int[4];
+        public float[] Qiangdus { get; set; } = new float[4];
 
         /// <summary>
         /// 钢环系数
