@@ -377,8 +377,9 @@ namespace TORVARIA
         /// </summary>
         public void ToInterface2()
         {
-            // Same input handling as ToInterface1, except that headerless files stop the run and
-            // the user may pick boreholes. Each project gets the main sheet, and for version 2
+            // Same input handling as ToInterface1, except that headerless files stop the run, the
+            // user may pick boreholes, and the inputs are deleted only after that pick. Each
+            // project gets the main sheet, and for version 2
             // also a second summary sheet, a consolidation sheet and a physical-properties sheet.
             Task.Factory.StartNew(() =>
             {
